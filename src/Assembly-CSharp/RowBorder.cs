@@ -1,0 +1,5 @@
+using UnityEngine;
+/// this is deprecated
+public class RowBorder : MonoBehaviour {
+	
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class LevelGoal_EnemyBuddyKills : LevelGoal_EnemyKills
+{
+	public bool includePlayerKills = false;
+	
+	#region Unity Functions
+	void Start() 
+	{
+		DamagingTrait.OnBuddyHit += LogBuddyHit;
+	}
+	
+	void OnDestroy() 
+	{
+		DamagingTrait.OnBuddyHit -= LogBuddyHit;
+	}
+	#endregion
+	
+	#region Custom Functions
+	protected virtual void LogBuddyHit()
+	{
+		curValue += 1;
+	}
+	#endregion
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LeaderboardsMenu : MonoBehaviour {
+
+	public void Exit(){
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MetroidMovementAnimationEvents : MonoBehaviour
+{
+    [SerializeField]
+    MovementTrait_Metroid movement;
+
+    public void SpeedBurst()
+    {
+        movement.CircularSpeedBurst();
+    }
+}
