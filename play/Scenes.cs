@@ -1,6 +1,7 @@
 // The game's scenes, in their plainest form: the objects and values that its code needs to run.
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Play
 {
@@ -15,9 +16,11 @@ namespace Play
 			Engine.AddScene("MasterMenuConsole", MasterMenu);
 		}
 
+		// A click on the videos skips them.
 		static void Intro()
 		{
-			new GameObject("Intro Videos", typeof(IntroVideos));
+			GameObject videos = new GameObject("Intro Videos", typeof(IntroVideos), typeof(Button));
+			videos.GetComponent<Button>().onClick.AddPersistentCall(videos.GetComponent<IntroVideos>(), "SkipLoadScene");
 		}
 
 		static void Loading()

@@ -23,9 +23,9 @@ namespace Tests
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "string\tlevelToLoad\tIntro\n");
 
-				string output = host.Run(new string[] { "920 quit" }, "--prefs", host.Prefs);
+				string output = host.Run(new string[] { "10 click Intro Videos", "40 quit" }, "--prefs", host.Prefs);
 
-				Assert.Matches(new Regex("Scene loaded: Loading .*\nScene loaded: Intro ", RegexOptions.Singleline), output);
+				Assert.Matches(new Regex("Scene loaded: Loading \\(frame 10\\)\nScene loaded: Intro ", RegexOptions.Singleline), output);
 				Assert.DoesNotContain("MasterMenuConsole", output);
 				Assert.DoesNotContain("levelToLoad", File.ReadAllText(host.Prefs));
 			}
