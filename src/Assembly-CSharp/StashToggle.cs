@@ -88,7 +88,7 @@ public abstract class StashToggle : MonoBehaviour
         PlayerPrefs.SetString(currentStashPrefix + type.ToString() + ".Name", modName);
     }
 
-    public static string RetrievePlayerSkinPref(StashSkinType type, bool fileName)
+    public static string RetrievePlayerSkinPref(StashSkinType type, bool fileName = false)
     {
         string saveToString;
         if (fileName)

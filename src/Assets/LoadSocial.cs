@@ -26,8 +26,8 @@ public class LoadSocial : MonoBehaviour {
     }
 
     public void LoadSocialDynamic() {
-        switch (SurfaceButtons.GetCurrentPlanet()) {
-            case PlanetChoices.Centauri:
+        switch ((PlanetChoices)SurfaceButtons.GetCurrentPlanet()) {
+            case PlanetChoices.AlphaCentauri:
                 LoadSocialCentauri();
                 break;
             case PlanetChoices.AlphaCalypso:

@@ -74,7 +74,7 @@ public class MovementTrait_BottomPursuit : BaseMovementTrait
         get { return disableWaiting; }
         set { disableWaiting = value; }
     }
-    public float OverrideSpeedRatio { get => overrideSpeedRatio; set => overrideSpeedRatio = value; }
+    public float OverrideSpeedRatio { get { return overrideSpeedRatio; } set { overrideSpeedRatio = value; } }
     public override bool CanMove
     {
         get

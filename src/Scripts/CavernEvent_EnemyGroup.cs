@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using PathologicalGames;
-using AnimationOrTween;
 
 public class CavernEvent_EnemyGroup : CavernEvent
 {

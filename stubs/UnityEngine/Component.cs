@@ -42,6 +42,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+		public Component GetComponentInParent(Type type) { return m_GameObject.GetComponentInParent(type); }
 
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
@@ -241,6 +242,11 @@ namespace UnityEngine
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
 			position += relativeTo == Space.Self ? rotation * translation : translation;
+		}
+
+		public void Translate(Vector3 translation, Transform relativeTo)
+		{
+			position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
 		}
 
 		public void Translate(float x, float y, float z)

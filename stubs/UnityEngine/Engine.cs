@@ -515,7 +515,7 @@ namespace UnityEngine
 			fields = new List<FieldInfo>();
 			for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Saveable(f.FieldType))
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Saveable(f.FieldType))
 						fields.Add(f);
 			serialized[type] = fields;
 			return fields;
@@ -529,7 +529,7 @@ namespace UnityEngine
 				return !IsList(t.GetGenericArguments()[0]) && !t.GetGenericArguments()[0].IsArray && Saveable(t.GetGenericArguments()[0]);
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
 				return true;
-			return IsSaveableClass(t) || (t.IsValueType && t.IsSerializable && !t.IsGenericType && t.Namespace != "System");
+			return IsSaveableClass(t) || (t.IsValueType && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && t.Namespace != "System");
 		}
 
 		static bool IsList(Type t)
@@ -539,7 +539,7 @@ namespace UnityEngine
 
 		static bool IsSaveableClass(Type t)
 		{
-			return t.IsClass && t.IsSerializable && !t.IsAbstract && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t) && t != typeof(string) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+			return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t) && t != typeof(string) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
 		// Instantiate: a copy of the hierarchy with its components' saved fields; references inside

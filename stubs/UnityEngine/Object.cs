@@ -259,14 +259,19 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>()
 		{
+			return (T)(object)GetComponentInParent(typeof(T));
+		}
+
+		public Component GetComponentInParent(Type type)
+		{
 			for (Transform t = m_Transform; t != null; t = t.m_Parent) {
 				if (!t.gameObject.activeInHierarchy)
 					continue;
-				Component c = t.gameObject.GetComponent(typeof(T));
+				Component c = t.gameObject.GetComponent(type);
 				if (c != null)
-					return (T)(object)c;
+					return c;
 			}
-			return default(T);
+			return null;
 		}
 
 		internal void Collect<T>(Type type, List<T> found, bool includeInactive, bool self, bool children)

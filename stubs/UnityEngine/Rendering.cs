@@ -20,6 +20,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
+		public Color color = Color.white;
 	}
 
 	public class AudioClip : Object
@@ -97,6 +98,17 @@ namespace UnityEngine
 				return m_Material;
 			}
 			set { m_Material = value; }
+		}
+
+		// A sprite's box, scaled with its object; other renderers have no size here.
+		public Bounds bounds
+		{
+			get
+			{
+				SpriteRenderer sr = this as SpriteRenderer;
+				Vector3 size = sr != null && sr.sprite != null ? Vector3.Scale(sr.sprite.bounds.size, transform.lossyScale) : Vector3.zero;
+				return new Bounds(transform.position, new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)));
+			}
 		}
 
 		// Seen when it is on and its object stands inside the main camera's view.
@@ -221,6 +233,23 @@ namespace UnityEngine
 		{
 			state = stateName;
 		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			return new AnimatorStateInfo(state);
+		}
+	}
+
+	public struct AnimatorStateInfo
+	{
+		string m_Name;
+
+		internal AnimatorStateInfo(string name)
+		{
+			m_Name = name;
+		}
+
+		public bool IsName(string name) { return m_Name == name; }
 	}
 
 	public class ParticleSystem : Component

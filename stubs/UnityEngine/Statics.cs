@@ -187,6 +187,10 @@ namespace UnityEngine
 		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9
 	}
 
+	public struct Touch
+	{
+	}
+
 	public static class Input
 	{
 		internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
@@ -216,6 +220,9 @@ namespace UnityEngine
 		{
 			return GetAxisRaw(axisName);
 		}
+
+		// Nothing touches the screen here.
+		public static Touch[] touches { get { return new Touch[0]; } }
 
 		public static bool GetMouseButtonDown(int button)
 		{

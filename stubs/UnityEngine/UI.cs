@@ -227,13 +227,24 @@ namespace UnityEngine.EventSystems
 
 		public GameObject currentSelectedGameObject { get { return m_Selected; } }
 
+		public BaseInputModule currentInputModule { get { return GetComponent<BaseInputModule>(); } }
+
 		public void SetSelectedGameObject(GameObject selected)
+		{
+			m_Selected = selected;
+		}
+
+		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
 		{
 			m_Selected = selected;
 		}
 	}
 
-	public class StandaloneInputModule : UIBehaviour
+	public class BaseInputModule : UIBehaviour
+	{
+	}
+
+	public class StandaloneInputModule : BaseInputModule
 	{
 		public float inputActionsPerSecond = 10f;
 	}

@@ -46,7 +46,7 @@ public class CavernEnemyGenerator : BaseCavernGeneratorComponent {
     public Quaternion InitialRotation(bool facingRight) {
         Quaternion final = Quaternion.Euler(0f, initialFacing, enemyWrapperRotation);
 
-        if (facingRight && enemyPrefab.EnemyMovementType == CavernEnemy.EnemyMovementTypes.barrierFollower)
+        if (facingRight && enemyPrefab.EnemyMovementType == EnemyMovementType.Ground)
             final = Quaternion.Euler(0f, initialFacing + 180f, enemyWrapperRotation);
 
         return final;
@@ -152,7 +152,7 @@ public class CavernEnemyGenerator : BaseCavernGeneratorComponent {
 
 
                 bool dir = true;
-                if (enemyPrefab.EnemyMovementType == CavernEnemy.EnemyMovementTypes.barrierFollower) {
+                if (enemyPrefab.EnemyMovementType == EnemyMovementType.Ground) {
                     if (curOpt == curRow.RightLaneExtent) {
                         pos = curRow.GetRightEdge2() + new Vector3(wallXAdjust, 0f, 0f);
                         dir = false;

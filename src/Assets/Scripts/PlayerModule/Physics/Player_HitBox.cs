@@ -3,7 +3,7 @@ using UnityEngine;
 public class Player_HitBox : MonoBehaviour
 {	
 
-	public delegate void PlayerHit(Collision2D coll, DamagingTrait.DamageDirection dir = DamagingTrait.DamageDirection.Default);
+	public delegate void PlayerHit(Collision2D coll, DamagingTrait.DamageDirection dir = DamagingTrait.DamageDirection.Unspecified);
 	public static event PlayerHit OnPlayerHit;
 	
 	public delegate void BounceHit();
@@ -14,7 +14,7 @@ public class Player_HitBox : MonoBehaviour
 	public delegate void EnemyKilled();
 	public static event EnemyKilled OnEnemyKilled;
 	
-	public delegate void StunHit(Collision2D hit, DamagingTrait.DamageDirection dir = DamagingTrait.DamageDirection.Default);
+	public delegate void StunHit(Collision2D hit, DamagingTrait.DamageDirection dir = DamagingTrait.DamageDirection.Unspecified);
 	public static event StunHit OnStunHit;
 		
 	private Player player;

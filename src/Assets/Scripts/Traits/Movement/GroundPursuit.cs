@@ -186,7 +186,7 @@ public class MovementTrait_WallPursuit : BaseMovementTrait
                 }
             }
 
-            if (terrainMovementType == TerrainMovementType.GroundBound && !groundCheck.CheckFooting(body))
+            if (terrainMovementType == EnemyMovementType.Ground && !groundCheck.CheckFooting(body))
             {
                 targetSpeedRatioY = 0;
                 owner.CharAnim.SetBool("Pursuing", false);

@@ -302,7 +302,7 @@ public class PursuerMovementTrait : BaseMovementTrait
 						int i = 0;
 						do
 						{
-                            owner.TargetLane = curRow.RandomLane(curRow.OpenSlots(primaryLane: true, defaultValueLane: false));
+                            owner.TargetLane = curRow.RandomLane(curRow.OpenSlots(true, false));
 							i++;
 						} while(owner.TargetLane != owner.CurrentLane && i < maxTries);
 					}

@@ -492,7 +492,7 @@ public class CrashMenu2 : MonoBehaviour {
 
 		string missionTypeTitle; // To define if it's ALPHA or BETA!
 
-		if (_goals != null && _goals.missionType == MissionType.Story) { // Are we a story mission...?/
+		if (_goals != null && _goals.missionType == LevelType.Story) { // Are we a story mission...?/
 			if (superModeToggleStart != null && Application.isMobilePlatform == false) {
 				if (EventSystem.current.currentSelectedGameObject != superModeToggleStart.gameObject) {
 					EventSystem.current.SetSelectedGameObject(scoreTab_story.gameObject);
@@ -507,7 +507,7 @@ public class CrashMenu2 : MonoBehaviour {
 			scoreIcon.sprite = 				scoreStorySprite;
 
 			UIStoryOption.EnemyTarget target = UIStoryText.ReturnMissionTarget (_goals.missionName);
-			if (target != UIStoryOption.EnemyTarget.None) {
+			if (target != UIStoryOption.EnemyTarget.NULL) {
 				targetMonsterAnim.gameObject.SetActive (true);
 				targetMonsterAnim.Play (target.ToString ());
 			}
@@ -558,7 +558,7 @@ public class CrashMenu2 : MonoBehaviour {
 
 		if (levelEnded) {
 			int goalStarStuff = 0;
-			if (_goals != null && _goals.missionType == MissionType.Story) { // Are we a story mission...?/
+			if (_goals != null && _goals.missionType == LevelType.Story) { // Are we a story mission...?/
 				if (_goals.GoalCriteria () > 0) { // Do we pass the goals...?/
 					int _score = _goals.GoalCriteria();
 

@@ -36,6 +36,8 @@ public abstract class BaseMovementTrait : MonoBehaviour
 	}
 
 
+	protected Transform Body { get { return this.body; } }
+
 	public Vector2 CurSpeed
 	{
 		get

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using debugging;
 using UnityEngine.EventSystems;
 using System.Xml.Serialization;
 
@@ -134,7 +133,7 @@ public class StoryDialog : MonoBehaviour
         StoryDialogContent.DialogObj dialogObj = StoryDialogContent.ReturnMissionText(mission, windowNum);
 
 
-        if (dialogObj.diverFace == StoryDialogContent.DiverFace.Null && dialogObj.buddyFace == StoryDialogContent.BuddyFace.Null)
+        if (dialogObj.diverFace == StoryDialogContent.DiverEmotions.NULL && dialogObj.buddyFace == StoryDialogContent.BuddyEmotions.NULL)
         {
             finished = true;
 
@@ -170,7 +169,7 @@ public class StoryDialog : MonoBehaviour
         else
         {
             animating = true;
-            if (dialogObj.dialogSpeaker == StoryDialogContent.DialogSpeaker.Diver)
+            if (dialogObj.dialogSpeaker == StoryDialogContent.DialogObj.Speaker.Diver)
             {
                 name.text = "Diver:";
                 name3D.text = "Diver:";
@@ -198,7 +197,7 @@ public class StoryDialog : MonoBehaviour
             
             AudioHelper.CreatePlayAudioObject(boop1);
 
-            if (dialogObj.dialogSpeaker == StoryDialogContent.DialogSpeaker.Diver)
+            if (dialogObj.dialogSpeaker == StoryDialogContent.DialogObj.Speaker.Diver)
             {
                 isDiver = true;
                 diverAnim.Play("Diver_IntroSlide");

@@ -1,0 +1,5 @@
+public class LevelGoalManager {
+
+	public class LevelGoalSettings {
+	}
+}

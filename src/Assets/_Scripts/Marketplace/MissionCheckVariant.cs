@@ -1,0 +1,7 @@
+public enum MissionCheckVariant {
+	Base,
+	Completion,
+	Bronze,
+	Silver,
+	Gold
+}

@@ -1,0 +1,9 @@
+public enum CavernLayoutType {
+	Standard,
+	Normal,
+	Offset,
+	PushLeft,
+	PushRight,
+	PushCenter,
+	Resize
+}

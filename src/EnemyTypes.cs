@@ -1,0 +1,4 @@
+public enum EnemyTypes {
+	Spider3,
+	Shrimp1
+}

@@ -1,0 +1,3 @@
+public interface IBlowable {
+	void SetBlowEffect (BlowEffectType type);
+}

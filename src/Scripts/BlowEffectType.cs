@@ -1,0 +1,5 @@
+public enum BlowEffectType {
+	None,
+	Boosted,
+	Slowed
+}

@@ -1,0 +1,6 @@
+public enum ComparisonType {
+	GreaterThan,
+	GreaterThanOrEquals,
+	LessThan,
+	LessThanOrEquals
+}

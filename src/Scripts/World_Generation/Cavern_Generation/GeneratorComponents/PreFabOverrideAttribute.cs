@@ -1,0 +1,6 @@
+using System;
+
+// Marks a field that a prefab's instances set for themselves.
+[AttributeUsage(AttributeTargets.Field)]
+public class PreFabOverrideAttribute : Attribute {
+}

@@ -1,0 +1,9 @@
+public enum CavernEventType {
+	None,
+	EnemyGroup,
+	Lava,
+	Boss,
+	Boss_SpiderQueen,
+	Boss_ArchonEel,
+	Boss_LordLoki
+}
