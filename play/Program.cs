@@ -122,7 +122,8 @@ namespace Play
 				IPointerClickHandler[] handlers = t.GetComponents<IPointerClickHandler>();
 				if (handlers.Length == 0)
 					continue;
-				if (t.GetComponent<Selectable>() != null && EventSystem.current != null)
+				Selectable selectable = t.GetComponent<Selectable>();
+				if (selectable != null && selectable.IsInteractable() && EventSystem.current != null)
 					EventSystem.current.SetSelectedGameObject(t.gameObject);
 				foreach (IPointerClickHandler h in handlers)
 					h.OnPointerClick(new PointerEventData(EventSystem.current));

@@ -1,6 +1,5 @@
 // The game's scenes, in their plainest form: the objects and values that its code needs to run.
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Play
@@ -13,7 +12,7 @@ namespace Play
 		{
 			Engine.AddScene(First, Intro);
 			Engine.AddScene("Loading", Loading);
-			Engine.AddScene("MasterMenuConsole", MasterMenu);
+			MasterMenu.Register();
 		}
 
 		// A click on the videos skips them.
@@ -26,12 +25,6 @@ namespace Play
 		static void Loading()
 		{
 			new GameObject("Loading", typeof(LoadingMenu), typeof(LoadingImage));
-		}
-
-		static void MasterMenu()
-		{
-			new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-			new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule), typeof(EventSystemPlatformOverride));
 		}
 	}
 }

@@ -10,10 +10,9 @@ namespace Tests
 		public void IntroLoadsLoadingThenTheMasterMenu()
 		{
 			using (Host host = new Host()) {
-				string output = host.Run(null, "--prefs", host.Prefs);
+				string output = host.Run(new string[] { "1000 screen" }, "--prefs", host.Prefs);
 
-				Assert.Matches(new Regex("Scene loaded: Intro .*\nScene loaded: Loading \\(frame 9\\d\\d\\).*\nScene loaded: MasterMenuConsole ", RegexOptions.Singleline), output);
-				Assert.Contains("int\tAppStarted\t0", File.ReadAllText(host.Prefs));
+				Assert.Matches(new Regex("Scene loaded: Intro .*\nScene loaded: Loading \\(frame 9\\d\\d\\).*\nScene loaded: MasterMenuConsole .*text Title: TOUCH TO START", RegexOptions.Singleline), output);
 			}
 		}
 

@@ -484,21 +484,22 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		// Missing art: a blank object named after its path.
+		// Missing art: a blank object named after its path's last part, as an asset is after its file.
 		static Object Placeholder(string path, Type type)
 		{
 			string key = path + "\n" + type.FullName;
 			Object blank;
 			if (resources.TryGetValue(key, out blank))
 				return blank;
+			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (type == typeof(Object) || type == typeof(GameObject)) {
 				bool outerAsset = buildingAsset;
 				buildingAsset = true;
-				blank = new GameObject(path);
+				blank = new GameObject(name);
 				buildingAsset = outerAsset;
 			} else if (!typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
 				blank = (Object)Activator.CreateInstance(type, true);
-				blank.name = path;
+				blank.name = name;
 			}
 			resources[key] = blank;
 			return blank;

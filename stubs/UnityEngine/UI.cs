@@ -64,8 +64,23 @@ namespace UnityEngine.Events
 		public string methodName = "";
 		public bool hasArgument;
 		public int intArgument;
+		public bool boolArgument;
+		public float floatArgument;
 		public string stringArgument = "";
 		public Object objectArgument;
+
+		object Argument(Type type)
+		{
+			if (type == typeof(string))
+				return stringArgument;
+			if (type == typeof(int))
+				return intArgument;
+			if (type == typeof(bool))
+				return boolArgument;
+			if (type == typeof(float))
+				return floatArgument;
+			return objectArgument;
+		}
 
 		internal void Invoke(object dynamicArgument)
 		{
@@ -79,7 +94,7 @@ namespace UnityEngine.Events
 					object[] args = null;
 					if (p.Length == 1) {
 						if (hasArgument)
-							args = new object[] { p[0].ParameterType == typeof(string) ? (object)stringArgument : (p[0].ParameterType == typeof(int) ? (object)intArgument : objectArgument) };
+							args = new object[] { Argument(p[0].ParameterType) };
 						else if (dynamicArgument != null && p[0].ParameterType.IsInstanceOfType(dynamicArgument))
 							args = new object[] { dynamicArgument };
 						else
@@ -244,9 +259,42 @@ namespace UnityEngine.EventSystems
 	{
 	}
 
+	// Sends Submit and the moves of the arrow keys, WASD and the pad's axes to the selected object.
 	public class StandaloneInputModule : BaseInputModule
 	{
 		public float inputActionsPerSecond = 10f;
+		float lastHorizontal;
+		float lastVertical;
+
+		void Update()
+		{
+			EventSystem events = GetComponent<EventSystem>();
+			float horizontal = Input.GetAxisRaw("Horizontal");
+			float vertical = Input.GetAxisRaw("Vertical");
+			MoveDirection dir = MoveDirection.None;
+			if (Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A) || (horizontal < 0f && lastHorizontal >= 0f))
+				dir = MoveDirection.Left;
+			else if (Input.GetKeyDown(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.D) || (horizontal > 0f && lastHorizontal <= 0f))
+				dir = MoveDirection.Right;
+			else if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) || (vertical > 0f && lastVertical <= 0f))
+				dir = MoveDirection.Up;
+			else if (Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S) || (vertical < 0f && lastVertical >= 0f))
+				dir = MoveDirection.Down;
+			lastHorizontal = horizontal;
+			lastVertical = vertical;
+			if (events == null || !events.isActiveAndEnabled || events.currentSelectedGameObject == null || !events.currentSelectedGameObject.activeInHierarchy)
+				return;
+			GameObject selected = events.currentSelectedGameObject;
+			if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.JoystickButton0))
+				foreach (ISubmitHandler h in selected.GetComponents<ISubmitHandler>())
+					h.OnSubmit(new BaseEventData(events));
+			if (dir != MoveDirection.None) {
+				AxisEventData move = new AxisEventData(events);
+				move.moveDir = dir;
+				foreach (IMoveHandler h in selected.GetComponents<IMoveHandler>())
+					h.OnMove(move);
+			}
+		}
 	}
 }
 
@@ -415,6 +463,7 @@ namespace UnityEngine.UI
 		}
 
 		public Graphic graphic;
+		public ToggleGroup group;
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		[SerializeField]
 		bool m_IsOn;
@@ -427,19 +476,34 @@ namespace UnityEngine.UI
 				if (m_IsOn == value)
 					return;
 				m_IsOn = value;
+				if (value && group != null)
+					group.NotifyToggleOn(this);
 				onValueChanged.Invoke(value);
 			}
 		}
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (isActiveAndEnabled && IsInteractable())
+			if (isActiveAndEnabled && IsInteractable() && (!isOn || group == null || group.allowSwitchOff))
 				isOn = !isOn;
 		}
 
 		public virtual void OnSubmit(BaseEventData eventData)
 		{
 			OnPointerClick(null);
+		}
+	}
+
+	// Toggles of which one at most is on.
+	public class ToggleGroup : UIBehaviour
+	{
+		public bool allowSwitchOff;
+
+		internal void NotifyToggleOn(Toggle on)
+		{
+			foreach (Toggle t in Object.FindObjectsOfType(typeof(Toggle)))
+				if (t != on && t.group == this)
+					t.isOn = false;
 		}
 	}
 
@@ -466,13 +530,37 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
+		[Serializable]
+		public class ScrollEvent : Events.UnityEvent<float>
+		{
+		}
+
+		public ScrollEvent onValueChanged = new ScrollEvent();
 		[SerializeField]
 		float m_Value;
+
+		// Left and right move the handle a tenth.
+		public override void OnMove(AxisEventData eventData)
+		{
+			if (eventData.moveDir == MoveDirection.Left && IsInteractable())
+				value -= 0.1f;
+			else if (eventData.moveDir == MoveDirection.Right && IsInteractable())
+				value += 0.1f;
+			else
+				base.OnMove(eventData);
+		}
 
 		public float value
 		{
 			get { return m_Value; }
-			set { m_Value = Mathf.Clamp01(value); }
+			set
+			{
+				float v = Mathf.Clamp01(value);
+				if (m_Value == v)
+					return;
+				m_Value = v;
+				onValueChanged.Invoke(v);
+			}
 		}
 	}
 }
