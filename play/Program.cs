@@ -131,7 +131,7 @@ namespace Play
 			}
 		}
 
-		// What the screen shows: the active texts by object name, the toggles that are on, the selection.
+		// What the screen shows: the active texts by object name, the toggles that are on, what plays, the selection.
 		static void Screen()
 		{
 			Console.WriteLine("-- screen: " + Application.loadedLevelName + ", frame " + Engine.frame);
@@ -141,6 +141,9 @@ namespace Play
 			foreach (Toggle t in UnityEngine.Object.FindObjectsOfType(typeof(Toggle)))
 				if (t.isOn)
 					Console.WriteLine("toggle on: " + t.name);
+			foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+				if (a.isPlaying)
+					Console.WriteLine("playing " + a.name + ": " + a.clip.name);
 			EventSystem events = EventSystem.current;
 			if (events != null && events.currentSelectedGameObject != null)
 				Console.WriteLine("selected: " + events.currentSelectedGameObject.name);

@@ -1,6 +1,9 @@
-// Runs the host as a player would: with its options and an input script, reading what it prints.
+// Runs the host as a player would: with its options and an input script, reading what it prints. Each
+// run loads the game afresh, as a new process does, so that nothing static carries over between runs.
 using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,6 +13,19 @@ namespace Tests
 	public class Host : IDisposable
 	{
 		public readonly string Folder;
+
+		class FreshStart : AssemblyLoadContext
+		{
+			public FreshStart() : base(true)
+			{
+			}
+
+			protected override Assembly Load(AssemblyName name)
+			{
+				string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+				return Array.IndexOf(new string[] { "play", "Assembly-CSharp", "UnityEngine", "Plugins" }, name.Name) >= 0 ? LoadFromAssemblyPath(path) : null;
+			}
+		}
 
 		public Host()
 		{
@@ -39,10 +55,13 @@ namespace Tests
 			TextWriter console = Console.Out;
 			StringWriter output = new StringWriter();
 			Console.SetOut(output);
+			FreshStart run = new FreshStart();
 			try {
-				Assert.Equal(0, Play.Program.Main(args));
+				MethodInfo main = run.LoadFromAssemblyName(new AssemblyName("play")).GetType("Play.Program").GetMethod("Main");
+				Assert.Equal(0, main.Invoke(null, new object[] { args }));
 			} finally {
 				Console.SetOut(console);
+				run.Unload();
 			}
 			return output.ToString();
 		}

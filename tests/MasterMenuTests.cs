@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -13,17 +12,17 @@ namespace Tests
 		public void FirstLaunchShowsTheTitleUntilAClickAndInitializesTheMarketplace()
 		{
 			using (Host host = new Host()) {
-				File.WriteAllText(host.Prefs, "int\tShopItem.Suit.Red\t1\n");
+				string[] script = { "5 screen", "10 click Title", "60 click Buy More", "70 screen" };
 
-				string first = host.Run(new string[] { "5 screen", "10 click Title", "60 screen", "61 quit" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
+				string first = host.Run(script, "--prefs", host.Prefs, "--scene", "MasterMenuConsole", "--platform", "Android");
+				string second = host.Run(script, "--prefs", host.Prefs, "--scene", "MasterMenuConsole", "--platform", "Android");
 
-				Assert.Contains("text Title: TOUCH TO START", first.Substring(0, first.IndexOf("frame 60")));
-				Assert.DoesNotContain("TOUCH TO START", first.Substring(first.IndexOf("frame 60")));
-				Assert.Equal(1, MarketplaceScript.stashOwnership_suits);
+				Assert.Contains("text Title: TOUCH TO START", first.Substring(0, first.IndexOf("frame 70")));
+				Assert.DoesNotContain("TOUCH TO START", first.Substring(first.IndexOf("frame 70")));
+				Assert.Contains("text Menu Title: Master Menu BuyMore", first);
 				Assert.Contains(Started, File.ReadAllText(host.Prefs));
-
-				string second = host.Run(new string[] { "5 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
 				Assert.DoesNotContain("TOUCH TO START", second);
+				Assert.DoesNotContain("BuyMore", second);
 			}
 		}
 
@@ -32,17 +31,13 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, Started);
-				List<PlanetChoices> chosen = new List<PlanetChoices>();
-				SurfaceButtons.PlanetChange record = delegate(PlanetChoices p) { chosen.Add(p); };
-				SurfaceButtons.OnPlanetChange += record;
-				try {
-					host.Run(new string[] { "5 click Calypso", "10 click Black Hole", "20 key Q", "25 quit" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
-				} finally {
-					SurfaceButtons.OnPlanetChange -= record;
-				}
 
-				Assert.Equal("AlphaCentauri BlackHole AlphaCentauri", string.Join(" ", chosen));
-				Assert.NotNull(GameObject.Find("Surface/Centauri(Clone)"));
+				string output = host.Run(new string[] { "5 click Calypso", "6 screen", "10 click Black Hole", "11 screen", "20 key Q", "21 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
+
+				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				Assert.Contains("toggle on: Centauri", screens[1]);
+				Assert.Contains("toggle on: Black Hole", screens[2]);
+				Assert.Contains("toggle on: Centauri", screens[3]);
 				Assert.Contains("int\tCurrentlySelectedPlanet\t0", File.ReadAllText(host.Prefs));
 			}
 		}
@@ -98,7 +93,6 @@ namespace Tests
 				Assert.Contains("float\tSettings-MusicVolume\t0.9", prefs);
 				Assert.DoesNotContain("toggle on: VFX", again);
 				Assert.DoesNotContain("toggle on: Dialog", again);
-				Assert.False(SettingButtons.VFXEnabled);
 			}
 		}
 
@@ -107,17 +101,14 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, Started + "int\tShopItem.Music.Red1\t1\n");
-				List<string> heard = new List<string>();
-				for (int presses = 1; presses <= 4; presses++) {
-					List<string> script = new List<string>();
-					for (int i = 1; i <= presses; i++)
-						script.Add((10 * i) + " key R");
-					host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
-					AudioSource radio = GameObject.Find("Radio").GetComponent<AudioSource>();
-					heard.Add(radio.isPlaying ? radio.clip.name : "off");
-				}
 
-				Assert.Equal("Menu Radio 1, Menu Radio 2, Red1, off", string.Join(", ", heard));
+				string output = host.Run(new string[] { "10 key R", "11 screen", "20 key R", "21 screen", "30 key R", "31 screen", "40 key R", "41 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
+
+				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				Assert.Contains("playing Radio: Menu Radio 1", screens[1]);
+				Assert.Contains("playing Radio: Menu Radio 2", screens[2]);
+				Assert.Contains("playing Radio: Red1", screens[3]);
+				Assert.DoesNotContain("playing Radio", screens[4]);
 			}
 		}
 

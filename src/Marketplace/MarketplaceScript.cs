@@ -234,6 +234,21 @@ public class MarketplaceScript : MonoBehaviour
         _initialized = true;
 
         InitShopStatus();
+
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            IOSInAppPurchaseManager.OnStoreKitInitComplete += OnStoreKitInitComplete;
+            IOSInAppPurchaseManager.OnTransactionComplete += OnTransactionComplete;
+            IOSInAppPurchaseManager.OnRestoreComplete += OnRestoreComplete;
+            ISN_Singleton<IOSInAppPurchaseManager>.Instance.LoadStore();
+        }
+        else if (Application.platform == RuntimePlatform.Android)
+        {
+            AndroidInAppPurchaseManager.ActionBillingSetupFinished += OnBillingConnected;
+            AndroidInAppPurchaseManager.ActionProductPurchased += OnProductPurchased;
+            AndroidInAppPurchaseManager.ActionProductConsumed += OnProductConsumed;
+            SA_Singleton<AndroidInAppPurchaseManager>.Instance.LoadStore();
+        }
     }
 
     public static bool IsStoreInitialized()

@@ -160,7 +160,6 @@ public class AndroidInventory
 
 public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseManager>
 {
-	// Never raised: nothing the game calls sets billing up.
 	public static event Action<BillingResult> ActionBillingSetupFinished;
 	public static event Action<BillingResult> ActionRetrieveProducsFinished;
 	public static event Action<BillingResult> ActionProductPurchased;
@@ -170,6 +169,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 	List<string> paid = new List<string>();
 
 	public AndroidInventory inventory { get { return m_Inventory; } }
+
+	// The store is reachable: billing is set up.
+	public void LoadStore()
+	{
+		Raise(ActionBillingSetupFinished, new BillingResult(true, null));
+	}
 
 	// For tests only: the next purchase of sku is paid for.
 	public void MarkPaidForTest(string sku)
@@ -211,7 +216,6 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 public class IOSInAppPurchaseManager : ISN_Singleton<IOSInAppPurchaseManager>
 {
-	// Never raised: nothing the game calls starts StoreKit.
 	public static event Action<ISN_Result> OnStoreKitInitComplete;
 	public static event Action<IOSStoreKitResult> OnTransactionComplete;
 	public static event Action<IOSStoreKitRestoreResult> OnRestoreComplete;
@@ -222,6 +226,14 @@ public class IOSInAppPurchaseManager : ISN_Singleton<IOSInAppPurchaseManager>
 	List<string> bought = new List<string>();
 
 	public List<IOSProductTemplate> Products { get { return m_Products; } }
+
+	// The store is reachable: StoreKit starts.
+	public void LoadStore()
+	{
+		Action<ISN_Result> handler = OnStoreKitInitComplete;
+		if (handler != null)
+			handler(new ISN_Result(true));
+	}
 
 	// For tests only: the next purchase of productId is paid for.
 	public void MarkPaidForTest(string productId)
