@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Play
 {
-	public static class MasterMenu
+	public static partial class MasterMenu
 	{
 		public const string Scene = "MasterMenuConsole";
 
@@ -40,7 +40,7 @@ namespace Play
 			Engine.AddPrefab("Master Menus/Master Settings Menu", delegate { return SettingsMenu("Master Settings Menu"); });
 			Engine.AddPrefab("Master Menus/CONSOLE/Master Stash Menu CONSOLE", delegate { return StashMenu("Master Stash Menu CONSOLE"); });
 			Engine.AddPrefab("Master Menus/Master Stash Menu", delegate { return StashMenu("Master Stash Menu"); });
-			Engine.AddPrefab("Master Menus/Master Menu BuyMore", delegate { return Menu("Master Menu BuyMore"); });
+			Engine.AddPrefab("Master Menus/Master Menu BuyMore", BuyMoreMenu);
 		}
 
 		static void Build()
@@ -155,7 +155,14 @@ namespace Play
 		// A private serialized field, as the inspector sets it.
 		static void Set(object target, string field, object value)
 		{
-			target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+			for (Type t = target.GetType(); t != null; t = t.BaseType) {
+				System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f != null) {
+					f.SetValue(target, value);
+					return;
+				}
+			}
+			throw new ArgumentException(field);
 		}
 
 		static GameObject TitleScreen()
@@ -206,23 +213,8 @@ namespace Play
 			GameObject window = menu.transform.Find("Window").gameObject;
 			ScrollRect scroll = window.AddComponent<ScrollRect>();
 			scroll.content = Play.Build.Add<RectTransform>("Content", window);
+			Leaderboard(window);
 			DiveButton(window, true).gameObject.AddComponent<Console_MenuSelectionStart>();
-			return menu;
-		}
-
-		static GameObject ShopMenu(string name)
-		{
-			GameObject menu = Menu(name);
-			MasterMenuShopUtility shop = menu.AddComponent<MasterMenuShopUtility>();
-			shop.purchasePopUp = Play.Build.Inactive("Purchase Popup", menu);
-			Play.Build.Add<Console_MenuSelectionStart>("Shop Start", menu.transform.Find("Window").gameObject);
-			return menu;
-		}
-
-		static GameObject StashMenu(string name)
-		{
-			GameObject menu = Menu(name);
-			Play.Build.Add<Console_MenuSelectionStart>("Stash Start", menu.transform.Find("Window").gameObject);
 			return menu;
 		}
 

@@ -35,6 +35,9 @@ namespace Tests
 
 		public string Prefs { get { return Path.Combine(Folder, "prefs.txt"); } }
 
+		// Products that the store stand-ins take as paid in the next run (the test's own call).
+		public string[] Paid = new string[0];
+
 		public void Dispose()
 		{
 			Directory.Delete(Folder, true);
@@ -57,6 +60,13 @@ namespace Tests
 			Console.SetOut(output);
 			FreshStart run = new FreshStart();
 			try {
+				Assembly plugins = run.LoadFromAssemblyName(new AssemblyName("Plugins"));
+				foreach (string store in new string[] { "ISN_Singleton`1:IOSInAppPurchaseManager", "SA_Singleton`1:AndroidInAppPurchaseManager" }) {
+					Type manager = plugins.GetType(store.Split(':')[1]);
+					object instance = plugins.GetType(store.Split(':')[0]).MakeGenericType(manager).GetProperty("Instance").GetValue(null, null);
+					foreach (string sku in Paid)
+						manager.GetMethod("MarkPaidForTest").Invoke(instance, new object[] { sku });
+				}
 				MethodInfo main = run.LoadFromAssemblyName(new AssemblyName("play")).GetType("Play.Program").GetMethod("Main");
 				Assert.Equal(0, main.Invoke(null, new object[] { args }));
 			} finally {

@@ -1194,6 +1194,7 @@ public class SurfaceButtons : MonoBehaviour {
 	void HideBuyMore () {
 		// If it exists and is currently open, close it.
 		if (curMenu != null && curMenuType == MenuType.BuyMore) {
+			curMenuType = MenuType.NULL;
 			TriggerMenu(null);
 		}
 	}
