@@ -131,7 +131,8 @@ namespace Play
 			}
 		}
 
-		// What the screen shows: the active texts by object name, the toggles that are on, what plays, the selection.
+		// What the screen shows: the active texts by object name, the toggles that are on, the images shown, what
+		// plays, the selection.
 		static void Screen()
 		{
 			Console.WriteLine("-- screen: " + Application.loadedLevelName + ", frame " + Engine.frame);
@@ -141,6 +142,9 @@ namespace Play
 			foreach (Toggle t in UnityEngine.Object.FindObjectsOfType(typeof(Toggle)))
 				if (t.isOn)
 					Console.WriteLine("toggle on: " + t.name);
+			foreach (Image i in UnityEngine.Object.FindObjectsOfType(typeof(Image)))
+				if (i.enabled)
+					Console.WriteLine("image on: " + i.name);
 			foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
 				if (a.isPlaying)
 					Console.WriteLine("playing " + a.name + ": " + a.clip.name);
