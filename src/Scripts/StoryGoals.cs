@@ -319,7 +319,7 @@ public class StoryGoals : MonoBehaviour
         }
     }
 
-    public static bool GetMissionSuccess(MissionName mission, MissionCheckVariant variant = MissionCheckVariant.Completion)
+    public static bool GetMissionSuccess(MissionName mission, MissionCheckVariant variant = MissionCheckVariant.Base)
     {
         string nameKey = mission.ToString() + "_" + variant.ToString();
         if (!PlayerPrefs.HasKey(nameKey))
