@@ -193,16 +193,9 @@ namespace Play
 			wrapper.goldenReward3D = Play.Build.Text3D("Gold Reward", window);
 			ToggleGroup missions = Play.Build.Add<ToggleGroup>("Missions", window);
 			GameObject content = Play.Build.Object("Content", missions.gameObject, typeof(RectTransform));
-			for (int i = 1; i <= 25; i++) {
-				UIStoryOption option = Play.Build.Add<UIStoryOption>("Mission " + i, content);
-				option.missionName = (MissionName)Enum.Parse(typeof(MissionName), "Mission" + planet + i);
-				option.prereqMissionName = i == 1 ? MissionName.NULL : (MissionName)Enum.Parse(typeof(MissionName), "Mission" + planet + (i - 1));
-				Toggle toggle = option.gameObject.AddComponent<Toggle>();
-				toggle.group = missions;
-				toggle.onValueChanged.AddPersistentCall(option, "SetText");
-				if (i == 1)
-					option.gameObject.AddComponent<Console_MenuSelectionStart>();
-			}
+			for (int i = 1; i <= 25; i++)
+				StoryOption(content, missions, planet, i);
+			wrapper.timeAttackToggle = Play.Build.Toggle("Time Attack", window, wrapper, "ToggleTimeAttack", null);
 			DiveButton(window, false);
 			return menu;
 		}

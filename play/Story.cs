@@ -1,0 +1,36 @@
+// The story side in its plainest form: the story menu's missions, the black hole setup, the comic replays,
+// the level 1 dive panels, the tutorial and the chapter comics. A comic's title text is its name, so that
+// the screen shows which one plays.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Play
+{
+	public static partial class MasterMenu
+	{
+		// A mission of the story menu: its toggle, lock, checkmark and medals. Its prerequisite is the
+		// previous mission of its planet; mission 1 has none.
+		static void StoryOption(GameObject content, ToggleGroup missions, string planet, int i)
+		{
+			UIStoryOption option = Play.Build.Add<UIStoryOption>("Mission " + i, content);
+			option.missionName = (MissionName)Enum.Parse(typeof(MissionName), "Mission" + planet + i);
+			option.prereqMissionName = i == 1 ? MissionName.NULL : (MissionName)Enum.Parse(typeof(MissionName), "Mission" + planet + (i - 1));
+			Toggle toggle = option.gameObject.AddComponent<Toggle>();
+			toggle.group = missions;
+			toggle.onValueChanged.AddPersistentCall(option, "SetText");
+			if (i == 1)
+				option.gameObject.AddComponent<Console_MenuSelectionStart>();
+			option.lockBackground = Play.Build.Add<Image>("Mission " + i + " Lock", option.gameObject);
+			option.lockImage = Play.Build.Add<Image>("Mission " + i + " Lock Icon", option.lockBackground.gameObject);
+			if (i > 1)
+				Set(option.lockBackground.gameObject.AddComponent<UiLevelUnlock>(), "prereqMission", option.prereqMissionName);
+			option.checkmark = Play.Build.Add<Image>("Mission " + i + " Checkmark", option.gameObject);
+			option.bronzeStar = Play.Build.Add<Image>("Mission " + i + " Bronze", option.gameObject);
+			option.silverStar = Play.Build.Add<Image>("Mission " + i + " Silver", option.gameObject);
+			option.goldenStar = Play.Build.Add<Image>("Mission " + i + " Gold", option.gameObject);
+			option.goldenStarShine = Play.Build.Add<Image>("Mission " + i + " Gold Shine", option.gameObject);
+			option.superStar = Play.Build.Add<Image>("Mission " + i + " Super Star", option.gameObject);
+		}
+	}
+}

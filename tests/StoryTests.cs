@@ -1,0 +1,58 @@
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+	public class StoryTests
+	{
+		const string Started = "int\tAppStarted\t1\n";
+		const string Centauri1Gold = "int\tMissionCentauri1_Base\t1\nint\tMissionCentauri1_Bronze\t1\nint\tMissionCentauri1_Silver\t1\nint\tMissionCentauri1_Gold\t1\n";
+
+		static string[] Screens(string output)
+		{
+			return output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+		}
+
+		static string Menu(Host host, params string[] script)
+		{
+			return host.Run(script, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
+		}
+
+		[Fact]
+		public void AMissionIsPickedWithItsMarksTextsAndBestTime()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + Centauri1Gold + "float\tStoryModeTimeAttack_MissionCentauri1\t83.25\n");
+
+				string output = Menu(host, "10 click Story", "15 screen", "20 click Mission 2", "25 click Mission 3", "30 click Time Attack", "40 click Story", "60 click Story", "65 click Mission 2", "70 screen");
+
+				string[] screens = Screens(output);
+				Assert.Contains("text Mission Name: Goal 1: Warm Up\n", screens[1]);
+				Assert.Contains("text timeAttackTimerText: 01:23:25\n", screens[1]);
+				Assert.Contains("image on: goldenSuccess\n", screens[1]);
+				Assert.Contains("text Mission Name: Goal 2: Boulder Jumping\n", screens[2]);
+				Assert.Contains("toggle on: Mission 2\n", screens[2]);
+				Assert.Contains("toggle on: Time Attack\n", screens[2]);
+				Assert.Contains("image on: Mission 1 Checkmark\n", screens[2]);
+				Assert.Contains("image on: Mission 1 Gold\n", screens[2]);
+				Assert.Contains("image on: Mission 3 Lock\n", screens[2]);
+				Assert.DoesNotContain("image on: Mission 2 Lock\n", screens[2]);
+				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri2", File.ReadAllText(host.Prefs));
+			}
+		}
+
+		[Fact]
+		public void ASuperModeMissionShowsTheSuperStarInsteadOfItsMedal()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + Centauri1Gold + "int\tsuperMode_activeMissions_MissionCentauri1\t2\n");
+
+				string output = Menu(host, "10 click Story", "20 screen");
+
+				Assert.Contains("image on: Mission 1 Super Star\n", output);
+				Assert.DoesNotContain("image on: Mission 1 Gold", output);
+				Assert.DoesNotContain("image on: goldenSuccess", output);
+			}
+		}
+	}
+}
