@@ -13,6 +13,7 @@ namespace Play
 			Engine.AddScene(First, Intro);
 			Engine.AddScene("Loading", Loading);
 			MasterMenu.Register();
+			Story.Register();
 		}
 
 		// A click on the videos skips them.

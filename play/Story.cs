@@ -32,5 +32,46 @@ namespace Play
 			option.goldenStarShine = Play.Build.Add<Image>("Mission " + i + " Gold Shine", option.gameObject);
 			option.superStar = Play.Build.Add<Image>("Mission " + i + " Super Star", option.gameObject);
 		}
+
+		internal static void SetField(object target, string field, object value)
+		{
+			Set(target, field, value);
+		}
+	}
+
+	public static class Story
+	{
+		public static void Register()
+		{
+			foreach (string planet in new string[] { "Centauri", "Calypso", "Loki" }) {
+				string panel = "Level1 Dive Panel - " + planet;
+				Engine.AddPrefab("Comics/" + panel, delegate { return DivePanel(panel); });
+			}
+			Engine.AddScene("TutorialScene", Tutorial);
+		}
+
+		// The comic panel shown over the master menu before a planet's first mission.
+		static GameObject DivePanel(string name)
+		{
+			GameObject panel = Build.Object(name, null, typeof(Canvas), typeof(Level1DiveComic));
+			Build.Text("Comic Title", panel, name);
+			return panel;
+		}
+
+		// The tutorial types its lines; its button goes on to the chosen mission.
+		static void Tutorial()
+		{
+			GameObject canvas = Build.Object("Tutorial", null, typeof(Canvas));
+			GameObject text = Build.Object("Tutorial Text", canvas, typeof(Text), typeof(AudioSource), typeof(LevelDialogue));
+			LevelDialogue.TextWHighlight move = new LevelDialogue.TextWHighlight();
+			move.text = "Move left and right between the lanes. ";
+			LevelDialogue.TextWHighlight ore = new LevelDialogue.TextWHighlight();
+			ore.text = "Collect star stuff!";
+			ore.highlight = true;
+			ore.color = "yellow";
+			ore.bold = true;
+			MasterMenu.SetField(text.GetComponent<LevelDialogue>(), "texts", new LevelDialogue.TextWHighlight[] { move, ore });
+			Build.Button("Continue", canvas, canvas.AddComponent<MissionManager>(), "LoadCachedMission");
+		}
 	}
 }

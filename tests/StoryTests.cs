@@ -42,6 +42,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ALockedMissionCannotBeChosenOrStarted()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + "int\tTutorialSeen\t1\n");
+
+				string output = Menu(host, "10 click Story", "20 click Mission 2", "25 click Dive Button", "30 screen", "200 quit");
+
+				Assert.Contains("toggle on: Mission 1\n", output);
+				Assert.Contains("text Comic Title: Level1 Dive Panel - Centauri\n", output);
+				Assert.Contains("Error: Scene 'MissionCentauri1' couldn't be loaded", output);
+				Assert.DoesNotContain("MissionCentauri2", output);
+				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri1", File.ReadAllText(host.Prefs));
+			}
+		}
+
+		[Fact]
 		public void ASuperModeMissionShowsTheSuperStarInsteadOfItsMedal()
 		{
 			using (Host host = new Host()) {
@@ -52,6 +68,38 @@ namespace Tests
 				Assert.Contains("image on: Mission 1 Super Star\n", output);
 				Assert.DoesNotContain("image on: Mission 1 Gold", output);
 				Assert.DoesNotContain("image on: goldenSuccess", output);
+			}
+		}
+
+		[Fact]
+		public void AStartedMissionLoadsItsSceneThroughLoading()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + Centauri1Gold + "int\tTutorialSeen\t1\n");
+
+				string output = Menu(host, "10 click Story", "15 click Mission 2", "20 click Dive Button", "30 quit");
+
+				Assert.Contains("Scene loaded: Loading (frame 20)\n", output);
+				Assert.Contains("Error: Scene 'MissionCentauri2' couldn't be loaded", output);
+				Assert.DoesNotContain("Comic", output);
+			}
+		}
+
+		[Fact]
+		public void TheFirstMissionShowsItsComicPanelThenTheTutorialOnceWhichGoesOnToTheMission()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started);
+
+				string output = Menu(host, "10 click Story", "20 click Dive Button", "25 screen", "175 screen", "280 screen", "290 click Continue", "300 quit");
+
+				string[] screens = Screens(output);
+				Assert.Contains("text Comic Title: Level1 Dive Panel - Centauri\n", screens[1]);
+				Assert.Contains("Scene loaded: TutorialScene (frame 170)", screens[1]);
+				Assert.Contains("text Tutorial Text: Move \n", screens[2]);
+				Assert.Contains("text Tutorial Text: Move left and right between the lanes. <color=yellow><b>Collect star stuff!</b></color>\n", screens[3]);
+				Assert.Contains("Scene loaded: Loading (frame 290)\nError: Scene 'MissionCentauri1' couldn't be loaded", screens[3]);
+				Assert.Contains("int\tTutorialSeen\t1", File.ReadAllText(host.Prefs));
 			}
 		}
 	}
