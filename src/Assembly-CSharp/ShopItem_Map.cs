@@ -1,8 +1,8 @@
 public enum ShopItem_Map {
 	NULL,
-	NoMap,
 	CentaruiMap,
 	CalypsoMap,
 	LokiMap,
-	GanymedeMap
+	GanymedeMap,
+	NoMap
 }
