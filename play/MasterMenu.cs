@@ -34,10 +34,10 @@ namespace Play
 				string shop = "Master Shop Menu CONSOLE" + variant;
 				Engine.AddPrefab("Master Menus/CONSOLE/" + shop, delegate { return ShopMenu(shop); });
 				string settings = "Settings Menu CONSOLE" + variant;
-				Engine.AddPrefab("Master Menus/CONSOLE/" + settings, delegate { return SettingsMenu(settings); });
+				Engine.AddPrefab("Master Menus/CONSOLE/" + settings, delegate { return ComicReplays(SettingsMenu(settings)); });
 			}
 			Engine.AddPrefab("Master Menus/Master Shop Menu", delegate { return ShopMenu("Master Shop Menu"); });
-			Engine.AddPrefab("Master Menus/Master Settings Menu", delegate { return SettingsMenu("Master Settings Menu"); });
+			Engine.AddPrefab("Master Menus/Master Settings Menu", delegate { return ComicReplays(SettingsMenu("Master Settings Menu")); });
 			Engine.AddPrefab("Master Menus/CONSOLE/Master Stash Menu CONSOLE", delegate { return StashMenu("Master Stash Menu CONSOLE"); });
 			Engine.AddPrefab("Master Menus/Master Stash Menu", delegate { return StashMenu("Master Stash Menu"); });
 			Engine.AddPrefab("Master Menus/Master Menu BuyMore", BuyMoreMenu);

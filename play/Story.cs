@@ -3,6 +3,7 @@
 // the screen shows which one plays.
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Play
@@ -33,6 +34,20 @@ namespace Play
 			option.superStar = Play.Build.Add<Image>("Mission " + i + " Super Star", option.gameObject);
 		}
 
+		// The settings' comic replays load a chapter's comic scene through Loading.
+		static GameObject ComicReplays(GameObject menu)
+		{
+			MasterMenuSettings settings = menu.GetComponentInChildren<MasterMenuSettings>();
+			MissionManager missions = settings.gameObject.AddComponent<MissionManager>();
+			Button[] buttons = { settings.worldComic1, settings.worldComic2, settings.worldComic3 };
+			for (int i = 0; i < 3; i++) {
+				PersistentCall call = buttons[i].onClick.AddPersistentCall(missions, "LoadMission");
+				call.hasArgument = true;
+				call.stringArgument = Story.Comics[i];
+			}
+			return menu;
+		}
+
 		internal static void SetField(object target, string field, object value)
 		{
 			Set(target, field, value);
@@ -41,6 +56,8 @@ namespace Play
 
 	public static class Story
 	{
+		public static readonly string[] Comics = { "Ch1toCh2_Comic", "Ch2toCh3_Comic", "Ch3toEnd_Comic" };
+
 		public static void Register()
 		{
 			foreach (string planet in new string[] { "Centauri", "Calypso", "Loki" }) {
@@ -48,6 +65,9 @@ namespace Play
 				Engine.AddPrefab("Comics/" + panel, delegate { return DivePanel(panel); });
 			}
 			Engine.AddScene("TutorialScene", Tutorial);
+			Engine.AddScene(Comics[0], delegate { Comic(Comics[0], typeof(Ch1toCh2_Comic)); });
+			Engine.AddScene(Comics[1], delegate { Comic(Comics[1], typeof(Ch2toCh3_Comic)); });
+			Engine.AddScene(Comics[2], delegate { Comic(Comics[2], typeof(Ch3toEnd_Comic)); });
 		}
 
 		// The comic panel shown over the master menu before a planet's first mission.
@@ -72,6 +92,14 @@ namespace Play
 			ore.bold = true;
 			MasterMenu.SetField(text.GetComponent<LevelDialogue>(), "texts", new LevelDialogue.TextWHighlight[] { move, ore });
 			Build.Button("Continue", canvas, canvas.AddComponent<MissionManager>(), "LoadCachedMission");
+		}
+
+		// A chapter's comic; its button ends it.
+		static void Comic(string name, Type comic)
+		{
+			GameObject canvas = Build.Object("Comic", null, typeof(Canvas), comic);
+			Build.Text("Comic Title", canvas, name);
+			Build.Button("Continue", canvas, canvas.GetComponent(comic), "GoToSurface");
 		}
 	}
 }

@@ -102,5 +102,35 @@ namespace Tests
 				Assert.Contains("int\tTutorialSeen\t1", File.ReadAllText(host.Prefs));
 			}
 		}
+
+		[Fact]
+		public void AChapterComicReplayedFromTheSettingsUnlocksTheNextPlanet()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + "int\tMissionCentauri25_Base\t1\n");
+
+				string output = Menu(host, "10 click Settings", "20 click Comic Centauri", "40 screen", "50 click Continue", "60 screen");
+
+				string[] screens = Screens(output);
+				Assert.Contains("text Comic Title: Ch1toCh2_Comic\n", screens[1]);
+				Assert.Contains("text Planet 1 Completed Text: CALYPSO UNLOCKED\n", screens[2]);
+				Assert.Contains("int\tShopItem.Map.CalypsoMap\t1", File.ReadAllText(host.Prefs));
+			}
+		}
+
+		[Fact]
+		public void AComicReplayOpensOnlyAfterItsChaptersLastMissionAndUnlocksItsOwnPlanet()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + "int\tMissionCalypso25_Base\t1\nint\tShopItem.Map.CalypsoMap\t1\n");
+
+				string output = Menu(host, "10 click Settings", "20 click Comic Loki", "25 click Comic Calypso", "50 click Continue", "60 screen");
+
+				Assert.Contains("Scene loaded: Loading (frame 25)\n", output);
+				Assert.DoesNotContain("Ch3toEnd_Comic", output);
+				Assert.Contains("text Planet 2 Completed Text: LOKI UNLOCKED\n", output);
+				Assert.Contains("int\tShopItem.Map.LokiMap\t1", File.ReadAllText(host.Prefs));
+			}
+		}
 	}
 }
