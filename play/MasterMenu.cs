@@ -30,7 +30,7 @@ namespace Play
 			}
 			foreach (string variant in new string[] { "", " LINUX" }) {
 				string arcade = "Master Arcade Menu - Black Hole CONSOLE" + variant;
-				Engine.AddPrefab("Black Hole/" + arcade, delegate { return ArcadeMenu(arcade); });
+				Engine.AddPrefab("Black Hole/" + arcade, delegate { return BlackHoleMenu(arcade); });
 				string shop = "Master Shop Menu CONSOLE" + variant;
 				Engine.AddPrefab("Master Menus/CONSOLE/" + shop, delegate { return ShopMenu(shop); });
 				string settings = "Settings Menu CONSOLE" + variant;

@@ -34,6 +34,64 @@ namespace Play
 			option.superStar = Play.Build.Add<Image>("Mission " + i + " Super Star", option.gameObject);
 		}
 
+		// The black hole arcade menu holds the dive's setup: a toggle per biome, boss and song, and the
+		// five generation sliders.
+		static GameObject BlackHoleMenu(string name)
+		{
+			GameObject menu = ArcadeMenu(name);
+			GameObject window = menu.transform.Find("Window").gameObject;
+			BlackholeSelectionsWrapper setup = Play.Build.Add<BlackholeSelectionsWrapper>("Setup", window);
+			setup.centBiomeToggles = Biomes(setup, BiomeType.Centauri_Crag, BiomeType.Centauri_Lava, BiomeType.Centauri_Spider);
+			setup.calBiomeToggles = Biomes(setup, BiomeType.Calypso_Reef, BiomeType.Calypso_Sand, BiomeType.Calypso_Deep);
+			setup.lokiBiomeToggles = Biomes(setup, BiomeType.Loki_Crater, BiomeType.Loki_Station, BiomeType.Loki_Space);
+			setup.bossToggles = new BlackholeSelection[3];
+			ShopItem_Map[] bosses = { ShopItem_Map.CentaruiMap, ShopItem_Map.CalypsoMap, ShopItem_Map.LokiMap };
+			for (int i = 0; i < 3; i++) {
+				setup.bossToggles[i] = Selection("Boss " + bosses[i], setup, "ToggleBoss", null);
+				setup.bossToggles[i].bossType = bosses[i];
+			}
+			ToggleGroup songs = Play.Build.Add<ToggleGroup>("Songs", setup.gameObject);
+			setup.musicToggles = new BlackholeSelection[3];
+			ShopItem_Song[] music = { ShopItem_Song.Planet1Song, ShopItem_Song.Planet2Song, ShopItem_Song.Planet3Song };
+			for (int i = 0; i < 3; i++) {
+				setup.musicToggles[i] = Selection("Song " + music[i], setup, "ToggleMusic", songs);
+				setup.musicToggles[i].songType = music[i];
+			}
+			setup.enemyGenSlider = Slider("Enemies", setup, "AdjustGeneration_Enemy", out setup.enemyGenText);
+			setup.hazardGenSlider = Slider("Hazards", setup, "AdjustGeneration_Hazard", out setup.hazardGenText);
+			setup.eventGenSlider = Slider("Events", setup, "AdjustGeneration_Event", out setup.eventGenText);
+			setup.biomeGenSlider = Slider("Biomes", setup, "AdjustGeneration_Biome", out setup.biomeGenText);
+			setup.bossGenSlider = Slider("Bosses", setup, "AdjustGeneration_Boss", out setup.bossGenText);
+			Play.Build.Column(setup.GetComponentsInChildren<Selectable>());
+			return menu;
+		}
+
+		static BlackholeSelection[] Biomes(BlackholeSelectionsWrapper setup, params BiomeType[] types)
+		{
+			BlackholeSelection[] biomes = new BlackholeSelection[types.Length];
+			for (int i = 0; i < types.Length; i++) {
+				biomes[i] = Selection("Biome " + types[i], setup, "ToggleBiome", null);
+				biomes[i].biomeType = types[i];
+				biomes[i].toggle.onValueChanged.AddPersistentCall(setup, "LockLastBiomeToggle");
+			}
+			return biomes;
+		}
+
+		static BlackholeSelection Selection(string name, BlackholeSelectionsWrapper setup, string method, ToggleGroup group)
+		{
+			BlackholeSelection selection = Play.Build.Add<BlackholeSelection>(name, setup.gameObject);
+			selection.toggle = Play.Build.Toggle(name + " Toggle", selection.gameObject, selection, method, group);
+			return selection;
+		}
+
+		static Scrollbar Slider(string name, BlackholeSelectionsWrapper setup, string method, out Text value)
+		{
+			Scrollbar slider = Play.Build.Add<Scrollbar>(name, setup.gameObject);
+			slider.onValueChanged.AddPersistentCall(setup, method);
+			value = Play.Build.Text(name + " Value", slider.gameObject, "");
+			return slider;
+		}
+
 		// The settings' comic replays load a chapter's comic scene through Loading.
 		static GameObject ComicReplays(GameObject menu)
 		{

@@ -132,5 +132,43 @@ namespace Tests
 				Assert.Contains("int\tShopItem.Map.LokiMap\t1", File.ReadAllText(host.Prefs));
 			}
 		}
+
+		[Fact]
+		public void TheBlackHoleSetupIsSavedAndShownAgain()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + "int\tShopItem.Map.CalypsoMap\t1\n");
+
+				Menu(host, "5 click Black Hole", "10 click Arcade", "20 click Biome Centauri_Lava Toggle", "21 click Boss CalypsoMap Toggle", "22 click Song Planet3Song Toggle", "25 key DownArrow", "26 key RightArrow", "30 quit");
+				string again = Menu(host, "5 click Black Hole", "10 click Arcade", "20 screen");
+
+				Assert.DoesNotContain("toggle on: Biome Centauri_Lava Toggle", again);
+				Assert.Contains("toggle on: Biome Calypso_Reef Toggle\n", again);
+				Assert.DoesNotContain("toggle on: Boss CalypsoMap Toggle", again);
+				Assert.Contains("toggle on: Song Planet3Song Toggle\n", again);
+				Assert.Contains("text Enemies Value: 1.38\n", again);
+				string prefs = File.ReadAllText(host.Prefs);
+				Assert.Contains("int\tBlackHole_BiomePref_Centauri_Lava\t0", prefs);
+				Assert.Contains("int\tBlackHole_BossPref_CalypsoMap\t0", prefs);
+				Assert.Contains("int\tBlackHole_SongPref\t2", prefs);
+				Assert.Contains("float\tBlackHole_EnemyGenPref\t1.375", prefs);
+			}
+		}
+
+		[Fact]
+		public void TheBlackHoleKeepsUnownedPlanetsLockedAndOneBiomeOn()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started + "int\tBlackHole_BiomePref_Centauri_Crag\t0\nint\tBlackHole_BiomePref_Centauri_Spider\t0\n");
+
+				string output = Menu(host, "5 click Black Hole", "10 click Arcade", "20 click Biome Loki_Crater Toggle", "21 click Boss LokiMap Toggle", "22 click Biome Centauri_Lava Toggle", "30 screen");
+
+				Assert.Contains("toggle on: Biome Centauri_Lava Toggle\n", output);
+				Assert.DoesNotContain("Loki", output);
+				string prefs = File.ReadAllText(host.Prefs);
+				Assert.DoesNotContain("BlackHole_BiomePref_Loki_Crater\t1", prefs);
+				Assert.DoesNotContain("BlackHole_BiomePref_Centauri_Lava\t0", prefs);
+			}
+		}
 	}
 }
