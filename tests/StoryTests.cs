@@ -170,5 +170,17 @@ namespace Tests
 				Assert.DoesNotContain("BlackHole_BiomePref_Centauri_Lava\t0", prefs);
 			}
 		}
+
+		[Fact]
+		public void TheBuddySaysALineWhenClicked()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started);
+
+				string output = Menu(host, "10 click Buddy Button", "15 screen");
+
+				Assert.Matches("text Buddy: (Hello\\?|Whoa!|Phew|Good job)\n", output);
+			}
+		}
 	}
 }
