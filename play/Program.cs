@@ -75,6 +75,8 @@ namespace Play
 				foreach (Command c in now) {
 					if (c.verb == "screen")
 						Screen();
+					else if (c.verb == "where")
+						Where(c.argument);
 					else if (c.verb == "quit")
 						stop = true;
 				}
@@ -96,7 +98,7 @@ namespace Play
 				c.frame = int.Parse(parts[0], CultureInfo.InvariantCulture);
 				c.verb = parts.Length > 1 ? parts[1] : "";
 				c.argument = parts.Length > 2 ? parts[2] : "";
-				if (Array.IndexOf(new string[] { "key", "axis", "click", "screen", "quit" }, c.verb) < 0 || (c.verb == "axis" && c.argument.Split(' ').Length != 2))
+				if (Array.IndexOf(new string[] { "key", "axis", "click", "screen", "where", "quit" }, c.verb) < 0 || (c.verb == "axis" && c.argument.Split(' ').Length != 2))
 					throw new FormatException("bad line in " + path + ": " + raw);
 				script.Add(c);
 			}
@@ -129,6 +131,20 @@ namespace Play
 					h.OnPointerClick(new PointerEventData(EventSystem.current));
 				return;
 			}
+		}
+
+		// Where the active objects of that name stand in the world, the sprites they show, a camera's size.
+		static void Where(string name)
+		{
+			List<string> places = new List<string>();
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+				if (t.name == name) {
+					SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
+					Camera camera = t.GetComponent<Camera>();
+					places.Add(string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", t.position.x, t.position.y) + (sprite != null && sprite.sprite != null ? " " + sprite.sprite.name : "")
+						+ (camera != null ? string.Format(CultureInfo.InvariantCulture, " size {0:0.##}", camera.orthographicSize) : ""));
+				}
+			Console.WriteLine("where " + name + ": " + places.Count + (places.Count > 0 ? " at " + string.Join(", ", places.ToArray()) : ""));
 		}
 
 		// What the screen shows: the active texts by object name, the toggles that are on, the images shown, what

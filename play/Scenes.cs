@@ -14,6 +14,7 @@ namespace Play
 			Engine.AddScene("Loading", Loading);
 			MasterMenu.Register();
 			Story.Register();
+			Dive.Register();
 		}
 
 		// A click on the videos skips them.

@@ -9,7 +9,8 @@ public static class UtilityManager {
 	public delegate void StarStuffUpdate();
 	public static event StarStuffUpdate OnStarStuffUpdate;
 
-	public static System.Random rand = new System.Random();
+	// Seeded from the engine's generator, so that a seeded engine repeats a dive.
+	public static System.Random rand = new System.Random(Random.Range(0, int.MaxValue));
 	public static bool cutsceneActive;
 
 	const string StarStuffKey = "StarStuff";

@@ -639,7 +639,7 @@ namespace UnityEngine
 				return copy;
 			}
 			if (IsSaveableClass(t) || (t.IsValueType && !t.IsPrimitive && !t.IsEnum)) {
-				object copy = Activator.CreateInstance(t, true);
+				object copy = NewSaveable(t);
 				CopyFields(value, copy, t, map);
 				return copy;
 			}
@@ -665,10 +665,46 @@ namespace UnityEngine
 					value = Blank(f.FieldType, f.Name, owner, prefabRoot, depth);
 					if (value != null)
 						f.SetValue(target, value);
-				} else if (depth < 7 && IsSaveableClass(value.GetType())) {
+				} else if (depth < 7 && (IsSaveableClass(value.GetType()) || IsGameStruct(value.GetType()))) {
 					FillFields(value, value.GetType(), owner, prefabRoot, depth + 1);
+					if (value.GetType().IsValueType)
+						f.SetValue(target, value);
+				} else if (depth < 7 && value is IList) {
+					IList items = (IList)value;
+					for (int i = 0; i < items.Count; i++) {
+						object item = items[i];
+						if (item != null && (IsSaveableClass(item.GetType()) || IsGameStruct(item.GetType()))) {
+							FillFields(item, item.GetType(), owner, prefabRoot, depth + 1);
+							items[i] = item;
+						}
+					}
 				}
 			}
+		}
+
+		// As the serializer makes a class it saves: without a constructor when it has none without parameters.
+		static object NewSaveable(Type t)
+		{
+			if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return Activator.CreateInstance(t, true);
+			return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+		}
+
+		static bool IsGameStruct(Type t)
+		{
+			return t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.Assembly != typeof(Engine).Assembly && t.IsDefined(typeof(SerializableAttribute), false);
+		}
+
+		// For the builders: a reference that the scene leaves empty (None); the filling of empty fields
+		// passes it over, and it is null to the game.
+		public static T None<T>() where T : Object
+		{
+			bool outerAsset = buildingAsset;
+			buildingAsset = true;
+			Object none = typeof(T) == typeof(GameObject) ? (Object)new GameObject("None") : (Object)Activator.CreateInstance(typeof(T), true);
+			buildingAsset = outerAsset;
+			none.destroyed = true;
+			return (T)none;
 		}
 
 		static object Blank(Type t, string name, Component owner, GameObject prefabRoot, int depth)
@@ -682,7 +718,7 @@ namespace UnityEngine
 			if (IsSaveableClass(t)) {
 				if (depth >= 7)
 					return null;
-				object value = Activator.CreateInstance(t, true);
+				object value = NewSaveable(t);
 				FillFields(value, t, owner, prefabRoot, depth + 1);
 				return value;
 			}

@@ -191,9 +191,12 @@ namespace UnityEngine
 		public bool loop;
 		public bool ignoreListenerVolume;
 		public float time;
+		// A source that plays on awake plays while its object is active, until it is stopped.
+		public bool playOnAwake;
 		bool playing;
+		bool stopped;
 
-		public bool isPlaying { get { return playing && clip != null && isActiveAndEnabled; } }
+		public bool isPlaying { get { return (playing || playOnAwake && !stopped) && clip != null && isActiveAndEnabled; } }
 
 		public void Play()
 		{
@@ -204,6 +207,7 @@ namespace UnityEngine
 		public void Stop()
 		{
 			playing = false;
+			stopped = true;
 			time = 0f;
 		}
 

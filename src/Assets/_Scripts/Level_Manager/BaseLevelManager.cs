@@ -66,9 +66,9 @@ public class BaseLevelManager : MonoBehaviour {
 		get { return new List<Biome>(biomes); }
 	}
 
-	// The x of a lane's centre: lanes are a row block (4 units) wide, lane 0 at 0.
+	// The x of a lane's centre: lanes are a row block (4 units) wide, as CavernLayout places them.
 	public static float CalculatedLane (int lane) {
-		return lane * 4f;
+		return lane * 4f + 1f;
 	}
 
 	// The row the given number of rows above this one.

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+	public class DiveTests
+	{
+		const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
+
+		static string Dive(Host host, string scene, params string[] script)
+		{
+			return host.Run(script, "--prefs", host.Prefs, "--scene", scene);
+		}
+
+		// The places that each "where" line of that name printed, in order.
+		static List<float[][]> Where(string output, string name)
+		{
+			List<float[][]> all = new List<float[][]>();
+			foreach (Match line in Regex.Matches(output, "^where " + Regex.Escape(name) + ": .*$", RegexOptions.Multiline)) {
+				List<float[]> places = new List<float[]>();
+				foreach (Match m in Regex.Matches(line.Value, @"\((-?[\d.]+), (-?[\d.]+)\)"))
+					places.Add(new float[] { float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) });
+				all.Add(places.ToArray());
+			}
+			return all;
+		}
+
+		static float[] Player(string output, int index)
+		{
+			return Where(output, "Player")[index][0];
+		}
+
+		static int Number(string output, string text, int index)
+		{
+			return int.Parse(Regex.Matches(output, "^text " + text + @": (\d+)", RegexOptions.Multiline)[index].Groups[1].Value);
+		}
+
+		[Fact]
+		public void AnArcadeDiveStartsFromTheMasterMenuAndItsRowsAreRecycled()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "int\tAppStarted\t1\n");
+
+				string output = host.Run(new string[] { "10 click Arcade", "20 click Dive Button", "60 where Left Border", "400 where Left Border", "400 where Background(Clone)", "400 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
+
+				Assert.Contains("Scene loaded: AlphaCentauriDive", output);
+				List<float[][]> borders = Where(output, "Left Border");
+				Assert.Contains(borders[0], p => p[1] == 30f);
+				Assert.DoesNotContain(borders[1], p => p[1] == 30f);
+				Assert.Equal(41, borders[1].Length);
+				Assert.Contains(borders[1], p => p[1] < -200f);
+				Assert.Contains(Where(output, "Background(Clone)")[0], p => p[1] < -400f);
+				Assert.True(Number(output, "Depth", 0) > 100);
+			}
+		}
+
+		[Fact]
+		public void TheBiomesLayoutsPushNarrowAndShiftTheCavern()
+		{
+			using (Host host = new Host()) {
+				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0" });
+				string[] blocks = { "row block", "left 1", "left 2", "right 1", "right 2", "row offset-right diff left-side", "resize 1", "resize 2" };
+				for (int frame = 300; frame <= 1500; frame += 300)
+					foreach (string block in blocks)
+						script.Add(frame + " where " + block);
+				script.Add("1500 where Right Border");
+
+				string output = Dive(host, "AlphaCentauriDive", script.ToArray());
+
+				List<string> seen = new List<string>();
+				foreach (string block in blocks)
+					if (Where(output, block).Exists(places => places.Length > 0))
+						seen.Add(block);
+				Assert.True(seen.Count >= 3, string.Join(", ", seen.ToArray()));
+				Assert.Contains(Where(output, "Right Border")[0], p => p[0] != 33f);
+			}
+		}
+
+		[Fact]
+		public void ThePlayerSteersBrakesAndCannotBoostWithoutAFullMeter()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "AlphaCentauriDive", "30 where Player", "31 axis Horizontal 1", "32 axis Horizontal 0", "60 where Player", "60 axis Vertical -1", "61 axis Vertical 0", "90 where Player", "90 axis Vertical 1", "91 axis Vertical 0", "120 where Player", "120 screen");
+
+				Assert.Equal(17f, Player(output, 0)[0]);
+				Assert.Equal(21f, Player(output, 1)[0]);
+				Assert.Equal(-12f, Player(output, 1)[1] - Player(output, 0)[1], 1);
+				Assert.Equal(-12f, Player(output, 2)[1] - Player(output, 1)[1], 1);
+				Assert.InRange(Player(output, 3)[1] - Player(output, 2)[1], -6f, -3f);
+				Assert.Contains("image on: Health 3\n", output);
+				Assert.DoesNotContain("image on: Boost", output);
+			}
+		}
+
+		[Fact]
+		public void SteeringStopsAtTheCavernsWalls()
+		{
+			using (Host host = new Host()) {
+				List<string> script = new List<string>();
+				for (int i = 0; i < 5; i++) {
+					script.Add((10 + 4 * i) + " axis Horizontal -1");
+					script.Add((12 + 4 * i) + " axis Horizontal 0");
+				}
+				script.Add("60 where Player");
+
+				string output = Dive(host, "AlphaCentauriDive", script.ToArray());
+
+				Assert.Equal(5f, Player(output, 0)[0]);
+			}
+		}
+
+		[Fact]
+		public void TheCavernShiftsToAnotherOfThePlanetsBiomes()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "AlphaCentauriDive", "30 where Static Background", "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 axis Horizontal 1", "1001 axis Horizontal 0", "1004 axis Horizontal 1", "1005 axis Horizontal 0", "1500 where Static Background");
+
+				Assert.Contains("Error: START DISTANCE: ", output);
+				MatchCollection biomes = Regex.Matches(output, @"where Static Background: 1 at \([^)]*\) (\w+) wallBGStatic");
+				Assert.Equal("Centauri_Crag", biomes[0].Groups[1].Value);
+				Assert.Contains(biomes[1].Groups[1].Value, new string[] { "Centauri_Lava", "Centauri_Spider" });
+			}
+		}
+
+		[Fact]
+		public void OreRaisesScoreAndBoostAndTheMagneticPersonalityPullsItIn()
+		{
+			using (Host host = new Host()) {
+				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "900 screen" };
+
+				string plain = Dive(host, "AlphaCentauriDive", script);
+				File.WriteAllText(host.Prefs, Magnet);
+				string magnet = Dive(host, "AlphaCentauriDive", script);
+
+				Assert.True(Number(plain, "Score", 0) > 0);
+				Assert.True(Number(magnet, "Score", 0) > 2 * Number(plain, "Score", 0));
+				Assert.Contains("image on: Boost 4\n", magnet);
+			}
+		}
+
+		[Fact]
+		public void TheCameraFollowsThePlayerAndZoomsOutWhenABoostSpeedsItUp()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Magnet);
+
+				string output = Dive(host, "AlphaCentauriDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "599 where Main Camera", "599 where Player", "600 axis Vertical -1", "601 axis Vertical 0", "650 where Main Camera", "650 where Player", "650 screen", "680 where Player");
+
+				float[] camera = Where(output, "Main Camera")[0][0];
+				Assert.InRange(camera[0], Player(output, 0)[0] - 1f, Player(output, 0)[0] + 1f);
+				Assert.InRange(camera[1], Player(output, 0)[1] - 20f, Player(output, 0)[1] - 10f);
+				Assert.Matches(@"where Main Camera: .* size 28\n(.|\n)*where Main Camera: .* size 30\n", output);
+				Assert.Equal(-18f, Player(output, 2)[1] - Player(output, 1)[1], 1);
+				Assert.DoesNotContain("image on: Boost 4", output.Substring(output.LastIndexOf("-- screen")));
+			}
+		}
+
+		[Fact]
+		public void TheBlackHoleSetupChoosesTheBiomesTheMusicAndHowSoonTheBiomeShifts()
+		{
+			using (Host host = new Host()) {
+				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "30 where Static Background", "30 screen", "900 where Player" };
+
+				string plain = Dive(host, "AlphaBlackHoleDive", script);
+				File.WriteAllText(host.Prefs, "int\tBlackHole_BiomePref_Centauri_Crag\t0\nint\tBlackHole_SongPref\t2\nfloat\tBlackHole_EnemyGenPref\t2\n");
+				string chosen = Dive(host, "AlphaBlackHoleDive", script);
+
+				Assert.Contains("Centauri_Crag wallBGStatic", plain);
+				Assert.Contains("playing Audio Manager: song_planet1Default", plain);
+				Assert.DoesNotContain("Centauri_Crag wallBGStatic", chosen);
+				Assert.Contains("playing Audio Manager: song_planet3Default", chosen);
+				int plainShift = int.Parse(Regex.Match(plain, @"START DISTANCE: (-\d+)").Groups[1].Value);
+				int chosenShift = int.Parse(Regex.Match(chosen, @"START DISTANCE: (-\d+)").Groups[1].Value);
+				Assert.True(chosenShift > plainShift, chosenShift + " " + plainShift);
+			}
+		}
+	}
+}
