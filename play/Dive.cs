@@ -225,10 +225,32 @@ namespace Play
 			list.Add(snaking);
 			list.Add(Resize(Layout<CavernLayout_Resize>(layouts, CavernLayoutType.Resize, 3), 5, 9, 2));
 			list.Add(Resize(Layout<CavernLayout_Resize_Extreme>(layouts, CavernLayoutType.Resize, 2), 3, 11, 4));
-			if (type == BiomeType.Loki_Space)
+			if (type == BiomeType.Loki_Space) {
 				list.Add(Layout<CavernLayout_Space>(layouts, CavernLayoutType.Standard, 5));
+				// Space is wider and seen from further; its sides are a pair of portals that follow the camera.
+				biome.laneRequirement = true;
+				biome.cameraSizeRequirement = true;
+				PortalTrait left = Portal(biome.gameObject, "Portal Left");
+				PortalTrait right = Portal(biome.gameObject, "Portal Right");
+				left.pairedPortal = right;
+				right.pairedPortal = left;
+				biome.biomeObjects = new GameObject[] { left.gameObject, right.gameObject };
+			}
 			Set(biome, "potentialLayoutTypes", list);
 			return biome;
+		}
+
+		static PortalTrait Portal(GameObject biome, string name)
+		{
+			PortalTrait portal = Play.Build.Object(name, biome, typeof(BoxCollider2D), typeof(Animator), typeof(PortalTrait), typeof(CameraCentererTraitY)).GetComponent<PortalTrait>();
+			BoxCollider2D box = portal.GetComponent<BoxCollider2D>();
+			box.size = new Vector2(2f, 80f);
+			box.isTrigger = true;
+			portal.type = PortalTrait.PortalType.Overlay;
+			portal.trigger = box;
+			portal.anim = portal.GetComponent<Animator>();
+			portal.gameObject.SetActive(false);
+			return portal;
 		}
 
 		static T Layout<T>(GameObject parent, CavernLayoutType type, int weight) where T : CavernLayout

@@ -70,6 +70,8 @@ namespace Play
 						Engine.SetAxis(c.argument.Split(' ')[0], float.Parse(c.argument.Split(' ')[1], CultureInfo.InvariantCulture));
 					else if (c.verb == "click")
 						Click(c.argument);
+					else if (c.verb == "touch" || c.verb == "lift")
+						Engine.Touch(new Vector2(float.Parse(c.argument.Split(' ')[0], CultureInfo.InvariantCulture), float.Parse(c.argument.Split(' ')[1], CultureInfo.InvariantCulture)), c.verb == "lift");
 				}
 				Engine.Step();
 				foreach (Command c in now) {
@@ -98,7 +100,7 @@ namespace Play
 				c.frame = int.Parse(parts[0], CultureInfo.InvariantCulture);
 				c.verb = parts.Length > 1 ? parts[1] : "";
 				c.argument = parts.Length > 2 ? parts[2] : "";
-				if (Array.IndexOf(new string[] { "key", "axis", "click", "screen", "where", "quit" }, c.verb) < 0 || (c.verb == "axis" && c.argument.Split(' ').Length != 2))
+				if (Array.IndexOf(new string[] { "key", "axis", "touch", "lift", "click", "screen", "where", "quit" }, c.verb) < 0 || (Array.IndexOf(new string[] { "axis", "touch", "lift" }, c.verb) >= 0 && c.argument.Split(' ').Length != 2))
 					throw new FormatException("bad line in " + path + ": " + raw);
 				script.Add(c);
 			}

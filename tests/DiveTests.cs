@@ -97,6 +97,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TouchesSteerByTapOrBySwipeAsTheControlTypeSays()
+		{
+			using (Host host = new Host()) {
+				string[] script = { "30 touch 1000 360", "40 lift 700 360", "60 where Player", "60 touch 600 300", "62 lift 600 600", "90 where Player" };
+
+				string tap = host.Run(script, "--prefs", host.Prefs, "--scene", "AlphaCentauriDive", "--platform", "Android");
+				File.WriteAllText(host.Prefs, "string\tcontrolType\tSwipe\n");
+				string swipe = host.Run(script, "--prefs", host.Prefs, "--scene", "AlphaCentauriDive", "--platform", "Android");
+
+				Assert.Equal(21f, Player(tap, 0)[0]);
+				Assert.Equal(13f, Player(swipe, 0)[0]);
+				Assert.InRange(Player(swipe, 1)[1] - Player(swipe, 0)[1], -6f, -3f);
+			}
+		}
+
+		[Fact]
 		public void SteeringStopsAtTheCavernsWalls()
 		{
 			using (Host host = new Host()) {
@@ -123,6 +139,19 @@ namespace Tests
 				MatchCollection biomes = Regex.Matches(output, @"where Static Background: 1 at \([^)]*\) (\w+) wallBGStatic");
 				Assert.Equal("Centauri_Crag", biomes[0].Groups[1].Value);
 				Assert.Contains(biomes[1].Groups[1].Value, new string[] { "Centauri_Lava", "Centauri_Spider" });
+			}
+		}
+
+		[Fact]
+		public void InLokisSpaceBiomeTheCameraDrawsBackAndTheSidesArePortals()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "AlphaLokiDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 axis Horizontal 1", "1001 axis Horizontal 0", "1004 axis Horizontal 1", "1005 axis Horizontal 0", "1090 where Player", "1200 where Player", "1500 where Static Background", "1500 where Main Camera");
+
+				Assert.Contains(") Loki_Space wallBGStatic", output);
+				Assert.Contains(" size 50\n", output);
+				Assert.Equal(29f, Player(output, 0)[0]);
+				Assert.Equal(5f, Player(output, 1)[0]);
 			}
 		}
 

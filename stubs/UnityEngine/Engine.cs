@@ -103,6 +103,16 @@ namespace UnityEngine
 			Input.held.Add(key);
 		}
 
+		// A finger goes down on the screen at that point, or is lifted there.
+		public static void Touch(Vector2 position, bool lift)
+		{
+			Touch touch = new Touch();
+			touch.position = position;
+			touch.phase = lift ? TouchPhase.Ended : TouchPhase.Began;
+			Input.touching.Clear();
+			Input.touching.Add(touch);
+		}
+
 		public static void SetAxis(string axisName, float value)
 		{
 			Input.axes[axisName] = value;
@@ -138,6 +148,14 @@ namespace UnityEngine
 				Input.released.Add(key);
 			}
 			Input.pressed.Clear();
+			if (Input.touching.Count > 0) {
+				Touch touch = Input.touching[0];
+				Input.touching.Clear();
+				if (touch.phase != TouchPhase.Ended) {
+					touch.phase = TouchPhase.Stationary;
+					Input.touching.Add(touch);
+				}
+			}
 			LoadPendingScene();
 		}
 

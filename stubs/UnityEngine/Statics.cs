@@ -187,8 +187,20 @@ namespace UnityEngine
 		JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9
 	}
 
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
 	public struct Touch
 	{
+		public int fingerId;
+		public Vector2 position;
+		public TouchPhase phase;
+	}
+
+	// A screen of the camera's 16:9.
+	public static class Screen
+	{
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 	}
 
 	public static class Input
@@ -204,6 +216,7 @@ namespace UnityEngine
 			pressed.Clear();
 			released.Clear();
 			axes.Clear();
+			touching.Clear();
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -221,8 +234,11 @@ namespace UnityEngine
 			return GetAxisRaw(axisName);
 		}
 
-		// Nothing touches the screen here.
-		public static Touch[] touches { get { return new Touch[0]; } }
+		internal static List<Touch> touching = new List<Touch>();
+
+		// One finger at most, from the host's script.
+		public static Touch[] touches { get { return touching.ToArray(); } }
+		public static int touchCount { get { return touching.Count; } }
 
 		public static bool GetMouseButtonDown(int button)
 		{
