@@ -189,6 +189,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheDiveMusicIsThePlanetsUnlessASongIsEquippedInTheStash()
+		{
+			using (Host host = new Host()) {
+				string planet = Dive(host, "AlphaCalypsoDive", "30 screen");
+				File.WriteAllText(host.Prefs, "string\tCurrentStashSkins.Music.Name\tCC1\n");
+				string equipped = Dive(host, "AlphaCalypsoDive", "30 screen");
+
+				Assert.Contains("playing Audio Manager: song_planet2Default\n", planet);
+				Assert.Contains("playing Audio Manager: song_CC1\n", equipped);
+			}
+		}
+
+		[Fact]
 		public void TheBlackHoleSetupChoosesTheBiomesTheMusicAndHowSoonTheBiomeShifts()
 		{
 			using (Host host = new Host()) {

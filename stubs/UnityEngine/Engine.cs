@@ -20,6 +20,7 @@ namespace UnityEngine
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static List<Invocation> invokes = new List<Invocation>();
 		static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+		internal static List<Animator> animating = new List<Animator>();
 
 		internal static List<string> sceneNames = new List<string>();
 		static Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
@@ -52,6 +53,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			destroys.Clear();
+			animating.Clear();
 			sceneNames.Clear();
 			sceneBuilders.Clear();
 			prefabBuilders.Clear();
@@ -136,6 +138,9 @@ namespace UnityEngine
 				Time.inFixedStep = false;
 			}
 			Broadcast("Update");
+			foreach (Animator animator in animating.ToArray())
+				if (animator.destroyed || animator.isActiveAndEnabled && !animator.Advance(Time.deltaTime))
+					animating.Remove(animator);
 			RunInvokes();
 			RunCoroutines(0);
 			Broadcast("LateUpdate");

@@ -216,13 +216,62 @@ namespace UnityEngine
 		}
 	}
 
+	// An animation event, as the clip of a state or of a trigger's transition would hold it.
+	[Serializable]
+	public class AnimatorEvent
+	{
+		public string state;
+		public float time;
+		public string method;
+	}
+
 	public class Animator : Behaviour
 	{
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
 		string state = "";
 		public float speed = 1f;
+		[SerializeField]
+		List<AnimatorEvent> events = new List<AnimatorEvent>();
+		string playing;
+		float played;
 
-		public void SetTrigger(string name) { parameters[name] = true; }
+		// Host data: when that state plays, or that trigger is set, the method is called on the animator's
+		// object after that many seconds.
+		public void AddEvent(string stateOrTrigger, float time, string method)
+		{
+			AnimatorEvent e = new AnimatorEvent();
+			e.state = stateOrTrigger;
+			e.time = time;
+			e.method = method;
+			events.Add(e);
+		}
+
+		void Begin(string name)
+		{
+			if (!events.Exists(delegate(AnimatorEvent e) { return e.state == name; }))
+				return;
+			playing = name;
+			played = 0f;
+			if (!Engine.animating.Contains(this))
+				Engine.animating.Add(this);
+		}
+
+		internal bool Advance(float deltaTime)
+		{
+			float before = played;
+			played += deltaTime * Mathf.Abs(speed);
+			bool more = false;
+			foreach (AnimatorEvent e in events.ToArray()) {
+				if (e.state != playing)
+					continue;
+				if (e.time > before && e.time <= played || e.time == 0f && before == 0f)
+					gameObject.SendMessage(e.method, null, SendMessageOptions.DontRequireReceiver);
+				more |= e.time > played;
+			}
+			return more && playing != null;
+		}
+
+		public void SetTrigger(string name) { parameters[name] = true; Begin(name); }
 		public void ResetTrigger(string name) { parameters[name] = false; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
@@ -236,6 +285,7 @@ namespace UnityEngine
 		public void Play(string stateName)
 		{
 			state = stateName;
+			Begin(stateName);
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
