@@ -1,6 +1,6 @@
 // The dive scenes, in their plainest form: the level manager with its managers and the planet's biomes, the
-// player, the camera, the pause menu, and the prefabs the managers pool (row blocks, borders, ore,
-// background, garnish). Lanes and rows are 4 units wide; walls are on layer 8.
+// player, the camera, and the prefabs the managers pool (row blocks, borders, ore, background, garnish).
+// Lanes and rows are 4 units wide; walls are on layer 8.
 using System;
 using System.Collections.Generic;
 using Spine.Unity;
@@ -96,9 +96,9 @@ namespace Play
 
 			level.Player = Player();
 			level.MainCamera = Camera();
-			Gui();
+			Gui().PauseButton.onClick.AddPersistentCall(level, "Pause");
+			level.crashMenu = Resources.Load<CrashMenu2>("Dive/Crash Menu");
 			Play.Build.Object("Front Wall", null, typeof(Canvas), typeof(Animator), typeof(FrontWall));
-			Play.Build.Object("Crash Menu", null, typeof(Canvas), typeof(CrashMenu2));
 			MyAudioManager audio = Play.Build.Add<MyAudioManager>("Audio Manager", null);
 			audio.gameMusic = audio.gameObject.AddComponent<AudioSource>();
 			audio.gameMusic.playOnAwake = true;
@@ -157,7 +157,7 @@ namespace Play
 		}
 
 		// The dive's display: health and boost pips, score, depth, time, the event banners and the pause button.
-		static void Gui()
+		static Player_GUI Gui()
 		{
 			GameObject canvas = Play.Build.Object("Player GUI", null, typeof(Canvas), typeof(CanvasGroup), typeof(Player_GUI));
 			Player_GUI gui = canvas.GetComponent<Player_GUI>();
@@ -170,6 +170,7 @@ namespace Play
 			gui.bottomNotification = Play.Build.Text("Bottom Banner", canvas, "WARNING").gameObject;
 			gui.hordeNotification = Play.Build.Text("Horde Banner", canvas, "HORDE").gameObject;
 			gui.PauseButton = Play.Build.Button("Pause", canvas, null, null);
+			return gui;
 		}
 
 		static Player_GUI.VitalsSet Vitals(GameObject canvas, string name, Player_GUI.VitalsSet.VitalsType type, int count)

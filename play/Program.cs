@@ -149,13 +149,24 @@ namespace Play
 			Console.WriteLine("where " + name + ": " + places.Count + (places.Count > 0 ? " at " + string.Join(", ", places.ToArray()) : ""));
 		}
 
+		// Under a canvas group faded out, nothing shows.
+		static bool Faded(Transform t)
+		{
+			for (; t != null; t = t.parent) {
+				CanvasGroup group = t.GetComponent<CanvasGroup>();
+				if (group != null && group.alpha == 0f)
+					return true;
+			}
+			return false;
+		}
+
 		// What the screen shows: the active texts by object name, the toggles that are on, the images shown, what
 		// plays, the selection.
 		static void Screen()
 		{
 			Console.WriteLine("-- screen: " + Application.loadedLevelName + ", frame " + Engine.frame);
 			foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
-				if (t.enabled && t.text.Length > 0)
+				if (t.enabled && t.text.Length > 0 && !Faded(t.transform))
 					Console.WriteLine("text " + t.name + ": " + t.text.Replace("\n", " / "));
 			foreach (Toggle t in UnityEngine.Object.FindObjectsOfType(typeof(Toggle)))
 				if (t.isOn)

@@ -15,6 +15,7 @@ namespace Play
 			MasterMenu.Register();
 			Story.Register();
 			Dive.Register();
+			Results.Register();
 		}
 
 		// A click on the videos skips them.

@@ -467,9 +467,11 @@ namespace UnityEngine
 			List<Component> mine = built;
 			built = outer;
 			buildingAsset = outerAsset;
+			if (asset)
+				return root;
 			if (outer != null)
 				outer.AddRange(mine);
-			else if (!asset)
+			else
 				foreach (Component c in mine)
 					Wake(c);
 			return root;

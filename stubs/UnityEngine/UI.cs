@@ -476,7 +476,7 @@ namespace UnityEngine.UI
 				if (m_IsOn == value)
 					return;
 				m_IsOn = value;
-				if (value && group != null)
+				if (value && group != null && isActiveAndEnabled)
 					group.NotifyToggleOn(this);
 				onValueChanged.Invoke(value);
 			}

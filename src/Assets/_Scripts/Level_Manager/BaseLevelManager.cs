@@ -49,6 +49,8 @@ public class BaseLevelManager : MonoBehaviour {
 	public GameObject levelWallParent;
 	public GameObject levelWallBorderParent;
 	public GameObject levelOreParent;
+	// The pause and results menu, made when it is first needed.
+	public CrashMenu2 crashMenu;
 
 	bool levelEnded;
 
@@ -110,6 +112,19 @@ public class BaseLevelManager : MonoBehaviour {
 		if (goal != null) {
 			goal.Init();
 		}
+		Player_Control.OnCancel += Pause;
+	}
+
+	void OnDestroy () {
+		Player_Control.OnCancel -= Pause;
+	}
+
+	// Opens the pause menu unless it is open.
+	public void Pause () {
+		if (CrashMenu2.instance == null && !levelEnded) {
+			Instantiate(crashMenu);
+			CrashMenu2.instance.ActivateMenu();
+		}
 	}
 
 	void Update () {
@@ -144,6 +159,9 @@ public class BaseLevelManager : MonoBehaviour {
 		bool ended = goal != null ? goal.EndingCriteria() : !Player.IsAlive;
 		if (ended) {
 			levelEnded = true;
+			if (CrashMenu2.instance == null) {
+				Instantiate(crashMenu);
+			}
 			CrashMenu2.instance.gameObject.SetActive(true);
 			CrashMenu2.instance.StartCoroutine(CrashMenu2.instance.EndLevelActivate(goal));
 		}
