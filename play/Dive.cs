@@ -24,9 +24,8 @@ namespace Play
 		public static void Register()
 		{
 			for (int p = 0; p < Planets.Length; p++) {
-				BiomeType[] biomes = PlanetBiomes[p];
-				string song = "song_planet" + (p + 1) + "Default";
-				Engine.AddScene("Alpha" + Planets[p] + "Dive", delegate { Build(biomes, song, false); });
+				int planet = p;
+				Engine.AddScene("Alpha" + Planets[p] + "Dive", delegate { Planet(planet); });
 			}
 			List<BiomeType> all = new List<BiomeType>();
 			foreach (BiomeType[] biomes in PlanetBiomes)
@@ -42,7 +41,13 @@ namespace Play
 			}
 		}
 
-		static void Build(BiomeType[] biomeTypes, string song, bool blackHole)
+		// A planet's dive (0 Centauri, 1 Calypso, 2 Loki) with the planet's music.
+		public static BaseLevelManager Planet(int planet)
+		{
+			return Build(PlanetBiomes[planet], "song_planet" + (planet + 1) + "Default", false);
+		}
+
+		static BaseLevelManager Build(BiomeType[] biomeTypes, string song, bool blackHole)
 		{
 			Play.Build.Object("EventSystem", null, typeof(EventSystem), typeof(StandaloneInputModule));
 
@@ -104,6 +109,7 @@ namespace Play
 			audio.gameMusic.playOnAwake = true;
 			if (song != null)
 				audio.gameMusic.clip = Play.Build.Asset<AudioClip>(song);
+			return level;
 		}
 
 		// The player: it falls in its lanes; its body is the hit box, 6 units below the wrapper, which holds the
@@ -191,7 +197,6 @@ namespace Play
 			biome.biomeType = type;
 			biome.gravityBiome = type == BiomeType.Loki_Station;
 			Set(biome, "biomeHazard", Engine.None<CavernHazard_PermanentHazard>());
-			Set(biome, "frontObject", Engine.None<GameObject>());
 			Biome.BiomeGenerationValues values = new Biome.BiomeGenerationValues();
 			foreach (string pace in new string[] { "enemyPlacementBuffer", "obstaclePlacementBuffer", "eventPlacementBuffer", "hazardPlacementBuffer" })
 				Set(values, pace, Stat(40));

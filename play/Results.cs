@@ -55,11 +55,19 @@ namespace Play
 			crash.controlToggle_swipe = Play.Build.Toggle("Swipe", controls.gameObject, crash, "SwipeControls", controls);
 			crash.controlToggle_tap = Play.Build.Toggle("Tap", controls.gameObject, crash, "TapControls", controls);
 
+			crash.storyContent = Play.Build.Object("Story Content", window, typeof(UIStoryTextWrapper));
+			System.Type variants = typeof(UIStoryText).GetField("goalVariant", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).FieldType;
+			foreach (string variant in new string[] { "Name", "Bronze", "Silver", "Gold" })
+				Dive.Set(Play.Build.Object("Mission " + variant, crash.storyContent, typeof(Text), typeof(UIStoryText)).GetComponent<UIStoryText>(), "goalVariant", System.Enum.Parse(variants, variant));
+
 			crash.superModeWindow = Play.Build.Inactive("Super Mode", window);
 			crash.superModeToggleStart = Play.Build.Button("Super Mode Yes", crash.superModeWindow, crash, "SuperMode_Yes");
 			Play.Build.Button("Super Mode No", crash.superModeWindow, crash, "SuperMode_No");
-			foreach (string medal in new string[] { "bronzeGet", "silverGet", "goldenGet", "successGet", "failureGet" })
-				Dive.Set(crash, medal, Play.Build.Inactive(medal, window));
+			foreach (string medal in new string[] { "bronzeGet", "silverGet", "goldenGet", "successGet", "failureGet" }) {
+				GameObject shown = Play.Build.Object(medal, window, typeof(Image));
+				shown.SetActive(false);
+				Dive.Set(crash, medal, shown);
+			}
 			return menu;
 		}
 

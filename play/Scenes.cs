@@ -16,6 +16,7 @@ namespace Play
 			Story.Register();
 			Dive.Register();
 			Results.Register();
+			Missions.Register();
 		}
 
 		// A click on the videos skips them.

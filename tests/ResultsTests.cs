@@ -13,6 +13,48 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AMissionPlaysItsDialogThenEndsAtItsDepthWithTheMedalWonAndNextChoosesTheNextMission()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "int\tAppStarted\t1\n");
+				System.Collections.Generic.List<string> script = new System.Collections.Generic.List<string>(new string[] { "10 screen", "100 key Escape", "110 screen", "300 where Player", "1600 screen", "1610 click Continue", "1660 screen" });
+				for (int frame = 40; frame < 300; frame += 20)
+					script.Add(frame + " click Dialog Window");
+
+				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri2");
+
+				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string prefs = File.ReadAllText(host.Prefs);
+				Assert.Contains("text Line: Wowza! Gotta admit I got freaked out by the speed there!\n", screens[1]);
+				Assert.DoesNotContain("planetNameText", screens[2]);
+				Assert.True(Y(output, 0) < -10f);
+				Assert.Contains("text missionTypeText: Story Mode\n", screens[3]);
+				Assert.Contains("text Mission Bronze: Brake-evade through 1 hazards", screens[3]);
+				Assert.Contains("text Continue Text: NEXT\n", screens[3]);
+				Assert.Contains("image on: bronzeGet\n", screens[3]);
+				Assert.DoesNotContain("image on: silverGet", screens[3]);
+				Assert.Contains("int\tMissionCentauri2_Bronze\t1", prefs);
+				Assert.DoesNotContain("int\tMissionCentauri2_Silver\t1", prefs);
+				Assert.Contains("int\tStarStuff\t509", prefs);
+				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri3", prefs);
+				Assert.Contains("toggle on: Mission 3\n", screens[4]);
+			}
+		}
+
+		[Fact]
+		public void WithDialogsSwitchedOffTheMissionDivesAtOnce()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+
+				string output = host.Run(new string[] { "10 screen", "100 where Player" }, "--prefs", host.Prefs, "--scene", "MissionCentauri2");
+
+				Assert.DoesNotContain("text Line:", output);
+				Assert.True(Y(output, 0) < -10f);
+			}
+		}
+
+		[Fact]
 		public void CancelPausesTheDiveAndContinueResumesItWithTheControlTypeChosen()
 		{
 			using (Host host = new Host()) {

@@ -51,7 +51,7 @@ namespace Tests
 
 				Assert.Contains("toggle on: Mission 1\n", output);
 				Assert.Contains("text Comic Title: Level1 Dive Panel - Centauri\n", output);
-				Assert.Contains("Error: Scene 'MissionCentauri1' couldn't be loaded", output);
+				Assert.Contains("Scene loaded: MissionCentauri1", output);
 				Assert.DoesNotContain("MissionCentauri2", output);
 				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri1", File.ReadAllText(host.Prefs));
 			}
@@ -80,7 +80,7 @@ namespace Tests
 				string output = Menu(host, "10 click Story", "15 click Mission 2", "20 click Dive Button", "30 quit");
 
 				Assert.Contains("Scene loaded: Loading (frame 20)\n", output);
-				Assert.Contains("Error: Scene 'MissionCentauri2' couldn't be loaded", output);
+				Assert.Contains("Scene loaded: MissionCentauri2 (frame 24)\n", output);
 				Assert.DoesNotContain("Comic", output);
 			}
 		}
@@ -98,7 +98,7 @@ namespace Tests
 				Assert.Contains("Scene loaded: TutorialScene (frame 170)", screens[1]);
 				Assert.Contains("text Tutorial Text: Move \n", screens[2]);
 				Assert.Contains("text Tutorial Text: Move left and right between the lanes. <color=yellow><b>Collect star stuff!</b></color>\n", screens[3]);
-				Assert.Contains("Scene loaded: Loading (frame 290)\nError: Scene 'MissionCentauri1' couldn't be loaded", screens[3]);
+				Assert.Contains("Scene loaded: Loading (frame 290)\nScene loaded: MissionCentauri1", screens[3]);
 				Assert.Contains("int\tTutorialSeen\t1", File.ReadAllText(host.Prefs));
 			}
 		}

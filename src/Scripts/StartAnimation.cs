@@ -6,7 +6,7 @@ public class StartAnimation : MonoBehaviour {
 	public delegate void StartAnimationFinished();
 	public static event StartAnimationFinished OnStartAnimationFinished;
 
-	// How long the start plays, in real time: the dive waits for it.
+	// How long the start plays, in real time: the dive waits for it, and a cutscene ends with it.
 	public float duration = 2f;
 
 	void OnEnable () {
@@ -20,6 +20,9 @@ public class StartAnimation : MonoBehaviour {
 		}
 		Time.timeScale = 1f;
 		UtilityManager.cutsceneActive = false;
+		UtilityManager.GetPlayerController().enabled = true;
+		UtilityManager.GetGUI().PauseButton.interactable = true;
+		UtilityManager.GetPlayer().HidePlayer(false);
 		if (OnStartAnimationFinished != null) {
 			OnStartAnimationFinished();
 		}

@@ -159,12 +159,18 @@ public class BaseLevelManager : MonoBehaviour {
 		bool ended = goal != null ? goal.EndingCriteria() : !Player.IsAlive;
 		if (ended) {
 			levelEnded = true;
-			if (CrashMenu2.instance == null) {
-				Instantiate(crashMenu);
-			}
-			CrashMenu2.instance.gameObject.SetActive(true);
-			CrashMenu2.instance.StartCoroutine(CrashMenu2.instance.EndLevelActivate(goal));
+			StartCoroutine(EndLevel());
 		}
+	}
+
+	// The results menu, made first if the dive was never paused, and started once it has.
+	IEnumerator EndLevel () {
+		if (CrashMenu2.instance == null) {
+			Instantiate(crashMenu);
+			yield return null;
+		}
+		CrashMenu2.instance.gameObject.SetActive(true);
+		CrashMenu2.instance.StartCoroutine(CrashMenu2.instance.EndLevelActivate(goal));
 	}
 
 	// Returns the pooled enemies, obstacles and ore before the level is left or reloaded.

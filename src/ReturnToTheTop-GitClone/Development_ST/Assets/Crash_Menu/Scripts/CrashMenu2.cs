@@ -492,7 +492,7 @@ public class CrashMenu2 : MonoBehaviour {
 
 		string missionTypeTitle; // To define if it's ALPHA or BETA!
 
-		if (_goals != null && _goals.missionType == LevelType.Story) { // Are we a story mission...?/
+		if (_goals != null) { // Are we a story mission...?/
 			if (superModeToggleStart != null && Application.isMobilePlatform == false) {
 				if (EventSystem.current.currentSelectedGameObject != superModeToggleStart.gameObject) {
 					EventSystem.current.SetSelectedGameObject(scoreTab_story.gameObject);
@@ -558,7 +558,7 @@ public class CrashMenu2 : MonoBehaviour {
 
 		if (levelEnded) {
 			int goalStarStuff = 0;
-			if (_goals != null && _goals.missionType == LevelType.Story) { // Are we a story mission...?/
+			if (_goals != null) { // Are we a story mission...?/
 				if (_goals.GoalCriteria () > 0) { // Do we pass the goals...?/
 					int _score = _goals.GoalCriteria();
 
