@@ -42,6 +42,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheStarStuffDoublerBoughtDoublesAMissionsRewards()
+		{
+			using (Host host = new Host()) {
+				host.Paid = new string[] { "starstuffdoubler" };
+				host.Run(new string[] { "10 click Title", "50 click Buy More", "60 click Star Stuff Doubler", "70 quit" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole", "--platform", "Android");
+				File.AppendAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+
+				string output = host.Run(new string[] { "1400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri2", "--platform", "Android");
+
+				Assert.Contains("text story_bronzeReward: +1000\n", output);
+			}
+		}
+
+		[Fact]
 		public void WithDialogsSwitchedOffTheMissionDivesAtOnce()
 		{
 			using (Host host = new Host()) {
