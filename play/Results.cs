@@ -49,6 +49,14 @@ namespace Play
 			crash.stashTabText = Play.Build.Text("Stash Tab Text", crash.stashTab.gameObject, "STASH");
 			crash.StashNoAccess = Play.Build.Inactive("Stash No Access", crash.stashTab.gameObject);
 
+			BuyMoreStashButton_Crash store = Play.Build.Add<BuyMoreStashButton_Crash>("Store Buttons", window);
+			store.stash = Play.Build.Inactive("Stash Panel", window);
+			store.buyMore = Play.Build.Inactive("Buy More Panel", window);
+			Play.Build.Text("Stash Title", store.stash, "STASH");
+			Play.Build.Text("Buy More Title", store.buyMore, "BUY MORE");
+			Play.Build.Button("Stash", store.gameObject, store, "stashButton");
+			Play.Build.Button("Buy More", store.gameObject, store, "buyMoreButton");
+
 			crash.settingsPC = Play.Build.Object("Settings", window);
 			crash.settingsPhone = Engine.None<GameObject>();
 			ToggleGroup controls = Play.Build.Add<ToggleGroup>("Controls", crash.settingsPC);

@@ -69,6 +69,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ThePauseMenusStashAndBuyMoreButtonsSwitchBetweenTheirPanels()
+		{
+			using (Host host = new Host()) {
+				string output = host.Run(new string[] { "60 key Escape", "70 click Stash", "72 screen", "80 click Buy More", "82 screen", "90 click Buy More", "92 screen" }, "--prefs", host.Prefs, "--scene", "AlphaCentauriDive");
+
+				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				Assert.Contains("text Stash Title: STASH\n", screens[1]);
+				Assert.Contains("text Buy More Title: BUY MORE\n", screens[2]);
+				Assert.DoesNotContain("text Stash Title", screens[2]);
+				Assert.DoesNotContain("Title:", screens[3]);
+			}
+		}
+
+		[Fact]
 		public void CancelPausesTheDiveAndContinueResumesItWithTheControlTypeChosen()
 		{
 			using (Host host = new Host()) {
