@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -17,7 +18,7 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "int\tAppStarted\t1\n");
-				System.Collections.Generic.List<string> script = new System.Collections.Generic.List<string>(new string[] { "10 screen", "100 key Escape", "110 screen", "300 where Player", "1600 screen", "1610 click Continue", "1660 screen" });
+				List<string> script = new List<string>(new string[] { "10 screen", "100 key Escape", "110 screen", "300 where Player", "1600 screen", "1610 click Continue", "1660 screen" });
 				for (int frame = 40; frame < 300; frame += 20)
 					script.Add(frame + " click Dialog Window");
 
@@ -52,6 +53,24 @@ namespace Tests
 				string output = host.Run(new string[] { "1400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri2", "--platform", "Android");
 
 				Assert.Contains("text story_bronzeReward: +1000\n", output);
+			}
+		}
+
+		[Fact]
+		public void APlanetsLastMissionGoesOnToItsChapterComicAndARetryReplaysItWithoutTheDialog()
+		{
+			using (Host host = new Host()) {
+				List<string> script = new List<string>(new string[] { "1510 click Retry Now", "1530 screen" });
+				for (int frame = 40; frame < 300; frame += 20)
+					script.Add(frame + " click Dialog Window");
+				string retry = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri25");
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+				string next = host.Run(new string[] { "1410 click Continue", "1430 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri25");
+
+				Assert.Contains("Scene loaded: MissionCentauri25 (frame 1510)\n", retry);
+				Assert.DoesNotContain("text Line:", retry.Substring(retry.IndexOf("frame 1510")));
+				Assert.Contains("Scene loaded: Loading (frame 1410)\nScene loaded: Ch1toCh2_Comic", next);
+				Assert.Contains("int\tContinue\t0", File.ReadAllText(host.Prefs));
 			}
 		}
 
