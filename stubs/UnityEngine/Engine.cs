@@ -185,7 +185,7 @@ namespace UnityEngine
 		static void Wake(Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b == null || b.awoken || b.destroyed || !b.gameObject.activeInHierarchy)
+			if (b == null || b.awoken || b.destroyed || b.gameObject.asset || !b.gameObject.activeInHierarchy)
 				return;
 			b.awoken = true;
 			Call(b, "Awake", null);

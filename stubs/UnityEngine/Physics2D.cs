@@ -141,11 +141,13 @@ namespace UnityEngine
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 
 		static HashSet<long> ignored = new HashSet<long>();
+		static HashSet<int> ignoredLayers = new HashSet<int>();
 		static Dictionary<long, KeyValuePair<Collider2D, Collider2D>> touching = new Dictionary<long, KeyValuePair<Collider2D, Collider2D>>();
 
 		internal static void Reset()
 		{
 			ignored.Clear();
+			ignoredLayers.Clear();
 			touching.Clear();
 		}
 
@@ -169,6 +171,21 @@ namespace UnityEngine
 				ignored.Add(Pair(collider1, collider2));
 			else
 				ignored.Remove(Pair(collider1, collider2));
+		}
+
+		// The layer collision matrix: objects on these two layers do not touch.
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			int pair = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
+			if (ignore)
+				ignoredLayers.Add(pair);
+			else
+				ignoredLayers.Remove(pair);
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+		{
+			return ignoredLayers.Contains(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
 		}
 
 		static List<Collider2D> Colliders()
@@ -196,9 +213,14 @@ namespace UnityEngine
 		internal static void Simulate(float dt)
 		{
 			foreach (GameObject go in Engine.objects.ToArray()) {
-				Rigidbody2D body = go.activeInHierarchy ? go.GetComponent<Rigidbody2D>() : null;
+				Rigidbody2D body = go.GetComponent<Rigidbody2D>();
 				if (body == null)
 					continue;
+				if (!go.activeInHierarchy) {
+					// an inactive body drops the moves asked of it
+					body.moveQueued = body.rotateQueued = false;
+					continue;
+				}
 				if (!body.isKinematic)
 					body.velocity += gravity * body.gravityScale * dt;
 				if (body.moveQueued)
@@ -226,7 +248,7 @@ namespace UnityEngine
 						continue;
 					long key = Pair(all[i], all[j]);
 					bool dynamic = (ri != null && !ri.isKinematic) || (rj != null && !rj.isKinematic);
-					if (!ignored.Contains(key) && (all[i].isTrigger || all[j].isTrigger || dynamic))
+					if (!ignored.Contains(key) && !GetIgnoreLayerCollision(all[i].gameObject.layer, all[j].gameObject.layer) && (all[i].isTrigger || all[j].isTrigger || dynamic))
 						now[key] = new KeyValuePair<Collider2D, Collider2D>(all[i], all[j]);
 				}
 			foreach (KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>> p in now)
