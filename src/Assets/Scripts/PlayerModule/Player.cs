@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class Player : MonoBehaviour, IPortable {
+public class Player : MonoBehaviour, IPortable, IBlowable {
 
 	public enum PlayerState { Normal, PreBoost, Boost, SuperBoost, Brake, Bounce, HitUp, Webbed, Stunned }
 
@@ -30,11 +30,14 @@ public class Player : MonoBehaviour, IPortable {
 	[SerializeField] Player_HitBox hitBox;
 	[SerializeField] Player_MagneticField magneticField;
 	[SerializeField] Player_WallSensor wallSensor;
-	[SerializeField] float[] fallSpeeds = { 12f, 18f, 24f };
-	[SerializeField] float brakeSpeed = 4f;
+	// Speeds along y: downwards, so below zero.
+	[SerializeField] float[] fallSpeeds = { -12f, -18f, -24f };
+	[SerializeField] float brakeSpeed = -4f;
 	[SerializeField] float laneChangeSpeed = 40f;
 	[SerializeField] float riseSpeed = 10f;
 	[SerializeField] float waterSpeedModifier = 0.5f;
+	[SerializeField] float blownSpeedModifier = 1.5f;
+	[SerializeField] float heldSpeedModifier = 0.5f;
 	[SerializeField] int maxHealth = 3;
 	[SerializeField] int maxBoost = 4;
 	[SerializeField] float boostDuration = 1.5f;
@@ -62,6 +65,7 @@ public class Player : MonoBehaviour, IPortable {
 	float lastChange;
 	bool alive = true;
 	bool inWater;
+	BlowEffectType blowEffect;
 	bool superMode;
 	bool hidden;
 	bool teleported;
@@ -103,6 +107,11 @@ public class Player : MonoBehaviour, IPortable {
 			float speed = state == PlayerState.Brake ? brakeSpeed : fallSpeeds[accelerationMultiplier - 1];
 			if (state == PlayerState.SuperBoost) {
 				speed = fallSpeeds[fallSpeeds.Length - 1] * 1.5f;
+			}
+			if (blowEffect == BlowEffectType.Boosted) {
+				speed *= blownSpeedModifier;
+			} else if (blowEffect == BlowEffectType.Slowed) {
+				speed *= heldSpeedModifier;
 			}
 			return inWater ? speed * waterSpeedModifier : speed;
 		}
@@ -153,7 +162,7 @@ public class Player : MonoBehaviour, IPortable {
 		if (state == PlayerState.HitUp || state == PlayerState.Bounce) {
 			y += riseSpeed * Time.deltaTime;
 		} else if (state != PlayerState.Webbed && state != PlayerState.Stunned) {
-			y -= CurrentSpeed * Time.deltaTime;
+			y += CurrentSpeed * Time.deltaTime;
 		}
 		float x = Mathf.MoveTowards(transform.position.x, BaseLevelManager.CalculatedLane(currentLane), laneChangeSpeed * Time.deltaTime);
 		transform.position = new Vector3(x, y, transform.position.z);
@@ -378,6 +387,11 @@ public class Player : MonoBehaviour, IPortable {
 		if (type == BiomeHazardType.Water) {
 			inWater = false;
 		}
+	}
+
+	// The whale's breath blows the player down faster, or holds it back.
+	public void SetBlowEffect (BlowEffectType type) {
+		blowEffect = type;
 	}
 
 	public void HidePlayer (bool hide) {

@@ -37,7 +37,7 @@ public class CavernObstacle_FlameJet : CavernObstacle {
 		base.Setup (row, config);
 		Vector3 spawnPos = Vector3.zero;
 		bool faceRight = true;
-		if(row.RowLayout.CavernType == CavernLayoutType.Standard || row.RowLayout.CavernType == CavernLayoutType.Resize || row.RowLayout.CavernType == CavernLayoutType.Offset){
+		if(row.RowLayout.CavernType == CavernLayoutType.Standard || row.RowLayout.CavernType == CavernLayoutType.Normal || row.RowLayout.CavernType == CavernLayoutType.Resize || row.RowLayout.CavernType == CavernLayoutType.Offset){
 			if( UnityEngine.Random.Range(0,2)==1){
 				faceRight = true;
 				spawnPos = row.GetLeftEdge2();

@@ -5,5 +5,9 @@ public enum CavernEventType {
 	Boss,
 	Boss_SpiderQueen,
 	Boss_ArchonEel,
-	Boss_LordLoki
+	Boss_LordLoki,
+	BiomeShift,
+	FallingDebris,
+	RisingDebris,
+	HuffNPuff
 }
