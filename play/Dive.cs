@@ -40,6 +40,7 @@ namespace Play
 				string s = size;
 				Engine.AddPrefab("Dive/Garnish " + s, delegate { return Garnish(s); });
 			}
+			DiveEvents.Register();
 		}
 
 		static void Build(BiomeType[] biomeTypes, string song, bool blackHole)
@@ -80,13 +81,12 @@ namespace Play
 			level.DefaultBiome = biomes[0];
 			level.blackHoleBossesInUse = new List<CavernBossGenerator>();
 
-			// Events: none but the default, and the biome shift; an event of type None never starts and the
-			// types name no shift, so it runs under Lava's
+			// Events: the default, and the biome shift; an event of type None never starts
 			EventManager events = level.eventManager;
 			Set(events, "defaultEvent", Play.Build.Add<CavernEvent__Default>("Default Event", levelObject));
 			Set(events, "defaultHazard", Play.Build.Add<CavernHazard__Default>("Default Hazard", levelObject));
 			CavernEvent_BiomeShift shift = Play.Build.Add<CavernEvent_BiomeShift>("Biome Shift", levelObject);
-			Set(shift, "eventType", CavernEventType.Lava);
+			Set(shift, "eventType", CavernEventType.BiomeShift);
 			Set(shift, "activationDistance", -300f);
 			Set(shift, "activationCooldown", Stat(300));
 			Set(shift, "activationWeight", Stat(10));
@@ -104,6 +104,7 @@ namespace Play
 			audio.gameMusic.playOnAwake = true;
 			if (song != null)
 				audio.gameMusic.clip = Play.Build.Asset<AudioClip>(song);
+			DiveEvents.Build(level);
 		}
 
 		// The player: it falls in its lanes; its body is the hit box, 6 units below the wrapper, which holds the

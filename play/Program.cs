@@ -135,7 +135,8 @@ namespace Play
 			}
 		}
 
-		// Where the active objects of that name stand in the world, the sprites they show, a camera's size.
+		// Where the active objects of that name stand in the world, the sprites they show, a camera's size, how far
+		// they are turned.
 		static void Where(string name)
 		{
 			List<string> places = new List<string>();
@@ -144,7 +145,8 @@ namespace Play
 					SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
 					Camera camera = t.GetComponent<Camera>();
 					places.Add(string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", t.position.x, t.position.y) + (sprite != null && sprite.sprite != null ? " " + sprite.sprite.name : "")
-						+ (camera != null ? string.Format(CultureInfo.InvariantCulture, " size {0:0.##}", camera.orthographicSize) : ""));
+						+ (camera != null ? string.Format(CultureInfo.InvariantCulture, " size {0:0.##}", camera.orthographicSize) : "")
+						+ (Math.Round(t.eulerAngles.z) % 360 != 0 ? string.Format(CultureInfo.InvariantCulture, " turned {0:0}", t.eulerAngles.z) : ""));
 				}
 			Console.WriteLine("where " + name + ": " + places.Count + (places.Count > 0 ? " at " + string.Join(", ", places.ToArray()) : ""));
 		}

@@ -17,7 +17,7 @@ namespace Tests
 		}
 
 		// The places that each "where" line of that name printed, in order.
-		static List<float[][]> Where(string output, string name)
+		internal static List<float[][]> Where(string output, string name)
 		{
 			List<float[][]> all = new List<float[][]>();
 			foreach (Match line in Regex.Matches(output, "^where " + Regex.Escape(name) + ": .*$", RegexOptions.Multiline)) {
@@ -62,7 +62,7 @@ namespace Tests
 		public void TheBiomesLayoutsPushNarrowAndShiftTheCavern()
 		{
 			using (Host host = new Host()) {
-				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0" });
+				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 axis Horizontal 1", "1001 axis Horizontal 0", "1004 axis Horizontal 1", "1005 axis Horizontal 0" });
 				string[] blocks = { "row block", "left 1", "left 2", "right 1", "right 2", "row offset-right diff left-side", "resize 1", "resize 2" };
 				for (int frame = 300; frame <= 1500; frame += 300)
 					foreach (string block in blocks)
@@ -205,7 +205,7 @@ namespace Tests
 		public void TheBlackHoleSetupChoosesTheBiomesTheMusicAndHowSoonTheBiomeShifts()
 		{
 			using (Host host = new Host()) {
-				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "30 where Static Background", "30 screen", "900 where Player" };
+				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "360 axis Horizontal -1", "361 axis Horizontal 0", "366 axis Horizontal -1", "367 axis Horizontal 0", "30 where Static Background", "30 screen", "900 where Player" };
 
 				string plain = Dive(host, "AlphaBlackHoleDive", script);
 				File.WriteAllText(host.Prefs, "int\tBlackHole_BiomePref_Centauri_Crag\t0\nint\tBlackHole_SongPref\t2\nfloat\tBlackHole_EnemyGenPref\t2\n");
