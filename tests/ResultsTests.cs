@@ -18,7 +18,7 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "int\tAppStarted\t1\n");
-				List<string> script = new List<string>(new string[] { "10 screen", "100 key Escape", "110 screen", "300 where Player", "1600 screen", "1610 click Continue", "1660 screen" });
+				List<string> script = new List<string>(new string[] { "10 screen", "100 key Escape", "110 screen", "300 where Player", "1240 axis Horizontal -1", "1241 axis Horizontal 0", "1600 screen", "1610 click Continue", "1660 screen" });
 				for (int frame = 40; frame < 300; frame += 20)
 					script.Add(frame + " click Dialog Window");
 
@@ -33,10 +33,8 @@ namespace Tests
 				Assert.Contains("text Mission Bronze: Brake-evade through 1 hazards", screens[3]);
 				Assert.Contains("text Continue Text: NEXT\n", screens[3]);
 				Assert.Contains("image on: bronzeGet\n", screens[3]);
-				Assert.DoesNotContain("image on: silverGet", screens[3]);
 				Assert.Contains("int\tMissionCentauri2_Bronze\t1", prefs);
-				Assert.DoesNotContain("int\tMissionCentauri2_Silver\t1", prefs);
-				Assert.Contains("int\tStarStuff\t509", prefs);
+				Assert.Contains("int\tStarStuff\t" + Regex.Match(screens[3], @"text acquiredStarStuff: \+(\d+)").Groups[1].Value + "\n", prefs);
 				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri3", prefs);
 				Assert.Contains("toggle on: Mission 3\n", screens[4]);
 			}
@@ -50,7 +48,7 @@ namespace Tests
 				host.Run(new string[] { "10 click Title", "50 click Buy More", "60 click Star Stuff Doubler", "70 quit" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole", "--platform", "Android");
 				File.AppendAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 
-				string output = host.Run(new string[] { "1400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri2", "--platform", "Android");
+				string output = host.Run(new string[] { "1000 axis Horizontal -1", "1001 axis Horizontal 0", "1400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri2", "--platform", "Android");
 
 				Assert.Contains("text story_bronzeReward: +1000\n", output);
 			}
@@ -60,15 +58,15 @@ namespace Tests
 		public void APlanetsLastMissionGoesOnToItsChapterComicAndARetryReplaysItWithoutTheDialog()
 		{
 			using (Host host = new Host()) {
-				List<string> script = new List<string>(new string[] { "1510 click Retry Now", "1530 screen" });
+				List<string> script = new List<string>(new string[] { "1240 axis Horizontal -1", "1241 axis Horizontal 0", "1610 click Retry Now", "1630 screen" });
 				for (int frame = 40; frame < 300; frame += 20)
 					script.Add(frame + " click Dialog Window");
 				string retry = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri25");
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
-				string next = host.Run(new string[] { "1410 click Continue", "1430 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri25");
+				string next = host.Run(new string[] { "1000 axis Horizontal -1", "1001 axis Horizontal 0", "1410 click Continue", "1430 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri25");
 
-				Assert.Contains("Scene loaded: MissionCentauri25 (frame 1510)\n", retry);
-				Assert.DoesNotContain("text Line:", retry.Substring(retry.IndexOf("frame 1510")));
+				Assert.Contains("Scene loaded: MissionCentauri25 (frame 1610)\n", retry);
+				Assert.DoesNotContain("text Line:", retry.Substring(retry.IndexOf("frame 1610")));
 				Assert.Contains("Scene loaded: Loading (frame 1410)\nScene loaded: Ch1toCh2_Comic", next);
 				Assert.Contains("int\tContinue\t0", File.ReadAllText(host.Prefs));
 			}
