@@ -40,6 +40,7 @@ namespace Play
 				Engine.AddPrefab("Dive/Garnish " + s, delegate { return Garnish(s); });
 			}
 			DiveEvents.Register();
+			Bosses.Register();
 		}
 
 		// A planet's dive (0 Centauri, 1 Calypso, 2 Loki) with the planet's music.
@@ -110,6 +111,7 @@ namespace Play
 			if (song != null)
 				audio.gameMusic.clip = Play.Build.Asset<AudioClip>(song);
 			DiveEvents.Build(level);
+			Bosses.Build(level);
 			return level;
 		}
 
@@ -260,7 +262,7 @@ namespace Play
 			return portal;
 		}
 
-		static T Layout<T>(GameObject parent, CavernLayoutType type, int weight) where T : CavernLayout
+		public static T Layout<T>(GameObject parent, CavernLayoutType type, int weight) where T : CavernLayout
 		{
 			T layout = Play.Build.Add<T>(typeof(T).Name, parent);
 			Set(layout, "cavernType", type);
@@ -270,7 +272,7 @@ namespace Play
 		}
 
 		// A resize between min and max lanes, growing or shrinking a lane every other row up to growth times.
-		static CavernLayout_Resize Resize(CavernLayout_Resize layout, int min, int max, int growth)
+		public static CavernLayout_Resize Resize(CavernLayout_Resize layout, int min, int max, int growth)
 		{
 			Set(layout, "xSizeMin", Stat(min));
 			Set(layout, "xSizeMax", Stat(max));

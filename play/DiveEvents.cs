@@ -164,7 +164,7 @@ namespace Play
 		}
 
 		// Debris showered from the top of the screen or thrown up from its bottom, a few at a time.
-		static T Debris<T>(GameObject parent, CavernEventType type, float distance, string debris) where T : CavernEvent
+		public static T Debris<T>(GameObject parent, CavernEventType type, float distance, string debris) where T : CavernEvent
 		{
 			T shower = Part<T>(parent, type.ToString(), distance, 200, 10);
 			Dive.Set(shower, "eventType", type);
@@ -203,7 +203,7 @@ namespace Play
 		}
 
 		// Obstacles: how each is placed and what it places.
-		static T Obstacle<T>(GameObject parent, string name, CavernObstacleObjectType type, CavernObstacle.PlacementType placement, string prefab) where T : CavernObstacle
+		public static T Obstacle<T>(GameObject parent, string name, CavernObstacleObjectType type, CavernObstacle.PlacementType placement, string prefab) where T : CavernObstacle
 		{
 			T obstacle = Part<T>(parent, name, -40f, 30, 10);
 			obstacle.obstacleType = type;
@@ -307,7 +307,7 @@ namespace Play
 		}
 
 		// An enemy generator for an event or an obstacle, placing the enemy prefab in open lanes.
-		static CavernEnemyGenerator Generator(GameObject parent, string enemy)
+		public static CavernEnemyGenerator Generator(GameObject parent, string enemy)
 		{
 			CavernEnemyGenerator generator = Play.Build.Add<CavernEnemyGenerator>("Generator", parent);
 			Dive.Set(generator, "enemyPrefab", Resources.Load<CavernEnemy>(enemy));
@@ -392,7 +392,7 @@ namespace Play
 		}
 
 		// A web ball or fireball that moves with the screen; it hurts the player and breaks on walls.
-		static GameObject Debris(string name)
+		public static GameObject Debris(string name)
 		{
 			GameObject debris = Trigger(name, null, typeof(Rigidbody2D), typeof(ProjectileScreenTrait), typeof(DamagingTrait));
 			debris.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -491,7 +491,7 @@ namespace Play
 		}
 
 		// A sprite with a trigger box 2 by 2 and the given parts; what it hurts it hurts with that box.
-		static GameObject Trigger(string name, GameObject parent, params Type[] parts)
+		public static GameObject Trigger(string name, GameObject parent, params Type[] parts)
 		{
 			List<Type> types = new List<Type>(new Type[] { typeof(SpriteRenderer), typeof(BoxCollider2D) });
 			types.AddRange(parts);

@@ -13,7 +13,7 @@ namespace Tests
 		const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
 		static readonly string[] Biomes = { "Centauri_Crag", "Centauri_Lava", "Centauri_Spider", "Calypso_Reef", "Calypso_Sand", "Calypso_Deep", "Loki_Crater", "Loki_Station", "Loki_Space" };
 
-		static string Dive(Host host, string biome, string prefs, params string[] script)
+		internal static string Dive(Host host, string biome, string prefs, params string[] script)
 		{
 			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n" + prefs;
 			foreach (string other in Biomes)

@@ -102,6 +102,7 @@ namespace Spine.Unity
 		public AtlasAsset atlasAsset = new AtlasAsset();
 		internal Dictionary<string, float> durations = new Dictionary<string, float>();
 		internal Dictionary<string, List<KeyValuePair<float, string>>> events = new Dictionary<string, List<KeyValuePair<float, string>>>();
+		internal Dictionary<string, string> triggers = new Dictionary<string, string>();
 	}
 
 	public class SkeletonAnimation : MonoBehaviour
@@ -162,6 +163,13 @@ namespace Spine.Unity
 			Data().durations[animation] = seconds;
 		}
 
+		// For the host: the trigger of the object's Animator that starts animation from its start, as the art's
+		// Animator drives the skeleton.
+		public void AddTrigger(string trigger, string animation)
+		{
+			Data().triggers[trigger] = animation;
+		}
+
 		SkeletonDataAsset Data()
 		{
 			if (skeletonDataAsset == null)
@@ -177,6 +185,14 @@ namespace Spine.Unity
 
 		void Update()
 		{
+			Animator animator = GetComponent<Animator>();
+			if (animator != null && skeletonDataAsset != null)
+				foreach (KeyValuePair<string, string> t in skeletonDataAsset.triggers)
+					if (animator.GetBool(t.Key)) {
+						animator.ResetTrigger(t.Key);
+						animationName = t.Value;
+						state.SetAnimation(t.Value, false);
+					}
 			string playing = state.animation;
 			if (playing == null)
 				return;

@@ -88,6 +88,7 @@ public class BaseLevelManager : MonoBehaviour {
 			blackHoleEventFreq = BlackholeSelectionsWrapper.GetEventFrequency();
 			blackHoleBiomeFreq = BlackholeSelectionsWrapper.GetBiomeFrequency();
 			blackHoleBossFreq = BlackholeSelectionsWrapper.GetBossFrequency();
+			blackHoleBossesInUse = blackHoleBossesInUse.FindAll(b => BlackholeSelectionsWrapper.GetDiveParameter(b.HomePlanet));
 			biomes = System.Array.FindAll(biomes, b => BlackholeSelectionsWrapper.GetDiveParameter(b.biomeType));
 			if (biomes.Length > 0 && System.Array.IndexOf(biomes, DefaultBiome) < 0) {
 				DefaultBiome = biomes[UtilityManager.rand.Next(biomes.Length)];
