@@ -207,8 +207,9 @@ namespace Tests
 			using (Host host = new Host()) {
 				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "360 axis Horizontal -1", "361 axis Horizontal 0", "366 axis Horizontal -1", "367 axis Horizontal 0", "30 where Static Background", "30 screen", "900 where Player" };
 
+				File.WriteAllText(host.Prefs, EventTests.NoBosses);
 				string plain = Dive(host, "AlphaBlackHoleDive", script);
-				File.WriteAllText(host.Prefs, "int\tBlackHole_BiomePref_Centauri_Crag\t0\nint\tBlackHole_SongPref\t2\nfloat\tBlackHole_EnemyGenPref\t2\n");
+				File.WriteAllText(host.Prefs, EventTests.NoBosses + "int\tBlackHole_BiomePref_Centauri_Crag\t0\nint\tBlackHole_SongPref\t2\nfloat\tBlackHole_EnemyGenPref\t2\n");
 				string chosen = Dive(host, "AlphaBlackHoleDive", script);
 
 				Assert.Contains("Centauri_Crag wallBGStatic", plain);

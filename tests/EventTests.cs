@@ -13,9 +13,12 @@ namespace Tests
 		const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
 		static readonly string[] Biomes = { "Centauri_Crag", "Centauri_Lava", "Centauri_Spider", "Calypso_Reef", "Calypso_Sand", "Calypso_Deep", "Loki_Crater", "Loki_Station", "Loki_Space" };
 
+		// The black hole's bosses set aside, so that none comes and none is drawn.
+		internal const string NoBosses = "int\tBlackHole_BossPref_CentaruiMap\t0\nint\tBlackHole_BossPref_CalypsoMap\t0\nint\tBlackHole_BossPref_LokiMap\t0\n";
+
 		internal static string Dive(Host host, string biome, string prefs, params string[] script)
 		{
-			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n" + prefs;
+			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n" + NoBosses + prefs;
 			foreach (string other in Biomes)
 				if (other != biome)
 					lines += "int\tBlackHole_BiomePref_" + other + "\t0\n";

@@ -6,7 +6,7 @@ namespace Tests
 	// The Spider Queen, met in a black hole dive kept to Loki's crater, the boss coming three times as early.
 	public class SpiderQueenTests
 	{
-		const string Prefs = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tBlackHole_BossPref_LokiMap\t0\nint\tBlackHole_BossPref_CalypsoMap\t0\n"
+		const string Prefs = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tBlackHole_BossPref_CentaruiMap\t1\n"
 			+ "float\tBlackHole_BossGenPref\t3\nfloat\tBlackHole_EnemyGenPref\t3\n";
 
 		static string Dive(Host host, string prefs, params string[] script)
