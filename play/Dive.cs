@@ -40,6 +40,7 @@ namespace Play
 				Engine.AddPrefab("Dive/Garnish " + s, delegate { return Garnish(s); });
 			}
 			DiveEvents.Register();
+			Enemies.Register();
 			Bosses.Register();
 		}
 
@@ -111,6 +112,7 @@ namespace Play
 			if (song != null)
 				audio.gameMusic.clip = Play.Build.Asset<AudioClip>(song);
 			DiveEvents.Build(level);
+			Enemies.Build(level);
 			Bosses.Build(level);
 			return level;
 		}
