@@ -13,25 +13,13 @@ namespace Play
 		public static void Register()
 		{
 			Engine.AddPrefab("Enemies/Bat", Bat);
-			Engine.AddPrefab("Enemies/Hornet", Hornet);
-			Engine.AddPrefab("Enemies/Spider", delegate { return Crawler("Spider", EnemyTypes.Spider1); });
-			Engine.AddPrefab("Enemies/Jumping Spider", delegate { return Jumper("Jumping Spider", EnemyTypes.Spider3); });
-			Engine.AddPrefab("Enemies/Shrimp", delegate { return Jumper("Shrimp", EnemyTypes.Shrimp1); });
+			Engine.AddPrefab("Enemies/Spider", Spider);
 			Engine.AddPrefab("Enemies/Fish", Fish);
-			Engine.AddPrefab("Enemies/Seagull", Seagull);
 			Engine.AddPrefab("Enemies/Jellyfish", Jellyfish);
 			Engine.AddPrefab("Enemies/Brawler", Brawler);
-			Engine.AddPrefab("Enemies/Bombazer", Bombazer);
-			Engine.AddPrefab("Enemies/Gravitazer", Gravitazer);
-			Engine.AddPrefab("Enemies/Circler", Circler);
 			Engine.AddPrefab("Enemies/Boulder", Boulder);
-			Engine.AddPrefab("Enemies/Egg", Egg);
-			Engine.AddPrefab("Enemies/Dash Pad", DashPad);
-			Engine.AddPrefab("Enemies/Web", delegate { return Shot("Web", typeof(ProjectileTrait), typeof(StunningProperty)); });
-			Engine.AddPrefab("Enemies/Spike", delegate { return Shot("Spike", typeof(ProjectileTrait), typeof(DamagingTrait)); });
-			Engine.AddPrefab("Enemies/Bomb", delegate { return Shot("Bomb", typeof(ProjectileTrait), typeof(DamagingTrait)); });
-			Engine.AddPrefab("Enemies/Orb", delegate { return Shot("Orb", typeof(ProjectileScreenBounceTrait), typeof(BounceProjectileTrait), typeof(Animator)); });
-			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment", typeof(ProjectileTrait), typeof(DamagingTrait)); });
+			Engine.AddPrefab("Enemies/Spike", delegate { return Shot("Spike"); });
+			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment"); });
 		}
 
 		// Each biome's enemy generators.
@@ -50,9 +38,8 @@ namespace Play
 					generators.Add(Generator(parent, "Fish", "Flying", 10));
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 5));
 					break;
-				case BiomeType.Calypso_Sand:
-					generators.Add(Generator(parent, "Shrimp", "Wall", 10));
-					generators.Add(Generator(parent, "Seagull", "Flying", 5));
+				case BiomeType.Centauri_Lava:
+					generators.Add(Generator(parent, "Brawler", "Flying", 10));
 					break;
 				case BiomeType.Calypso_Deep:
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 10));
@@ -151,24 +138,10 @@ namespace Play
 			return bat;
 		}
 
-		// A hornet: a pursuer whose squad's leader lunges down at the player once above it in its lane.
-		static GameObject Hornet()
-		{
-			GameObject hornet = Fighter("Hornet", EnemyTypes.Bat3, typeof(PursuerMovementTrait), typeof(LungeAttackTrait));
-			PursuerMovementTrait pursuit = hornet.GetComponent<PursuerMovementTrait>();
-			Dive.Set(pursuit, "canSwitchLanes", true);
-			Dive.Set(pursuit, "detectDistance", -5f);
-			LungeAttackTrait lunge = hornet.GetComponent<LungeAttackTrait>();
-			Dive.Set(lunge, "attackSpeed", new Vector2(0f, -40f));
-			Dive.Set(lunge, "attackStartup", 0.3f);
-			Dive.Set(lunge, "attackDuration", 0.5f);
-			return hornet;
-		}
-
 		// A wall spider: it sees the player from 40 above and runs down the wall after it while the wall holds.
-		static GameObject Crawler(string name, EnemyTypes type)
+		static GameObject Spider()
 		{
-			GameObject spider = Fighter(name, type, typeof(MovementTrait_WallPursuit));
+			GameObject spider = Fighter("Spider", EnemyTypes.Spider1, typeof(MovementTrait_WallPursuit));
 			Dive.Set(spider.GetComponent<CavernEnemy>(), "enemyMovementType", EnemyMovementType.Ground);
 			object check = Activator.CreateInstance(typeof(BaseMovementTrait).GetNestedType("GroundCheck", System.Reflection.BindingFlags.NonPublic), true);
 			Dive.Set(check, "root", spider.transform);
@@ -176,21 +149,6 @@ namespace Play
 			Dive.Set(check, "obstacleCheck", Point(spider, "Obstacle Check", 1f, 0f, 0f));
 			Dive.Set(spider.GetComponent<MovementTrait_WallPursuit>(), "groundCheck", check);
 			return spider;
-		}
-
-		// A spider or shrimp on the wall that leaps across the cavern once it has seen the player for a while,
-		// spitting webs at the lanes it crosses, and dies on the far wall.
-		static GameObject Jumper(string name, EnemyTypes type)
-		{
-			GameObject jumper = Crawler(name, type);
-			AttackTrait_SuicideJump jump = jumper.AddComponent<AttackTrait_SuicideJump>();
-			Dive.Set(jump, "willToLiveCountdown", 1f);
-			Dive.Set(jump, "jumpSpeed", 20f);
-			Dive.Set(jump, "jumpFireRate", 2);
-			Dive.Set(jump, "wallCheckTransform", Point(jumper, "Wall Check", 0f, 0f, 0f));
-			Dive.Set(jump, "jumpSecondaryAttack", Shooter(jumper, "Web", 0f, 100f));
-			jumper.GetComponent<CavernEnemy>().primaryAttack = jump;
-			return jumper;
 		}
 
 		// A fish drifting slowly up the cavern; it darts up when the player comes close above it.
@@ -205,38 +163,23 @@ namespace Play
 			return fish;
 		}
 
-		// A gull that chases the player down its lane and breaks its neck on a wall it flies into.
-		static GameObject Seagull()
-		{
-			GameObject gull = Fighter("Seagull", EnemyTypes.Seagull2, typeof(ChaseTrait), typeof(WallDeathTrait));
-			gull.GetComponent<Rigidbody2D>().isKinematic = false;
-			gull.GetComponent<Rigidbody2D>().gravityScale = 0f;
-			gull.transform.Find("Body").GetComponent<BoxCollider2D>().isTrigger = false;
-			ChaseTrait chase = gull.GetComponent<ChaseTrait>();
-			Dive.Set(chase, "chaseSpeed", -20f);
-			Dive.Set(chase, "waitSpeed", -6f);
-			Dive.Set(chase, "detectDistance", 5f);
-			return gull;
-		}
-
 		// A jellyfish swimming from wall to wall: the player bounces off it, and its attack breaks it.
 		static GameObject Jellyfish()
 		{
-			GameObject jelly = Enemy("Jellyfish", EnemyTypes.Jellyfish, new Type[] { typeof(PatrolMovementTrait) }, typeof(CavernEnemy_AnimationEvents), typeof(BounceTrait), typeof(BreakableProperty));
+			GameObject jelly = Enemy("Jellyfish", EnemyTypes.Jellyfish, new Type[] { typeof(PatrolMovementTrait), typeof(BounceTrait), typeof(BreakableProperty) }, typeof(CavernEnemy_AnimationEvents));
 			PatrolMovementTrait patrol = jelly.GetComponent<PatrolMovementTrait>();
 			patrol.TargetSpeed = new Vector2(4f, 0f);
 			Dive.Set(patrol, "rayFacing", PatrolMovementTrait.RaycastFacing.Right);
 			Dive.Set(patrol, "detectWallDist", 2f);
 			Dive.Set(patrol, "turnDuration", 0.5f);
-			GameObject body = jelly.transform.Find("Body").gameObject;
-			Dive.Set(body.GetComponent<BounceTrait>(), "bounceReactionTrigger", Enum.Parse(typeof(BounceTrait).GetNestedType("BounceReactionTriggers", System.Reflection.BindingFlags.NonPublic), "OnIdleContact"));
-			Breakable(body.GetComponent<BreakableProperty>(), "Jellyfish", 0);
-			Dive.Set(body.GetComponent<BreakableProperty>(), "manualBreakTrigger", true);
+			Dive.Set(jelly.GetComponent<BounceTrait>(), "bounceReactionTrigger", Enum.Parse(typeof(BounceTrait).GetNestedType("BounceReactionTriggers", System.Reflection.BindingFlags.NonPublic), "OnIdleContact"));
+			Breakable(jelly.GetComponent<BreakableProperty>(), "Jellyfish", 0);
+			Dive.Set(jelly.GetComponent<BreakableProperty>(), "manualBreakTrigger", true);
 			return jelly;
 		}
 
 		// A brawler coming up from below to close in on the player; when close it escapes up past it, throwing a
-		// spike down as it goes.
+		// spike up at it as it goes.
 		static GameObject Brawler()
 		{
 			GameObject brawler = Fighter("Brawler", EnemyTypes.Brawler, typeof(MovementTrait_BottomPursuit));
@@ -250,66 +193,17 @@ namespace Play
 			return brawler;
 		}
 
-		// A bomb that rises at the player; once past it, it blows up and drops its bomb.
-		static GameObject Bombazer()
-		{
-			GameObject bomber = Fighter("Bombazer", EnemyTypes.Bombazer, typeof(MovementTrait_Constant), typeof(AttackTrait_SuicideBomb));
-			bomber.GetComponent<MovementTrait_Constant>().TargetSpeed = new Vector2(0f, -8f);
-			AttackTrait_SuicideBomb bomb = bomber.GetComponent<AttackTrait_SuicideBomb>();
-			Dive.Set(bomb, "projectileEmitter", Point(bomber, "Hatch", 0f, 0f, 0f));
-			Dive.Set(bomb, "bombPrefab", Resources.Load<ProjectileTrait>("Enemies/Bomb"));
-			return bomber;
-		}
-
-		// A turret on the wall shooting orbs that fall with the screen, bounce from wall to wall and push the
-		// player aside.
-		static GameObject Gravitazer()
-		{
-			GameObject turret = Fighter("Gravitazer", EnemyTypes.Gravitazer);
-			Shooter(turret, "Orb", 0f, 2f);
-			return turret;
-		}
-
-		// A circler: it comes up from below the screen and circles in on the player, pushing it aside, faster
-		// for a moment when its animation bursts.
-		static GameObject Circler()
-		{
-			GameObject circler = Enemy("Circler", EnemyTypes.Seagull2, new Type[] { typeof(MovementTrait_Metroid) }, typeof(CavernEnemy_AnimationEvents), typeof(PushingTrait), typeof(KillableTrait));
-			GameObject body = circler.transform.Find("Body").gameObject;
-			Dive.Set(body.AddComponent<MetroidMovementAnimationEvents>(), "movement", circler.GetComponent<MovementTrait_Metroid>());
-			return circler;
-		}
-
 		// A boulder: it hurts the player that runs into it; an attack breaks it for star stuff and throws its
 		// fragments about.
 		static GameObject Boulder()
 		{
-			GameObject boulder = Enemy("Boulder", EnemyTypes.Spider3, new Type[0], typeof(DamagingTrait), typeof(BreakableProperty));
-			BreakableProperty breakable = boulder.transform.Find("Body").GetComponent<BreakableProperty>();
+			GameObject boulder = Enemy("Boulder", EnemyTypes.Spider3, new Type[] { typeof(DamagingTrait), typeof(BreakableProperty) });
+			BreakableProperty breakable = boulder.GetComponent<BreakableProperty>();
 			Breakable(breakable, "Boulder", 3);
 			breakable.requireAttack = true;
 			Dive.Set(breakable, "starstuffOnBreak", true);
 			Dive.Set(breakable, "starstuffGain", 5);
 			return boulder;
-		}
-
-		// An egg that bursts when the player comes near, throwing its fragments about.
-		static GameObject Egg()
-		{
-			GameObject egg = Enemy("Egg", EnemyTypes.Spider3, new Type[0], typeof(BreakableProperty), typeof(ProximityBreakTrigger));
-			GameObject body = egg.transform.Find("Body").gameObject;
-			Breakable(body.GetComponent<BreakableProperty>(), "BouncyEggs", 4);
-			body.GetComponent<ProximityBreakTrigger>().breakProp = body.GetComponent<BreakableProperty>();
-			return egg;
-		}
-
-		// A dash pad turning on the spot: the player that falls through it is boosted far beyond its speed.
-		static GameObject DashPad()
-		{
-			GameObject pad = Enemy("Dash Pad", EnemyTypes.Spider3, new Type[] { typeof(SpinningTrait) }, typeof(SuperBoostTrait));
-			pad.GetComponent<SpinningTrait>().torque = 6f;
-			Dive.Set(pad.GetComponent<CavernEnemy>(), "invincible", true);
-			return pad;
 		}
 
 		// Breaks with its animation in half a second, throwing that many fragments.
@@ -323,12 +217,10 @@ namespace Play
 			Dive.Set(breakable, "break_spread", 360f / Mathf.Max(fragments, 1));
 		}
 
-		// A shot 1 by 1 moving as its projectile trait has it; it breaks on what it hits.
-		static GameObject Shot(string name, params Type[] parts)
+		// A shot 1 by 1 flying straight on, hurting the player; it breaks on what it hits.
+		static GameObject Shot(string name)
 		{
-			List<Type> types = new List<Type>(new Type[] { typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D) });
-			types.AddRange(parts);
-			GameObject shot = Play.Build.Object(name, null, types.ToArray());
+			GameObject shot = Play.Build.Object(name, null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ProjectileTrait), typeof(DamagingTrait));
 			shot.layer = EnemyLayer;
 			shot.GetComponent<SpriteRenderer>().sprite = Play.Build.Asset<Sprite>(name);
 			shot.GetComponent<BoxCollider2D>().size = Vector2.one;
@@ -341,7 +233,6 @@ namespace Play
 			Dive.Set(breakable, "enemyOwner", Engine.None<CavernEnemy>());
 			Dive.Set(breakable, "break_projectile", Engine.None<ProjectileTrait>());
 			Dive.Set(breakable, "breakDuration", 0.2f);
-			Dive.Set(breakable, "ignoreWall", name == "Orb");
 			return shot;
 		}
 	}

@@ -10,9 +10,11 @@ namespace Tests
 	{
 		static readonly string[] Biomes = { "Centauri_Crag", "Centauri_Lava", "Centauri_Spider", "Calypso_Reef", "Calypso_Sand", "Calypso_Deep", "Loki_Crater", "Loki_Station", "Loki_Space" };
 
-		static string Dive(Host host, string biome, List<string> script)
+		const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
+
+		static string Dive(Host host, string biome, List<string> script, string prefs = "")
 		{
-			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n";
+			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n" + prefs;
 			foreach (string other in Biomes)
 				if (other != biome)
 					lines += "int\tBlackHole_BiomePref_" + other + "\t0\n";
@@ -55,6 +57,78 @@ namespace Tests
 						}
 				}
 				Assert.True(ahead > 0);
+			}
+		}
+
+		[Fact]
+		public void ABatHangsUntilThePlayerPassesThenOvertakesItInItsLane()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "Centauri_Crag", Watch(630, 700, 10, "Bat(Clone)"));
+
+				List<float[][]> player = DiveTests.Where(output, "Player");
+				List<float[][]> bats = DiveTests.Where(output, "Bat(Clone)");
+				Assert.Equal(new float[] { 25f, -254f }, bats[0][0]);
+				Assert.Equal(new float[] { 25f, -254f }, bats[1][0]);
+				// passed, it falls half as fast again as the player and turns into its lane
+				Assert.Equal(-6f, bats[4][0][1] - bats[3][0][1], 1);
+				Assert.Equal(-4f, player[4][0][1] - player[3][0][1], 1);
+				Assert.Contains(bats[7], b => Math.Abs(b[0] - 17f) < 1f && b[1] < player[7][0][1]);
+			}
+		}
+
+		[Fact]
+		public void ABrawlerRisesToThePlayerAndEscapesUpPastItThrowingASpike()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "Centauri_Lava", Watch(540, 600, 10, "Brawler(Clone)", "Spike(Clone)"));
+
+				List<float[][]> player = DiveTests.Where(output, "Player");
+				List<float[][]> brawlers = DiveTests.Where(output, "Brawler(Clone)");
+				List<float[][]> spikes = DiveTests.Where(output, "Spike(Clone)");
+				Assert.Empty(spikes[0]);
+				Assert.InRange(player[0][0][1] - brawlers[0][0][1], 0f, 12f);
+				// the escape's animation throws the spike from the brawler, up at the player
+				Assert.Equal(brawlers[2][0][0], spikes[2][0][0]);
+				Assert.True(spikes[2][0][1] > brawlers[2][0][1]);
+				Assert.True(spikes[3][0][1] > spikes[2][0][1]);
+				Assert.True(brawlers[6][0][1] > player[6][0][1]);
+			}
+		}
+
+		[Fact]
+		public void ABoostKillsTheBatItMeetsForFivePointsAndTheBatGoesBackToItsPool()
+		{
+			using (Host host = new Host()) {
+				List<string> script = Watch(690, 720, 10, "Bat(Clone)");
+				script.AddRange(new string[] { "649 axis Vertical -1", "650 axis Vertical 0", "690 screen", "720 screen" });
+				string output = Dive(host, "Centauri_Crag", script, Magnet);
+
+				List<float[][]> bats = DiveTests.Where(output, "Bat(Clone)");
+				Assert.Contains(bats[1], b => b[1] < -290f && b[1] > -300f);
+				Assert.DoesNotContain(bats[2], b => b[1] < -290f && b[1] > -300f);
+				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				Assert.Contains("text Score: 13\n", screens[1]);
+				Assert.Contains("text Score: 18\n", screens[2]);
+				Assert.Contains("image on: Health 3\n", screens[2]);
+			}
+		}
+
+		[Fact]
+		public void ABoulderMetInItsLaneBreaksIntoThreeFragmentsAndLeavesThePool()
+		{
+			using (Host host = new Host()) {
+				List<string> script = Watch(715, 745, 5, "Boulder(Clone)", "Fragment(Clone)");
+				script.AddRange(new string[] { "700 axis Horizontal -1", "701 axis Horizontal 0", "705 axis Vertical -1", "706 axis Vertical 0" });
+				string output = Dive(host, "Centauri_Crag", script, Magnet);
+
+				List<float[][]> boulders = DiveTests.Where(output, "Boulder(Clone)");
+				List<float[][]> fragments = DiveTests.Where(output, "Fragment(Clone)");
+				Assert.Equal(new float[] { 13f, -298f }, boulders[0][0]);
+				Assert.Empty(fragments[0]);
+				Assert.Equal(3, fragments[1].Length);
+				Assert.True(fragments[2][0][0] < 12f);
+				Assert.Empty(boulders[6]);
 			}
 		}
 	}

@@ -197,7 +197,7 @@ public class ChaseTrait : BaseMovementTrait
 
             owner.Wrapper.rotation = Quaternion.Slerp(owner.Wrapper.rotation, Quaternion.Euler(0, 0, zAngle), Time.deltaTime * bankingTurnSpeed);
         }
-        rigid.MovePosition(currentSpeed);
+        rigid.MovePosition(new Vector2(newX, newY));
     }
 
 
