@@ -41,6 +41,7 @@ namespace Play
 			}
 			DiveEvents.Register();
 			Enemies.Register();
+			Bosses.Register();
 		}
 
 		// A planet's dive (0 Centauri, 1 Calypso, 2 Loki) with the planet's music.
@@ -112,6 +113,7 @@ namespace Play
 				audio.gameMusic.clip = Play.Build.Asset<AudioClip>(song);
 			DiveEvents.Build(level);
 			Enemies.Build(level);
+			Bosses.Build(level);
 			return level;
 		}
 
@@ -262,7 +264,7 @@ namespace Play
 			return portal;
 		}
 
-		static T Layout<T>(GameObject parent, CavernLayoutType type, int weight) where T : CavernLayout
+		public static T Layout<T>(GameObject parent, CavernLayoutType type, int weight) where T : CavernLayout
 		{
 			T layout = Play.Build.Add<T>(typeof(T).Name, parent);
 			Set(layout, "cavernType", type);
@@ -272,7 +274,7 @@ namespace Play
 		}
 
 		// A resize between min and max lanes, growing or shrinking a lane every other row up to growth times.
-		static CavernLayout_Resize Resize(CavernLayout_Resize layout, int min, int max, int growth)
+		public static CavernLayout_Resize Resize(CavernLayout_Resize layout, int min, int max, int growth)
 		{
 			Set(layout, "xSizeMin", Stat(min));
 			Set(layout, "xSizeMax", Stat(max));
