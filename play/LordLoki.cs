@@ -18,10 +18,10 @@ namespace Play
 			Engine.AddPrefab("Dive/Loki Tentacle", Tentacle);
 		}
 
-		// The boss of the black hole's list, or of Loki's own dive.
+		// The boss of the black hole's list when its setup keeps him, or of Loki's own dive.
 		public static void Build(BaseLevelManager level)
 		{
-			if (level.blackHoleDive)
+			if (level.blackHoleDive && BlackholeSelectionsWrapper.GetDiveParameter(ShopItem_Map.LokiMap))
 				level.blackHoleBossesInUse.Add(Boss());
 			else if (level.biomes[0].biomeType == BiomeType.Loki_Crater)
 				Dive.Set(level.eventManager, "bossEvent", Boss());
