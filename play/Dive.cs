@@ -42,6 +42,7 @@ namespace Play
 			DiveEvents.Register();
 			Enemies.Register();
 			Bosses.Register();
+			LordLoki.Register();
 		}
 
 		// A planet's dive (0 Centauri, 1 Calypso, 2 Loki) with the planet's music.
@@ -114,6 +115,7 @@ namespace Play
 			DiveEvents.Build(level);
 			Enemies.Build(level);
 			Bosses.Build(level);
+			LordLoki.Build(level);
 			return level;
 		}
 
