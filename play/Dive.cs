@@ -40,6 +40,7 @@ namespace Play
 				Engine.AddPrefab("Dive/Garnish " + s, delegate { return Garnish(s); });
 			}
 			DiveEvents.Register();
+			ArchonEel.Register();
 		}
 
 		// A planet's dive (0 Centauri, 1 Calypso, 2 Loki) with the planet's music.
@@ -110,6 +111,7 @@ namespace Play
 			if (song != null)
 				audio.gameMusic.clip = Play.Build.Asset<AudioClip>(song);
 			DiveEvents.Build(level);
+			ArchonEel.Build(level);
 			return level;
 		}
 

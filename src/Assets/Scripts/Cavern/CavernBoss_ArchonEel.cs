@@ -185,6 +185,8 @@ public class CavernBoss_ArchonEel : CavernBossGenerator {
 	}
 	protected override IEnumerator EventBehaviour() {
 		currentPhase = introPhase;
+		currentHealth = maxHealth;
+		isAlive = true;
 
 		return base.EventBehaviour();
 	}
