@@ -46,5 +46,16 @@ namespace Tests
 				Assert.Equal(1, Regex.Matches(halves[1].Substring(kill.Length), "boss loop 2\n").Count);
 			}
 		}
+
+		[Fact]
+		public void CalypsosDiveMeetsTheEelAtItsFirstBiomeShift()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "");
+				string output = host.Run(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "750 axis Horizontal 1", "751 axis Horizontal 0", "1200 where Archon Eel(Clone)" }, "--prefs", host.Prefs, "--scene", "AlphaCalypsoDive");
+				Assert.Contains("boss loop intro 1", output);
+				Assert.Single(DiveTests.Where(output, "Archon Eel(Clone)")[0]);
+			}
+		}
 	}
 }
