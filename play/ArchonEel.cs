@@ -100,10 +100,10 @@ namespace Play
 			return eel;
 		}
 
-		// A laser fired from the eel's back: it flies straight on and hurts what it meets.
+		// A laser fired from the eel's back: it flies straight on for its few seconds and hurts what it meets.
 		static GameObject Laser()
 		{
-			GameObject laser = Play.Build.Object("Archon Laser", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ProjectileTrait), typeof(DamagingTrait));
+			GameObject laser = Play.Build.Object("Archon Laser", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ProjectileTrait), typeof(DamagingTrait), typeof(TimedDeactivateProperty));
 			laser.GetComponent<Rigidbody2D>().isKinematic = true;
 			laser.GetComponent<BoxCollider2D>().isTrigger = true;
 			laser.GetComponent<DamagingTrait>().collide = laser.GetComponent<BoxCollider2D>();
