@@ -15,10 +15,10 @@ namespace Play
 			Engine.AddPrefab("Dive/Archon Laser", Laser);
 		}
 
-		// The eel joins the black hole's bosses, and is Calypso's boss in Calypso's dive.
+		// The eel joins the black hole's bosses when its setup keeps it, and is Calypso's boss in Calypso's dive.
 		public static void Build(BaseLevelManager level)
 		{
-			if (level.blackHoleDive)
+			if (level.blackHoleDive && BlackholeSelectionsWrapper.GetDiveParameter(ShopItem_Map.CalypsoMap))
 				level.blackHoleBossesInUse.Add(Boss(level));
 			else if (level.DefaultBiome.biomeType == BiomeType.Calypso_Reef)
 				Dive.Set(level.eventManager, "bossEvent", Boss(level));

@@ -13,7 +13,7 @@ namespace Tests
 		public void TheEelDashesLungesFromTheWallAndDiesOfThreeBoostsIntoItsHeadAndComesBackWhole()
 		{
 			using (Host host = new Host()) {
-				string prefs = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n";
+				string prefs = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\nint\tBlackHole_BossPref_CentaruiMap\t0\nint\tBlackHole_BossPref_LokiMap\t0\n";
 				foreach (string other in new string[] { "Centauri_Crag", "Centauri_Lava", "Centauri_Spider", "Calypso_Reef", "Calypso_Sand", "Calypso_Deep", "Loki_Station", "Loki_Space" })
 					prefs += "int\tBlackHole_BiomePref_" + other + "\t0\n";
 				File.WriteAllText(host.Prefs, prefs);
@@ -52,7 +52,7 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "");
-				string output = host.Run(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "750 axis Horizontal 1", "751 axis Horizontal 0", "1200 where Archon Eel(Clone)" }, "--prefs", host.Prefs, "--scene", "AlphaCalypsoDive");
+				string output = host.Run(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1200 where Archon Eel(Clone)" }, "--prefs", host.Prefs, "--scene", "AlphaCalypsoDive");
 				Assert.Contains("boss loop intro 1", output);
 				Assert.Single(DiveTests.Where(output, "Archon Eel(Clone)")[0]);
 			}
