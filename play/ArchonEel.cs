@@ -18,10 +18,11 @@ namespace Play
 		// The eel joins the black hole's bosses when its setup keeps it, and is Calypso's boss in Calypso's dive.
 		public static void Build(BaseLevelManager level)
 		{
-			if (level.blackHoleDive && BlackholeSelectionsWrapper.GetDiveParameter(ShopItem_Map.CalypsoMap))
+			if (!level.blackHoleDive) {
+				if (level.DefaultBiome.biomeType == BiomeType.Calypso_Reef)
+					Dive.Set(level.eventManager, "bossEvent", Boss(level));
+			} else if (BlackholeSelectionsWrapper.GetDiveParameter(ShopItem_Map.CalypsoMap))
 				level.blackHoleBossesInUse.Add(Boss(level));
-			else if (level.DefaultBiome.biomeType == BiomeType.Calypso_Reef)
-				Dive.Set(level.eventManager, "bossEvent", Boss(level));
 		}
 
 		// The boss event: it comes in place of a biome shift from 300m down, and again at the first shift 200m after each fight; its
