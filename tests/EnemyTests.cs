@@ -14,7 +14,7 @@ namespace Tests
 
 		static string Dive(Host host, string biome, List<string> script, string prefs = "")
 		{
-			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n" + prefs;
+			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n" + EventTests.NoBosses + prefs;
 			foreach (string other in Biomes)
 				if (other != biome)
 					lines += "int\tBlackHole_BiomePref_" + other + "\t0\n";
