@@ -43,6 +43,7 @@ namespace Play
 			Enemies.Register();
 			Bosses.Register();
 			LordLoki.Register();
+			ArchonEel.Register();
 		}
 
 		// A planet's dive (0 Centauri, 1 Calypso, 2 Loki) with the planet's music.
@@ -116,6 +117,7 @@ namespace Play
 			Enemies.Build(level);
 			Bosses.Build(level);
 			LordLoki.Build(level);
+			ArchonEel.Build(level);
 			return level;
 		}
 
