@@ -200,7 +200,7 @@ namespace Play
 
 		// A biome: its tiles, its layouts and the pace of its generation; events, enemies, hazards and
 		// obstacles are the business of their own issues.
-		static Biome Biome(BiomeType type)
+		public static Biome Biome(BiomeType type)
 		{
 			Biome biome = Play.Build.Add<Biome>(type.ToString(), null);
 			biome.biomeType = type;

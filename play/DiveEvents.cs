@@ -272,7 +272,7 @@ namespace Play
 		}
 
 		// Something floating in an open lane, with an enemy on it if one is given.
-		static CavernObstacle Floating(GameObject parent, string prefab, CavernObstacleObjectType type, string enemy)
+		public static CavernObstacle Floating(GameObject parent, string prefab, CavernObstacleObjectType type, string enemy)
 		{
 			CavernObstacle floating = Obstacle<CavernObstacle>(parent, prefab + "s", type, CavernObstacle.PlacementType.FloatingLane, prefab);
 			if (enemy != null) {
@@ -285,7 +285,7 @@ namespace Play
 		}
 
 		// A crusher, pusher or portal pair coming out of a row.
-		static CavernObstacle Custom(GameObject parent, string prefab)
+		public static CavernObstacle Custom(GameObject parent, string prefab)
 		{
 			return Obstacle<CavernObstacle>(parent, prefab + "s", CavernObstacleObjectType.WoodenBarrier_Whole, CavernObstacle.PlacementType.Custom, prefab);
 		}

@@ -1,7 +1,6 @@
 // Lord Loki, Loki's boss: the event with its phases and generators, the far body that fires lane lasers in the
 // chases, the near body with its tentacles, eye laser and gravity switches in the close phase, and his lasers.
 using System;
-using System.Reflection;
 using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
@@ -61,12 +60,12 @@ namespace Play
 			GameObject parts = Play.Build.Object("Generators", loki.gameObject);
 			loki.phase1Obstacles = Obstacles(parts, "Wall Pusher", "Portal");
 			loki.phase2Obstacles = Obstacles(parts, "Wall Crusher", "Portal");
-			CavernEnemyGenerator enemies = Private<CavernEnemyGenerator>(typeof(DiveEvents), "Generator", parts, "Dive/Enemy");
+			CavernEnemyGenerator enemies = DiveEvents.Generator(parts, "Dive/Enemy");
 			Dive.Set(enemies, "activationCooldown", Dive.Stat(40));
 			Dive.Set(enemies, "activationWeight", Dive.Stat(10));
 			loki.phase2Enemies = new List<CavernEnemyGenerator>(new CavernEnemyGenerator[] { enemies });
 			loki.phaseCloseObstaclesUnflipped = new List<CavernObstacle>(new CavernObstacle[] {
-				Private<CavernObstacle>(typeof(DiveEvents), "Floating", parts, "Gravity Switch", CavernObstacleObjectType.WebbedShot_Normal, null) });
+				DiveEvents.Floating(parts, "Gravity Switch", CavernObstacleObjectType.WebbedShot_Normal, null) });
 			loki.phaseCloseObstaclesFlipped = Obstacles(parts, "Wall Pusher");
 			return loki;
 		}
@@ -74,7 +73,7 @@ namespace Play
 		// The boss's biome: an open cavern.
 		static Biome Arena()
 		{
-			Biome arena = Private<Biome>(typeof(Dive), "Biome", BiomeType.Boss);
+			Biome arena = Dive.Biome(BiomeType.Boss);
 			CavernLayout_Open open = Play.Build.Add<CavernLayout_Open>("Arena", arena.gameObject);
 			Dive.Set(open, "cavernType", CavernLayoutType.Normal);
 			Dive.Set(open, "activationCooldown", Dive.Stat(40));
@@ -87,14 +86,8 @@ namespace Play
 		{
 			List<CavernObstacle> list = new List<CavernObstacle>();
 			foreach (string prefab in prefabs)
-				list.Add(Private<CavernObstacle>(typeof(DiveEvents), "Custom", parent, prefab));
+				list.Add(DiveEvents.Custom(parent, prefab));
 			return list;
-		}
-
-		// A builder of the dive's that the boss shares.
-		static T Private<T>(Type builders, string name, params object[] args)
-		{
-			return (T)builders.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
 		}
 
 		// Loki far below in the chases: a skeleton that rises, idles and fires at the lanes.
@@ -159,7 +152,7 @@ namespace Play
 		// A sprite with a trigger box of that size, as the dive's events make one.
 		static GameObject Trigger(string name, GameObject parent, Vector2 size, params Type[] parts)
 		{
-			GameObject go = Private<GameObject>(typeof(DiveEvents), "Trigger", name, parent, parts);
+			GameObject go = DiveEvents.Trigger(name, parent, parts);
 			go.GetComponent<BoxCollider2D>().size = size;
 			return go;
 		}
