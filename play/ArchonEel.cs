@@ -103,10 +103,9 @@ namespace Play
 		// A laser fired from the eel's back: it flies straight on for its few seconds and hurts what it meets.
 		static GameObject Laser()
 		{
-			GameObject laser = Play.Build.Object("Archon Laser", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ProjectileTrait), typeof(DamagingTrait), typeof(TimedDeactivateProperty));
+			GameObject laser = DiveEvents.Trigger("Archon Laser", null, typeof(Rigidbody2D), typeof(ProjectileTrait), typeof(DamagingTrait), typeof(TimedDeactivateProperty));
 			laser.GetComponent<Rigidbody2D>().isKinematic = true;
-			laser.GetComponent<BoxCollider2D>().isTrigger = true;
-			laser.GetComponent<DamagingTrait>().collide = laser.GetComponent<BoxCollider2D>();
+			laser.GetComponent<BoxCollider2D>().size = Vector2.one;
 			Dive.Set(laser.GetComponent<ProjectileTrait>(), "defaultVelocity", 30f);
 			Dive.Set(laser.GetComponent<ProjectileTrait>(), "nonForceMovement", true);
 			return laser;

@@ -15,13 +15,13 @@ namespace Play
 			Engine.AddPrefab("Boss/Falling Rock", delegate { return DiveEvents.Debris("Falling Rock"); });
 		}
 
-		// Each boss comes in the black hole; a planet's own boss comes in the planet's dive.
+		// One of the black hole's bosses (the level keeps those its setup keeps), or Centauri's boss in Centauri's dive.
 		public static void Build(BaseLevelManager level)
 		{
-			CavernBoss_SpiderQueen queen = SpiderQueen(level);
-			level.blackHoleBossesInUse.Add(queen);
-			if (Array.Exists(level.biomes, delegate(Biome b) { return b.biomeType == BiomeType.Centauri_Crag; }) && !level.blackHoleDive)
-				Dive.Set(level.eventManager, "bossEvent", queen);
+			if (level.blackHoleDive)
+				level.blackHoleBossesInUse.Add(SpiderQueen(level));
+			else if (level.DefaultBiome.biomeType == BiomeType.Centauri_Crag)
+				Dive.Set(level.eventManager, "bossEvent", SpiderQueen(level));
 		}
 
 		// The Spider Queen: she watches from afar and drops rocks, then comes close to shoot webs and lasers and

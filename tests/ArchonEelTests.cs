@@ -13,10 +13,6 @@ namespace Tests
 		public void TheEelDashesLungesFromTheWallAndDiesOfThreeBoostsIntoItsHeadAndComesBackWhole()
 		{
 			using (Host host = new Host()) {
-				string prefs = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\nint\tBlackHole_BossPref_CentaruiMap\t0\nint\tBlackHole_BossPref_LokiMap\t0\n";
-				foreach (string other in new string[] { "Centauri_Crag", "Centauri_Lava", "Centauri_Spider", "Calypso_Reef", "Calypso_Sand", "Calypso_Deep", "Loki_Station", "Loki_Space" })
-					prefs += "int\tBlackHole_BiomePref_" + other + "\t0\n";
-				File.WriteAllText(host.Prefs, prefs);
 				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 where Enemy(Clone)",
 					"1480 where Archon Eel(Clone)", "1480 where Archon Wall Break(Clone)", "1480 where Player", "2204 screen", "3000 quit" });
 				foreach (int boost in new int[] { 1455, 1830, 2205 }) {
@@ -25,8 +21,7 @@ namespace Tests
 				}
 				for (int frame = 1100; frame < 1400; frame += 20)
 					script.Add(frame + " where Archon Laser(Clone)");
-				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "AlphaBlackHoleDive");
-				Assert.DoesNotContain("Exception", output);
+				string output = EventTests.Dive(host, "Loki_Crater", "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tBlackHole_BossPref_CalypsoMap\t1\n", script.ToArray());
 
 				// the intro brings two of its enemies; the dashes fire lasers from its back
 				Assert.Contains("boss loop intro 1", output);

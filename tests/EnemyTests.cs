@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 
 namespace Tests
@@ -8,20 +7,11 @@ namespace Tests
 	// The enemies, as the enemy manager places them in a black hole dive kept to one biome.
 	public class EnemyTests
 	{
-		static readonly string[] Biomes = { "Centauri_Crag", "Centauri_Lava", "Centauri_Spider", "Calypso_Reef", "Calypso_Sand", "Calypso_Deep", "Loki_Crater", "Loki_Station", "Loki_Space" };
-
 		const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
 
 		static string Dive(Host host, string biome, List<string> script, string prefs = "")
 		{
-			string lines = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\n" + EventTests.NoBosses + prefs;
-			foreach (string other in Biomes)
-				if (other != biome)
-					lines += "int\tBlackHole_BiomePref_" + other + "\t0\n";
-			File.WriteAllText(host.Prefs, lines);
-			string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "AlphaBlackHoleDive");
-			Assert.DoesNotContain("Exception", output);
-			return output;
+			return EventTests.Dive(host, biome, prefs, script.ToArray());
 		}
 
 		// Where the named objects and the player stood every step frames from first to last.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -26,10 +25,6 @@ namespace Tests
 		public void LokiChasesFiresAtTheLanesThenFightsCloseFlippingGravityAndDiesOfThePlayersHits()
 		{
 			using (Host host = new Host()) {
-				string prefs = "int\tShopItem.Map.CalypsoMap\t1\nint\tShopItem.Map.LokiMap\t1\nint\tBlackHole_BossPref_CentaruiMap\t0\nint\tBlackHole_BossPref_CalypsoMap\t0\nfloat\tBlackHole_BossGenPref\t5\n";
-				foreach (string biome in new string[] { "Centauri_Crag", "Centauri_Lava", "Centauri_Spider", "Calypso_Reef", "Calypso_Sand", "Calypso_Deep", "Loki_Station", "Loki_Space" })
-					prefs += "int\tBlackHole_BiomePref_" + biome + "\t0\n";
-				File.WriteAllText(host.Prefs, prefs);
 				// round the crater's walls, then out of the narrowing chase's way
 				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 axis Horizontal -1", "1001 axis Horizontal 0",
 					"2000 axis Horizontal 1", "2001 axis Horizontal 0", Last + " screen" });
@@ -37,9 +32,8 @@ namespace Tests
 					foreach (string part in Parts)
 						script.Add(frame + " where " + part);
 
-				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "AlphaBlackHoleDive");
+				string output = EventTests.Dive(host, "Loki_Crater", "int\tBlackHole_BossPref_LokiMap\t1\nfloat\tBlackHole_BossGenPref\t5\n", script.ToArray());
 
-				Assert.DoesNotContain("Exception", output);
 				int[] far = Seen(output, "Lord Loki BG(Clone)"), lasers = Seen(output, "Loki Laser(Clone)"), enemies = Seen(output, "Enemy(Clone)");
 				int[] near = Seen(output, "Lord Loki FG(Clone)"), tentacles = Seen(output, "Loki Tentacle(Clone)");
 				// the chases: lasers down the lanes while Loki is far, enemies in the second
