@@ -119,5 +119,20 @@ namespace Tests
 				Assert.Contains("string\tcontrolType\tSwipe", File.ReadAllText(host.Prefs));
 			}
 		}
+
+		[Fact]
+		public void AnArcadeDiveEndsWhenThePlayerDiesLogsItsScoresAndExitsToTheMasterMenu()
+		{
+			using (Host host = new Host()) {
+				string prefs = "int\tCurrentlySelectedPlanet\t5\nstring\tPCLeaderboardsDistArrayBlackHole\t500,100\n";
+				string output = EventTests.Dive(host, "Centauri_Lava", prefs, "880 screen", "890 click Exit Now", "900 quit");
+
+				Assert.Contains("text missionTypeText: Arcade Mode\n", output);
+				Assert.Contains("text highscore: 283M\n", output);
+				Assert.Contains("string\tPCLeaderboardsDistArrayBlackHole\t500,283,100\n", File.ReadAllText(host.Prefs));
+				Assert.Contains("int\tbest_distance_blackHole\t283\n", File.ReadAllText(host.Prefs));
+				Assert.Contains("Scene loaded: MasterMenuConsole", output);
+			}
+		}
 	}
 }
