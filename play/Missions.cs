@@ -1,7 +1,8 @@
 // The story missions' scenes, one a MissionName: the planet's dive with the mission's StoryGoals and its
 // dialog. The goal counters of each mission are scene data the game's files do not hold, so all the
 // missions share one plainest set: the dive ends at 500m, and 5, 10 and 20 star stuff win bronze, silver
-// and gold.
+// and gold. A planet's mission 24 is its boss, as its texts say: the boss killed ends the dive and wins
+// bronze, and few enough hits win silver and gold.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,6 +12,7 @@ namespace Play
 	public static class Missions
 	{
 		static readonly string[] Planets = { "Centauri", "Calypso", "Loki" };
+		static readonly int[][] BossHits = { new int[] { 2, 1 }, new int[] { 1, 0 }, new int[] { 1, 0 } };
 
 		public static void Register()
 		{
@@ -28,28 +30,30 @@ namespace Play
 			BaseLevelManager level = Dive.Planet(planet);
 			StoryGoals goals = Play.Build.Add<StoryGoals>("Story Goals", null);
 			goals.missionName = mission;
-			goals.endingCriteria = new _LevelGoalComparisonComponent[] { Distance(goals.gameObject, 500f) };
-			goals.bronzeGoal = new _LevelGoalComparisonComponent[] { StarStuff(goals.gameObject, "Bronze", 5) };
-			goals.silverGoal = new _LevelGoalComparisonComponent[] { StarStuff(goals.gameObject, "Silver", 10) };
-			goals.goldenGoal = new _LevelGoalComparisonComponent[] { StarStuff(goals.gameObject, "Gold", 20) };
+			GameObject g = goals.gameObject;
+			if (mission.ToString().EndsWith("24")) {
+				goals.endingCriteria = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_BossKills>(g, "Boss Killed", ComparisonType.GreaterThanOrEquals, null, null) };
+				goals.bronzeGoal = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_BossKills>(g, "Bronze Boss Killed", ComparisonType.GreaterThanOrEquals, null, null) };
+				goals.silverGoal = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_Hits>(g, "Silver Hits", ComparisonType.LessThanOrEquals, "hitLimit", BossHits[planet][0]) };
+				goals.goldenGoal = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_Hits>(g, "Gold Hits", ComparisonType.LessThanOrEquals, "hitLimit", BossHits[planet][1]) };
+			} else {
+				goals.endingCriteria = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_Distance>(g, "Ending Depth", ComparisonType.LessThanOrEquals, "distance", 500f) };
+				goals.bronzeGoal = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_StarStuff>(g, "Bronze Star Stuff", ComparisonType.GreaterThanOrEquals, "desiredAmount", 5) };
+				goals.silverGoal = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_StarStuff>(g, "Silver Star Stuff", ComparisonType.GreaterThanOrEquals, "desiredAmount", 10) };
+				goals.goldenGoal = new _LevelGoalComparisonComponent[] { Goal<LevelGoal_StarStuff>(g, "Gold Star Stuff", ComparisonType.GreaterThanOrEquals, "desiredAmount", 20) };
+			}
 			goals.tutorialObject = Engine.None<GameObject>();
 			level.goal = goals;
 			Dialog();
 		}
 
-		static LevelGoal_Distance Distance(GameObject goals, float depth)
+		// A goal counter of the kind T, compared to its target as given; field names the target when T has one.
+		static T Goal<T>(GameObject goals, string name, ComparisonType comparison, string field, object target) where T : _LevelGoalComparisonComponent
 		{
-			LevelGoal_Distance goal = Play.Build.Add<LevelGoal_Distance>("Ending Depth", goals);
-			Dive.Set(goal, "distance", depth);
-			Dive.Set(goal, "comparison", ComparisonType.LessThanOrEquals);
-			return goal;
-		}
-
-		static LevelGoal_StarStuff StarStuff(GameObject goals, string medal, int amount)
-		{
-			LevelGoal_StarStuff goal = Play.Build.Add<LevelGoal_StarStuff>(medal + " Star Stuff", goals);
-			Dive.Set(goal, "desiredAmount", amount);
-			Dive.Set(goal, "comparison", ComparisonType.GreaterThanOrEquals);
+			T goal = Play.Build.Add<T>(name, goals);
+			Dive.Set(goal, "comparison", comparison);
+			if (field != null)
+				Dive.Set(goal, field, target);
 			return goal;
 		}
 
