@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Play
 {
-	public static class Enemies
+	public static partial class Enemies
 	{
 		public const int EnemyLayer = 12;
 
@@ -20,6 +20,7 @@ namespace Play
 			Engine.AddPrefab("Enemies/Boulder", Boulder);
 			Engine.AddPrefab("Enemies/Spike", delegate { return Shot("Spike"); });
 			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment"); });
+			RegisterSand();
 		}
 
 		// Each biome's enemy generators.
@@ -40,6 +41,9 @@ namespace Play
 					break;
 				case BiomeType.Centauri_Lava:
 					generators.Add(Generator(parent, "Brawler", "Flying", 10));
+					break;
+				case BiomeType.Centauri_Spider:
+					generators.Add(Generator(parent, "Jumping Spider", "Wall", 10));
 					break;
 				case BiomeType.Calypso_Deep:
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 10));

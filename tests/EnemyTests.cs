@@ -15,7 +15,7 @@ namespace Tests
 		}
 
 		// Where the named objects and the player stood every step frames from first to last.
-		static List<string> Watch(int first, int last, int step, params string[] names)
+		internal static List<string> Watch(int first, int last, int step, params string[] names)
 		{
 			List<string> script = new List<string>();
 			for (int frame = first; frame <= last; frame += step) {
