@@ -42,8 +42,8 @@ namespace Play
 				case BiomeType.Centauri_Lava:
 					generators.Add(Generator(parent, "Brawler", "Flying", 10));
 					break;
-				case BiomeType.Centauri_Spider:
-					generators.Add(Generator(parent, "Jumping Spider", "Wall", 10));
+				case BiomeType.Calypso_Sand:
+					generators.Add(Generator(parent, "Seagull", "Flying", 10));
 					break;
 				case BiomeType.Calypso_Deep:
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 10));

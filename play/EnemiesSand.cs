@@ -1,6 +1,4 @@
 // The enemies of the spider and sand biomes: jumping spiders and shrimps, seagulls and eels.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Play
@@ -10,6 +8,8 @@ namespace Play
 		static void RegisterSand()
 		{
 			Engine.AddPrefab("Enemies/Jumping Spider", delegate { return Jumper("Jumping Spider", EnemyTypes.Spider3); });
+			Engine.AddPrefab("Enemies/Shrimp", delegate { return Jumper("Shrimp", EnemyTypes.Shrimp1); });
+			Engine.AddPrefab("Enemies/Seagull", Seagull);
 		}
 
 		// A wall spider that, a second after it sees the player, leaps across the cavern spitting a web and dies
@@ -28,6 +28,20 @@ namespace Play
 			Dive.Set(jump, "jumpSecondaryAttack", Shooter(jumper, "Spike", 0f, 100f));
 			jumper.GetComponent<CavernEnemy>().primaryAttack = jump;
 			return jumper;
+		}
+
+		// A seagull: once the player is 25 below it, it dives after it and hangs above it in its lane; it dies on
+		// the walls and harmful things it flies into, and drowns in water.
+		static GameObject Seagull()
+		{
+			GameObject gull = Fighter("Seagull", EnemyTypes.Seagull2, typeof(ChaseTrait), typeof(WallDeathTrait));
+			gull.GetComponent<Rigidbody2D>().isKinematic = false;
+			gull.GetComponent<Rigidbody2D>().gravityScale = 0f;
+			gull.transform.Find("Body").GetComponent<BoxCollider2D>().isTrigger = false;
+			Dive.Set(gull.GetComponent<ChaseTrait>(), "chaseSpeed", -20f);
+			Dive.Set(gull.GetComponent<ChaseTrait>(), "waitSpeed", -6f);
+			Dive.Set(gull.GetComponent<ChaseTrait>(), "detectDistance", 25f);
+			return gull;
 		}
 	}
 }

@@ -166,20 +166,20 @@ namespace Tests
 			using (Host host = new Host()) {
 				List<string> script = new List<string>(new string[] { "150 where Player", "150 where Web Ball(Clone)", "160 where Player", "160 where Web Ball(Clone)",
 					"470 axis Horizontal -1", "471 axis Horizontal 0", "476 axis Horizontal -1", "477 axis Horizontal 0", "560 where blergh" });
-				for (int frame = 620; frame <= 745; frame += 5)
+				for (int frame = 510; frame <= 625; frame += 5)
 					script.Add(frame + " where Web Shot(Clone)");
 
 				string output = Dive(host, "Centauri_Spider", "", script.ToArray());
 
 				Assert.True(Where(output, "Web Ball(Clone)")[1][0][1] - Where(output, "Web Ball(Clone)")[0][0][1] < Fall(output, 0));
-				Assert.Equal(new float[] { 5f, -275f }, Where(output, "blergh")[0][0]);
+				Assert.Equal(new float[] { 5f, -231f }, Where(output, "blergh")[0][0]);
 				List<float[][]> shots = Where(output, "Web Shot(Clone)");
 				// two webs, the second from the pool, each from lane 1 to lane 3 and gone
 				Assert.True(shots.TrueForAll(s => s.Length == 0 || s[0][0] >= 5f && s[0][0] < 16f));
-				Assert.Equal(new int[] { 625, 715 }, Starts(shots, 620, 5));
-				Assert.True(shots[6][0][0] >= 13f && shots[24][0][0] >= 13f);
+				Assert.Equal(new int[] { 515, 595 }, Starts(shots, 510, 5));
+				Assert.True(shots[6][0][0] >= 13f && shots[22][0][0] >= 13f);
 				Assert.Empty(shots[7]);
-				Assert.Empty(shots[25]);
+				Assert.Empty(shots[23]);
 			}
 		}
 	}
