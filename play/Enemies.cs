@@ -42,8 +42,15 @@ namespace Play
 				case BiomeType.Centauri_Lava:
 					generators.Add(Generator(parent, "Brawler", "Flying", 10));
 					break;
+				case BiomeType.Centauri_Spider:
+					// jumping spiders from 600m, below the queen's fight in her mission
+					generators.Add(Generator(parent, "Jumping Spider", "Wall", 10));
+					Dive.Set(generators[0], "activationDistance", -600f);
+					break;
 				case BiomeType.Calypso_Sand:
 					generators.Add(Generator(parent, "Seagull", "Flying", 10));
+					generators.Add(Generator(parent, "Eel", "Wall", 10));
+					generators.Add(Generator(parent, "Shrimp", "Wall", 10));
 					break;
 				case BiomeType.Calypso_Deep:
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 10));

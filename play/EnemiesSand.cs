@@ -10,10 +10,11 @@ namespace Play
 			Engine.AddPrefab("Enemies/Jumping Spider", delegate { return Jumper("Jumping Spider", EnemyTypes.Spider3); });
 			Engine.AddPrefab("Enemies/Shrimp", delegate { return Jumper("Shrimp", EnemyTypes.Shrimp1); });
 			Engine.AddPrefab("Enemies/Seagull", Seagull);
+			Engine.AddPrefab("Enemies/Eel", Eel);
 		}
 
-		// A wall spider that, a second after it sees the player, leaps across the cavern spitting a web and dies
-		// on the far wall.
+		// A wall spider (or shrimp) that runs along the wall once it sees the player 40 above it, then a second
+		// later leaps across the cavern, spitting a spike up at the player, and dies on the first wall it meets.
 		static GameObject Jumper(string name, EnemyTypes type)
 		{
 			GameObject jumper = Spider();
@@ -42,6 +43,21 @@ namespace Play
 			Dive.Set(gull.GetComponent<ChaseTrait>(), "waitSpeed", -6f);
 			Dive.Set(gull.GetComponent<ChaseTrait>(), "detectDistance", 25f);
 			return gull;
+		}
+
+		// An eel on the wall: when the player comes within 30 it digs in, out of reach, and races down the wall
+		// below the screen, where it comes out of the wall again.
+		static GameObject Eel()
+		{
+			GameObject eel = Fighter("Eel", EnemyTypes.Eel, typeof(MovementTrait_WallBurrow));
+			Dive.Set(eel.GetComponent<CavernEnemy>(), "enemyMovementType", EnemyMovementType.Ground);
+			MovementTrait_WallBurrow burrow = eel.GetComponent<MovementTrait_WallBurrow>();
+			Dive.Set(burrow, "diggingParameter", "Digging");
+			Dive.Set(burrow, "chaseDistance", 30f);
+			Dive.Set(burrow, "burrowSpeed", -0.2f);
+			Dive.Set(burrow, "hitbox", eel.transform.Find("Body").GetComponent<BoxCollider2D>());
+			eel.transform.Find("Body").GetComponent<Animator>().AddEntry("Digging", "Eel Move");
+			return eel;
 		}
 	}
 }

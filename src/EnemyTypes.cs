@@ -6,5 +6,6 @@ public enum EnemyTypes {
 	Fish1,
 	Brawler,
 	Jellyfish,
-	Seagull2
+	Seagull2,
+	Eel
 }

@@ -232,6 +232,8 @@ namespace UnityEngine
 		public float speed = 1f;
 		[SerializeField]
 		List<AnimatorEvent> events = new List<AnimatorEvent>();
+		[SerializeField]
+		List<AnimatorEvent> entries = new List<AnimatorEvent>();
 		string playing;
 		float played;
 
@@ -244,6 +246,15 @@ namespace UnityEngine
 			e.time = time;
 			e.method = method;
 			events.Add(e);
+		}
+
+		// Host data: setting that bool on enters that state, as the controller's transition would.
+		public void AddEntry(string boolName, string stateName)
+		{
+			AnimatorEvent e = new AnimatorEvent();
+			e.state = stateName;
+			e.method = boolName;
+			entries.Add(e);
 		}
 
 		void Begin(string name)
@@ -273,7 +284,13 @@ namespace UnityEngine
 
 		public void SetTrigger(string name) { parameters[name] = true; Begin(name); }
 		public void ResetTrigger(string name) { parameters[name] = false; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetBool(string name, bool value)
+		{
+			parameters[name] = value;
+			AnimatorEvent entry = entries.Find(delegate(AnimatorEvent e) { return e.method == name; });
+			if (value && entry != null)
+				Play(entry.state);
+		}
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 
 		public bool GetBool(string name)
