@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 namespace Tests
@@ -52,6 +53,24 @@ namespace Tests
 				Assert.Empty(Where(output, "Spider Queen Distant(Clone)")[0]);
 				Assert.DoesNotContain("boss loop", output);
 				Assert.Contains("START DISTANCE", output);
+			}
+		}
+
+		[Fact]
+		public void HerMissionEndsWithHerKillWhichWinsBronzeButNotSilverAfterThreeHitsOnThePlayer()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n");
+				// two lanes right, a boost as she rises past, a lane left out of a dead end, then two more boosts
+				string output = host.Run(new string[] { "1450 axis Horizontal 1", "1451 axis Horizontal 0", "1454 axis Horizontal 1", "1455 axis Horizontal 0",
+					"2190 axis Vertical -1", "2192 axis Vertical 0", "2500 axis Horizontal -1", "2501 axis Horizontal 0", "2750 axis Vertical -1", "2752 axis Vertical 0",
+					"3220 screen", "3230 axis Vertical -1", "3232 axis Vertical 0", "3400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
+
+				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				Assert.DoesNotContain("Get\n", screens[1]);
+				Assert.Contains("image on: bronzeGet\n", screens[2]);
+				Assert.DoesNotContain("silverGet", screens[2]);
+				Assert.Contains("int\tMissionCentauri24_Bronze\t1\n", File.ReadAllText(host.Prefs));
 			}
 		}
 	}
