@@ -44,7 +44,7 @@ namespace Play
 			Dive.Set(queen, "biomeResizer", resize);
 			Dive.Set(queen, "prefabBackground", Resources.Load<Transform>("Boss/Spider Queen Distant"));
 			Dive.Set(queen, "prefabForeground", Resources.Load<Transform>("Boss/Spider Queen Close"));
-			Dive.Set(queen, "prefabMinionGenerator", DiveEvents.Generator(queen.gameObject, "Dive/Enemy"));
+			Dive.Set(queen, "prefabMinionGenerator", DiveEvents.Generator(queen.gameObject, "Enemies/Spider"));
 			Dive.Set(queen, "minionTimer", 5f);
 			Dive.Set(queen, "maxMinionAmount", 1);
 			Dive.Set(queen, "rockObstacle", DiveEvents.Obstacle<CavernObstacle_FreeFloatingObstacle>(queen.gameObject, "Floating Rocks", CavernObstacleObjectType.WebbedRock, CavernObstacle.PlacementType.FloatingLane, "Rock"));

@@ -25,7 +25,7 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				string output = Dive(host, "", "450 where Spider Queen Distant(Clone)", "900 where Falling Rock(Clone)", "1100 where Rock(Clone)",
-					"1300 where Spider Queen Close(Clone)", "1300 where Web Shot(Clone)", "1500 where Enemy(Clone)",
+					"1300 where Spider Queen Close(Clone)", "1300 where Web Shot(Clone)", "1500 where Spider(Clone)",
 					"1625 axis Vertical -1", "1627 axis Vertical 0", "2140 axis Vertical -1", "2142 axis Vertical 0", "2460 where Spider Queen Close(Clone)",
 					"2635 axis Vertical -1", "2637 axis Vertical 0", "2800 where Spider Queen Close(Clone)");
 
@@ -34,7 +34,7 @@ namespace Tests
 				Assert.Single(Where(output, "Rock(Clone)")[0]);
 				Assert.Single(Where(output, "Spider Queen Close(Clone)")[0]);
 				Assert.NotEmpty(Where(output, "Web Shot(Clone)")[0]);
-				Assert.Single(Where(output, "Enemy(Clone)")[0]);
+				Assert.Single(Where(output, "Spider(Clone)")[0]);
 				// two hits leave her in the fight, the third ends it and the cavern shifts on
 				Assert.Single(Where(output, "Spider Queen Close(Clone)")[1]);
 				Assert.Empty(Where(output, "Spider Queen Close(Clone)")[2]);
