@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 namespace Tests
@@ -24,7 +25,7 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				string output = Dive(host, "", "450 where Spider Queen Distant(Clone)", "900 where Falling Rock(Clone)", "1100 where Rock(Clone)",
-					"1300 where Spider Queen Close(Clone)", "1300 where Web Shot(Clone)", "1500 where Enemy(Clone)",
+					"1300 where Spider Queen Close(Clone)", "1300 where Web Shot(Clone)", "1500 where Spider(Clone)",
 					"1625 axis Vertical -1", "1627 axis Vertical 0", "2140 axis Vertical -1", "2142 axis Vertical 0", "2460 where Spider Queen Close(Clone)",
 					"2635 axis Vertical -1", "2637 axis Vertical 0", "2800 where Spider Queen Close(Clone)");
 
@@ -33,7 +34,7 @@ namespace Tests
 				Assert.Single(Where(output, "Rock(Clone)")[0]);
 				Assert.Single(Where(output, "Spider Queen Close(Clone)")[0]);
 				Assert.NotEmpty(Where(output, "Web Shot(Clone)")[0]);
-				Assert.Single(Where(output, "Enemy(Clone)")[0]);
+				Assert.Single(Where(output, "Spider(Clone)")[0]);
 				// two hits leave her in the fight, the third ends it and the cavern shifts on
 				Assert.Single(Where(output, "Spider Queen Close(Clone)")[1]);
 				Assert.Empty(Where(output, "Spider Queen Close(Clone)")[2]);
@@ -52,6 +53,24 @@ namespace Tests
 				Assert.Empty(Where(output, "Spider Queen Distant(Clone)")[0]);
 				Assert.DoesNotContain("boss loop", output);
 				Assert.Contains("START DISTANCE", output);
+			}
+		}
+
+		[Fact]
+		public void HerMissionEndsWithHerKillWhichWinsBronzeButNotSilverAfterThreeHitsOnThePlayer()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n");
+				// two lanes right, a boost as she rises past, a lane left out of a dead end, then two more boosts
+				string output = host.Run(new string[] { "1450 axis Horizontal 1", "1451 axis Horizontal 0", "1454 axis Horizontal 1", "1455 axis Horizontal 0",
+					"2190 axis Vertical -1", "2192 axis Vertical 0", "2500 axis Horizontal -1", "2501 axis Horizontal 0", "2750 axis Vertical -1", "2752 axis Vertical 0",
+					"3220 screen", "3230 axis Vertical -1", "3232 axis Vertical 0", "3400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
+
+				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				Assert.DoesNotContain("Get\n", screens[1]);
+				Assert.Contains("image on: bronzeGet\n", screens[2]);
+				Assert.DoesNotContain("silverGet", screens[2]);
+				Assert.Contains("int\tMissionCentauri24_Bronze\t1\n", File.ReadAllText(host.Prefs));
 			}
 		}
 	}
