@@ -43,9 +43,9 @@ namespace Play
 					generators.Add(Generator(parent, "Brawler", "Flying", 10));
 					break;
 				case BiomeType.Centauri_Spider:
-					// jumping spiders from 600m, below the queen's fight in her mission
+					// jumping spiders from 1500m, below the queen's fights in her mission
 					generators.Add(Generator(parent, "Jumping Spider", "Wall", 10));
-					Dive.Set(generators[0], "activationDistance", -600f);
+					Dive.Set(generators[0], "activationDistance", -1500f);
 					break;
 				case BiomeType.Calypso_Sand:
 					generators.Add(Generator(parent, "Seagull", "Flying", 10));
