@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Play
 {
-	public static class Enemies
+	public static partial class Enemies
 	{
 		public const int EnemyLayer = 12;
 
@@ -20,6 +20,7 @@ namespace Play
 			Engine.AddPrefab("Enemies/Boulder", Boulder);
 			Engine.AddPrefab("Enemies/Spike", delegate { return Shot("Spike"); });
 			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment"); });
+			RegisterLoki();
 		}
 
 		// Each biome's enemy generators.
@@ -43,6 +44,9 @@ namespace Play
 					break;
 				case BiomeType.Calypso_Deep:
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 10));
+					break;
+				case BiomeType.Loki_Space:
+					generators.Add(Generator(parent, "Bombazer", "Flying", 10));
 					break;
 				}
 				Dive.Set(biome, "enemyGenerators", generators);

@@ -5,5 +5,6 @@ public enum EnemyTypes {
 	Spider1,
 	Fish1,
 	Brawler,
-	Jellyfish
+	Jellyfish,
+	Bombazer
 }

@@ -7,15 +7,15 @@ namespace Tests
 	// The enemies, as the enemy manager places them in a black hole dive kept to one biome.
 	public class EnemyTests
 	{
-		const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
+		internal const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
 
-		static string Dive(Host host, string biome, List<string> script, string prefs = "")
+		internal static string Dive(Host host, string biome, List<string> script, string prefs = "")
 		{
 			return EventTests.Dive(host, biome, prefs, script.ToArray());
 		}
 
 		// Where the named objects and the player stood every step frames from first to last.
-		static List<string> Watch(int first, int last, int step, params string[] names)
+		internal static List<string> Watch(int first, int last, int step, params string[] names)
 		{
 			List<string> script = new List<string>();
 			for (int frame = first; frame <= last; frame += step) {

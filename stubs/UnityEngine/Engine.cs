@@ -197,13 +197,16 @@ namespace UnityEngine
 		{
 			if (go.asset || built != null)
 				return;
-			foreach (Component c in go.components.ToArray()) {
-				MonoBehaviour b = c as MonoBehaviour;
+			// one that another's OnEnable has just enabled has had its own OnEnable already
+			Component[] components = go.components.ToArray();
+			bool[] enabled = Array.ConvertAll(components, delegate(Component c) { return c is Behaviour && ((Behaviour)c).enabled; });
+			for (int i = 0; i < components.Length; i++) {
+				MonoBehaviour b = components[i] as MonoBehaviour;
 				if (b == null || b.destroyed)
 					continue;
 				if (active && !b.awoken)
 					Wake(b);
-				else if (active && b.enabled)
+				else if (active && b.enabled && enabled[i])
 					Call(b, "OnEnable", null);
 				else if (!active && b.awoken && b.enabled) {
 					Call(b, "OnDisable", null);
