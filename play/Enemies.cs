@@ -45,6 +45,11 @@ namespace Play
 				case BiomeType.Calypso_Deep:
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 10));
 					break;
+				case BiomeType.Loki_Station:
+					generators.Add(Generator(parent, "Laser Brawler", "Flying", 10));
+					generators.Add(Generator(parent, "Dash Pad", "FlyingWallBuffer", 5));
+					generators.Add(Generator(parent, "Gravitazer", "FlyingWallBuffer", 5));
+					break;
 				case BiomeType.Loki_Space:
 					generators.Add(Generator(parent, "Bombazer", "Flying", 10));
 					break;

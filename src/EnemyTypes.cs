@@ -6,5 +6,8 @@ public enum EnemyTypes {
 	Fish1,
 	Brawler,
 	Jellyfish,
-	Bombazer
+	Bombazer,
+	Gravitazer,
+	LaserBrawler,
+	DashPad
 }

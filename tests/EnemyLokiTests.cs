@@ -61,5 +61,76 @@ namespace Tests
 				Assert.DoesNotContain("image on: Health 3\n", Screens(output)[2]);
 			}
 		}
+		[Fact]
+		public void ALaserBrawlerFollowsThePlayerDownFromBelowThenHoldsItsPlaceAndItsLaserBurnsThePlayer()
+		{
+			using (Host host = new Host()) {
+				List<string> script = EnemyTests.Watch(480, 510, 5, "Laser Brawler(Clone)", "Laser Beam");
+				script.AddRange(new string[] { "470 axis Horizontal 1", "471 axis Horizontal 0", "476 axis Horizontal 1", "477 axis Horizontal 0",
+					"482 axis Horizontal 1", "483 axis Horizontal 0", "480 screen", "510 screen" });
+				string output = EnemyTests.Dive(host, "Loki_Station", script);
+
+				List<float[][]> player = DiveTests.Where(output, "Player");
+				List<float[][]> robots = DiveTests.Where(output, "Laser Brawler(Clone)");
+				List<float[][]> beams = DiveTests.Where(output, "Laser Beam");
+				for (int i = 0; i < 7; i++) {
+					Assert.InRange(player[i][0][1] - robots[i][0][1], 15f, 25f);
+					// its laser stands up from it, 40 long
+					Assert.Equal(robots[i][0][0], beams[i][0][0]);
+					Assert.Equal(20f, beams[i][0][1] - robots[i][0][1], 2);
+				}
+				// it keeps to its place across the lanes while the laser fires, and the player in its beam is burnt
+				Assert.Equal(27.3f, robots[1][0][0], 1);
+				Assert.Equal(27.3f, robots[6][0][0], 1);
+				Assert.Equal(29f, player[1][0][0]);
+				Assert.Contains("image on: Health 3\n", Screens(output)[1]);
+				Assert.DoesNotContain("image on: Health 3\n", Screens(output)[2]);
+			}
+		}
+
+		[Fact]
+		public void ADashPadThrowsThePlayerThatFallsOntoItIntoASuperBoost()
+		{
+			using (Host host = new Host()) {
+				List<string> script = EnemyTests.Watch(615, 635, 5, "Dash Pad(Clone)");
+				script.AddRange(new string[] { "560 axis Horizontal 1", "561 axis Horizontal 0" });
+				string output = EnemyTests.Dive(host, "Loki_Station", script);
+
+				List<float[][]> player = DiveTests.Where(output, "Player");
+				Assert.Equal(new float[] { 21f, -250f }, DiveTests.Where(output, "Dash Pad(Clone)")[0][0]);
+				Assert.Equal(21f, player[0][0][0]);
+				Assert.Equal(-2f, player[1][0][1] - player[0][0][1], 2);
+				// on the pad, at its top speed half as fast again
+				Assert.Equal(-6f, player[4][0][1] - player[3][0][1], 2);
+			}
+		}
+
+		[Fact]
+		public void AGravitazerComesFromUnderTheScreenAndCirclesInOntoThePlayer()
+		{
+			using (Host host = new Host()) {
+				string output = EnemyTests.Dive(host, "Loki_Station", EnemyTests.Watch(880, 1100, 20, "Gravitazer(Clone)"));
+
+				List<float[][]> player = DiveTests.Where(output, "Player");
+				List<float[][]> gravitazers = DiveTests.Where(output, "Gravitazer(Clone)");
+				float angle = 0f;
+				for (int i = 1; i < 10; i++) {
+					float[] was = new float[] { gravitazers[i - 1][0][0] - player[i - 1][0][0], gravitazers[i - 1][0][1] - player[i - 1][0][1] };
+					float[] now = new float[] { gravitazers[i][0][0] - player[i][0][0], gravitazers[i][0][1] - player[i][0][1] };
+					// 10 closer a second, turning about the player
+					Assert.Equal(-6.67f, Length(now) - Length(was), 0);
+					double turn = Math.Atan2(now[1], now[0]) - Math.Atan2(was[1], was[0]);
+					angle += (float)(turn < -Math.PI ? turn + 2 * Math.PI : turn);
+				}
+				// 70 degrees a second
+				Assert.Equal(7.33f, angle, 1);
+				Assert.Equal(player[11][0], gravitazers[11][0]);
+			}
+		}
+
+		static float Length(float[] v)
+		{
+			return (float)Math.Sqrt(v[0] * v[0] + v[1] * v[1]);
+		}
 	}
 }

@@ -126,7 +126,8 @@ namespace Tests
 			using (Host host = new Host()) {
 				string output = Dive(host, "Loki_Station", "", "200 where -96", "250 axis Horizontal -1", "251 axis Horizontal 0", "256 axis Horizontal -1", "257 axis Horizontal 0",
 					"300 where -96", "300 where Barrier Edge(Clone)", "300 where Wall Pusher(Clone)", "300 where Player",
-					"470 where Wall Pusher(Clone)", "470 where Player", "470 where Gravity Switch(Clone)", "470 where Wall Crusher(Clone)", "480 where Wall Crusher(Clone)");
+					"470 where Wall Pusher(Clone)", "470 where Player", "470 where Gravity Switch(Clone)",
+					"475 axis Horizontal 1", "476 axis Horizontal 0", "481 axis Horizontal 1", "482 axis Horizontal 0", "1290 where Wall Crusher(Clone)", "1300 where Wall Crusher(Clone)");
 
 				MatchCollection row = Regex.Matches(output, "^where -96: .*$", RegexOptions.Multiline);
 				Assert.Contains("(17, -96) Barrier Break", row[0].Value);
