@@ -20,6 +20,7 @@ namespace Play
 			Engine.AddPrefab("Enemies/Boulder", Boulder);
 			Engine.AddPrefab("Enemies/Spike", delegate { return Shot("Spike"); });
 			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment"); });
+			RegisterLoki();
 			RegisterSand();
 		}
 
@@ -54,6 +55,14 @@ namespace Play
 					break;
 				case BiomeType.Calypso_Deep:
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 10));
+					break;
+				case BiomeType.Loki_Station:
+					generators.Add(Generator(parent, "Laser Brawler", "Flying", 10));
+					generators.Add(Generator(parent, "Dash Pad", "FlyingWallBuffer", 5));
+					generators.Add(Generator(parent, "Gravitazer", "FlyingWallBuffer", 5));
+					break;
+				case BiomeType.Loki_Space:
+					generators.Add(Generator(parent, "Bombazer", "Flying", 10));
 					break;
 				}
 				Dive.Set(biome, "enemyGenerators", generators);

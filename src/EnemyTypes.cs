@@ -6,6 +6,10 @@ public enum EnemyTypes {
 	Fish1,
 	Brawler,
 	Jellyfish,
+	Bombazer,
+	Gravitazer,
+	LaserBrawler,
+	DashPad,
 	Seagull2,
 	Eel
 }

@@ -7,9 +7,9 @@ namespace Tests
 	// The enemies, as the enemy manager places them in a black hole dive kept to one biome.
 	public class EnemyTests
 	{
-		const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
+		internal const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
 
-		static string Dive(Host host, string biome, List<string> script, string prefs = "")
+		internal static string Dive(Host host, string biome, List<string> script, string prefs = "")
 		{
 			return EventTests.Dive(host, biome, prefs, script.ToArray());
 		}
