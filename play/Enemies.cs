@@ -73,16 +73,12 @@ namespace Play
 		// wall's edge, head down.
 		static CavernEnemyGenerator Generator(GameObject parent, string enemy, string placement, int weight)
 		{
-			CavernEnemyGenerator generator = Play.Build.Add<CavernEnemyGenerator>(enemy + " Generator", parent);
-			Dive.Set(generator, "enemyPrefab", Resources.Load<CavernEnemy>("Enemies/" + enemy));
+			CavernEnemyGenerator generator = DiveEvents.Generator(parent, "Enemies/" + enemy);
+			generator.gameObject.name = enemy + " Generator";
 			Dive.Set(generator, "placementType", Enum.Parse(typeof(CavernEnemyGenerator).GetNestedType("EnemyPlacementType", System.Reflection.BindingFlags.NonPublic), placement));
 			Dive.Set(generator, "activationDistance", -150f);
 			Dive.Set(generator, "activationCooldown", Dive.Stat(40));
 			Dive.Set(generator, "activationWeight", Dive.Stat(weight));
-			Dive.Set(generator, "scaleX", 1f);
-			Dive.Set(generator, "scaleY", 1f);
-			Dive.Set(generator, "maxPerRow", 2);
-			Dive.Set(generator, "maxPlaceable", Dive.Stat(1));
 			Dive.Set(generator, "maxActive", Dive.Stat(2));
 			if (placement == "Wall") {
 				Dive.Set(generator, "enemyWrapperRotation", 180f);
