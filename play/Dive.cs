@@ -353,11 +353,23 @@ namespace Play
 			for (Type t = target.GetType(); t != null; t = t.BaseType) {
 				System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
 				if (f != null) {
-					f.SetValue(target, value);
+					f.SetValue(target, value is string && f.FieldType != typeof(string) ? Parse(f.FieldType, (string)value) : value);
 					return;
 				}
 			}
 			throw new ArgumentException(field);
+		}
+
+		// A field's value written out: numbers, flags, enum names, arrays of them split by commas.
+		static object Parse(Type type, string text)
+		{
+			if (!type.IsArray)
+				return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+			string[] items = text.Split(',');
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++)
+				array.SetValue(Parse(type.GetElementType(), items[i]), i);
+			return array;
 		}
 	}
 }

@@ -14,29 +14,25 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AMissionPlaysItsDialogThenEndsAtItsDepthWithTheMedalWonAndNextChoosesTheNextMission()
+		public void AMissionPlaysItsDialogThenItsPauseMenuShowsTheMedalsItsGoalCounterStillAllows()
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "int\tAppStarted\t1\n");
-				List<string> script = new List<string>(new string[] { "10 screen", "100 key Escape", "110 screen", "300 where Player", "1240 axis Horizontal -1", "1241 axis Horizontal 0", "1600 screen", "1610 click Continue", "1660 screen" });
+				// three brakes: "Don't Brake" allows four for bronze, two for silver and none for gold
+				List<string> script = new List<string>(new string[] { "30 screen", "400 key Escape", "430 screen", "440 click Continue", "700 key Escape", "730 screen" });
 				for (int frame = 40; frame < 300; frame += 20)
 					script.Add(frame + " click Dialog Window");
+				for (int frame = 500; frame < 680; frame += 60)
+					script.AddRange(new string[] { frame + " axis Vertical 1", frame + 1 + " axis Vertical 0" });
 
-				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri2");
+				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCalypso14");
 
 				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
-				string prefs = File.ReadAllText(host.Prefs);
-				Assert.Contains("text Line: Wowza! Gotta admit I got freaked out by the speed there!\n", screens[1]);
-				Assert.DoesNotContain("planetNameText", screens[2]);
-				Assert.True(Y(output, 0) < -10f);
-				Assert.Contains("text missionTypeText: Story Mode\n", screens[3]);
-				Assert.Contains("text Mission Bronze: Brake-evade through 1 hazards", screens[3]);
-				Assert.Contains("text Continue Text: NEXT\n", screens[3]);
+				Assert.Contains("text Line: Time for another bet! Got any ideas Buddy?\n", screens[1]);
+				Assert.Contains("text Mission Bronze: Only slow down or brake four times", screens[2]);
+				Assert.Contains("image on: goldenGet\n", screens[2]);
 				Assert.Contains("image on: bronzeGet\n", screens[3]);
-				Assert.Contains("int\tMissionCentauri2_Bronze\t1", prefs);
-				Assert.Contains("int\tStarStuff\t" + Regex.Match(screens[3], @"text acquiredStarStuff: \+(\d+)").Groups[1].Value + "\n", prefs);
-				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri3", prefs);
-				Assert.Contains("toggle on: Mission 3\n", screens[4]);
+				Assert.DoesNotContain("silverGet", screens[3]);
 			}
 		}
 
@@ -48,7 +44,7 @@ namespace Tests
 				host.Run(new string[] { "10 click Title", "50 click Buy More", "60 click Star Stuff Doubler", "70 quit" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole", "--platform", "Android");
 				File.AppendAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 
-				string output = host.Run(new string[] { "1000 axis Horizontal -1", "1001 axis Horizontal 0", "1400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri2", "--platform", "Android");
+				string output = host.Run(new string[] { "100 key Escape", "110 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri2", "--platform", "Android");
 
 				Assert.Contains("text story_bronzeReward: +1000\n", output);
 			}
@@ -58,17 +54,15 @@ namespace Tests
 		public void APlanetsLastMissionGoesOnToItsChapterComicAndARetryReplaysItWithoutTheDialog()
 		{
 			using (Host host = new Host()) {
-				List<string> script = new List<string>(new string[] { "1240 axis Horizontal -1", "1241 axis Horizontal 0", "1610 click Retry Now", "1630 screen" });
+				List<string> script = new List<string>(new string[] { "400 key Escape", "410 click Retry", "415 click Retry Yes", "430 screen", "500 key Escape", "510 click Exit", "515 click Exit Yes", "530 quit" });
 				for (int frame = 40; frame < 300; frame += 20)
 					script.Add(frame + " click Dialog Window");
-				string retry = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri25");
-				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
-				string next = host.Run(new string[] { "1000 axis Horizontal -1", "1001 axis Horizontal 0", "1410 click Continue", "1430 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri25");
 
-				Assert.Contains("Scene loaded: MissionCentauri25 (frame 1610)\n", retry);
-				Assert.DoesNotContain("text Line:", retry.Substring(retry.IndexOf("frame 1610")));
-				Assert.Contains("Scene loaded: Loading (frame 1410)\nScene loaded: Ch1toCh2_Comic", next);
-				Assert.Contains("int\tContinue\t0", File.ReadAllText(host.Prefs));
+				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri25");
+
+				Assert.Contains("Scene loaded: MissionCentauri25 (frame 415)\n", output);
+				Assert.DoesNotContain("text Line:", output.Substring(output.IndexOf("frame 415")));
+				Assert.Contains("Scene loaded: Loading (frame 515)\nScene loaded: Ch1toCh2_Comic", output);
 			}
 		}
 

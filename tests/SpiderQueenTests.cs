@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -64,13 +65,18 @@ namespace Tests
 				// two lanes right, a boost as she rises past, a lane left out of a dead end, then two more boosts
 				string output = host.Run(new string[] { "1450 axis Horizontal 1", "1451 axis Horizontal 0", "1454 axis Horizontal 1", "1455 axis Horizontal 0",
 					"2190 axis Vertical -1", "2192 axis Vertical 0", "2500 axis Horizontal -1", "2501 axis Horizontal 0", "2750 axis Vertical -1", "2752 axis Vertical 0",
-					"3220 screen", "3230 axis Vertical -1", "3232 axis Vertical 0", "3400 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
+					"3220 screen", "3230 axis Vertical -1", "3232 axis Vertical 0", "3400 screen", "3410 click Continue", "3460 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
 
 				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
 				Assert.DoesNotContain("Get\n", screens[1]);
 				Assert.Contains("image on: bronzeGet\n", screens[2]);
 				Assert.DoesNotContain("silverGet", screens[2]);
-				Assert.Contains("int\tMissionCentauri24_Bronze\t1\n", File.ReadAllText(host.Prefs));
+				string prefs = File.ReadAllText(host.Prefs);
+				Assert.Contains("int\tMissionCentauri24_Bronze\t1\n", prefs);
+				Assert.Contains("text Continue Text: NEXT\n", screens[2]);
+				Assert.Contains("int\tStarStuff\t" + Regex.Match(screens[2], @"text acquiredStarStuff: \+(\d+)").Groups[1].Value + "\n", prefs);
+				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri25", prefs);
+				Assert.Contains("toggle on: Mission 25\n", screens[3]);
 			}
 		}
 	}
