@@ -73,6 +73,7 @@ namespace Tests
 				Assert.DoesNotContain("silverGet", screens[2]);
 				string prefs = File.ReadAllText(host.Prefs);
 				Assert.Contains("int\tMissionCentauri24_Bronze\t1\n", prefs);
+				Assert.Contains("float\tStoryModeTimeAttack_MissionCentauri24\t", prefs);
 				Assert.Contains("text Continue Text: NEXT\n", screens[2]);
 				Assert.Contains("int\tStarStuff\t" + Regex.Match(screens[2], @"text acquiredStarStuff: \+(\d+)").Groups[1].Value + "\n", prefs);
 				Assert.Contains("string\tCurrentStoryMission\tMissionCentauri25", prefs);
