@@ -22,6 +22,7 @@ namespace Play
 			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment"); });
 			RegisterLoki();
 			RegisterSand();
+			RegisterCrag();
 		}
 
 		// Each biome's enemy generators.
@@ -35,6 +36,9 @@ namespace Play
 					generators.Add(Generator(parent, "Bat", "Flying", 10));
 					generators.Add(Generator(parent, "Spider", "Wall", 10));
 					generators.Add(Generator(parent, "Boulder", "FlyingWallBuffer", 5));
+					// chasing bats from 500m, below the first shift of Centauri's dives
+					generators.Add(Generator(parent, "Chasing Bat", "Flying", 10));
+					Dive.Set(generators[3], "activationDistance", -500f);
 					break;
 				case BiomeType.Calypso_Reef:
 					generators.Add(Generator(parent, "Fish", "Flying", 10));

@@ -11,5 +11,6 @@ public enum EnemyTypes {
 	LaserBrawler,
 	DashPad,
 	Seagull2,
-	Eel
+	Eel,
+	Bat3
 }
