@@ -1,5 +1,5 @@
 // The Archon Eel, Calypso's boss: the boss event with its phases, the eel's body (a Spine skeleton with its
-// head, blast and back laser spots), the wall break it bursts through, its lasers and the enemies it brings.
+// head, blast and back laser spots), the wall break it bursts through, its lasers and the eels it brings.
 using System;
 using Spine.Unity;
 using UnityEngine;
@@ -54,8 +54,8 @@ namespace Play
 			boss.vDashFGMoveSpeed = 80f;
 
 			CavernEnemyGenerator eels = Play.Build.Add<CavernEnemyGenerator>("Eel Generator", go);
-			Dive.Set(eels, "enemyPrefab", Resources.Load<CavernEnemy>("Dive/Enemy"));
-			Dive.Set(eels, "placementType", Enum.Parse(typeof(CavernEnemyGenerator).GetNestedType("EnemyPlacementType", System.Reflection.BindingFlags.NonPublic), "Flying"));
+			Dive.Set(eels, "enemyPrefab", Resources.Load<CavernEnemy>("Enemies/Eel"));
+			Dive.Set(eels, "placementType", Enum.Parse(typeof(CavernEnemyGenerator).GetNestedType("EnemyPlacementType", System.Reflection.BindingFlags.NonPublic), "Wall"));
 			Dive.Set(eels, "activationCooldown", Dive.Stat(30));
 			Dive.Set(eels, "activationWeight", Dive.Stat(10));
 			Dive.Set(eels, "maxPerRow", 1);

@@ -13,7 +13,7 @@ namespace Tests
 		public void TheEelDashesLungesFromTheWallAndDiesOfThreeBoostsIntoItsHeadAndComesBackWhole()
 		{
 			using (Host host = new Host()) {
-				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 where Enemy(Clone)",
+				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 where Eel(Clone)",
 					"1480 where Archon Eel(Clone)", "1480 where Archon Wall Break(Clone)", "1480 where Player", "2204 screen", "3000 quit" });
 				foreach (int boost in new int[] { 1455, 1830, 2205 }) {
 					script.Add(boost + " axis Vertical -1");
@@ -21,11 +21,14 @@ namespace Tests
 				}
 				for (int frame = 1100; frame < 1400; frame += 20)
 					script.Add(frame + " where Archon Laser(Clone)");
+				// three lanes left, out of the dead end after the fight
+				for (int frame = 2580; frame < 2660; frame += 30)
+					script.AddRange(new string[] { frame + " axis Horizontal -1", frame + 1 + " axis Horizontal 0" });
 				string output = EventTests.Dive(host, "Loki_Crater", "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tBlackHole_BossPref_CalypsoMap\t1\n", script.ToArray());
 
-				// the intro brings two of its enemies; the dashes fire lasers from its back
+				// the intro brings two of its eels; the dashes fire lasers from its back
 				Assert.Contains("boss loop intro 1", output);
-				Assert.Equal(2, DiveTests.Where(output, "Enemy(Clone)")[0].Length);
+				Assert.Equal(2, DiveTests.Where(output, "Eel(Clone)")[0].Length);
 				Assert.Contains(DiveTests.Where(output, "Archon Laser(Clone)"), l => l.Length > 0);
 				// it waits in the wall, below the player, where the wall breaks
 				float[] eel = DiveTests.Where(output, "Archon Eel(Clone)")[0][0];
