@@ -95,6 +95,7 @@ namespace Play
 				obstacles.Add(FloatingRocks(parts));
 				break;
 			case BiomeType.Loki_Station:
+				events.Add(Enemies.EggShower(parts));
 				obstacles.Add(Custom(parts, "Wall Crusher"));
 				obstacles.Add(Custom(parts, "Wall Pusher"));
 				obstacles.Add(Barriers(parts));
@@ -482,11 +483,14 @@ namespace Play
 			return block;
 		}
 
-		// An egg in a web on the wall.
+		// An egg in a web on the wall: it hurts the player that runs into it, and an attack cracks it.
 		static GameObject SpiderEgg()
 		{
 			GameObject egg = Trigger("Spider Egg", null, typeof(DamagingTrait));
 			Play.Build.Object("Web", egg, typeof(Animator));
+			BreakableProperty breakable = Breakable(egg);
+			breakable.requireAttack = true;
+			breakable.breakTag = "Egg";
 			return egg;
 		}
 

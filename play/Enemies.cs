@@ -18,8 +18,8 @@ namespace Play
 			Engine.AddPrefab("Enemies/Jellyfish", Jellyfish);
 			Engine.AddPrefab("Enemies/Brawler", Brawler);
 			Engine.AddPrefab("Enemies/Boulder", Boulder);
-			Engine.AddPrefab("Enemies/Spike", delegate { return Shot("Spike"); });
-			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment"); });
+			Engine.AddPrefab("Enemies/Spike", delegate { return Shot("Spike", typeof(DamagingTrait)); });
+			Engine.AddPrefab("Enemies/Fragment", delegate { return Shot("Fragment", typeof(DamagingTrait)); });
 			RegisterLoki();
 			RegisterSand();
 			RegisterCrag();
@@ -43,6 +43,9 @@ namespace Play
 				case BiomeType.Calypso_Reef:
 					generators.Add(Generator(parent, "Fish", "Flying", 10));
 					generators.Add(Generator(parent, "Jellyfish", "FlyingWallBuffer", 5));
+					// swimming shrimps from 350m, below the Archon Eel's first fight in Calypso's dives
+					generators.Add(Generator(parent, "Swimming Shrimp", "Flying", 10));
+					Dive.Set(generators[2], "activationDistance", -350f);
 					break;
 				case BiomeType.Centauri_Lava:
 					generators.Add(Generator(parent, "Brawler", "Flying", 10));
@@ -237,10 +240,10 @@ namespace Play
 			Dive.Set(breakable, "break_spread", 360f / Mathf.Max(fragments, 1));
 		}
 
-		// A shot 1 by 1 flying straight on, hurting the player; it breaks on what it hits.
-		static GameObject Shot(string name)
+		// A shot 1 by 1 flying straight on, hurting (or stunning) the player; it breaks on what it hits.
+		static GameObject Shot(string name, Type hurt)
 		{
-			GameObject shot = Play.Build.Object(name, null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ProjectileTrait), typeof(DamagingTrait));
+			GameObject shot = Play.Build.Object(name, null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ProjectileTrait), hurt);
 			shot.layer = EnemyLayer;
 			shot.GetComponent<SpriteRenderer>().sprite = Play.Build.Asset<Sprite>(name);
 			shot.GetComponent<BoxCollider2D>().size = Vector2.one;

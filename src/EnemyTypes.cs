@@ -12,5 +12,6 @@ public enum EnemyTypes {
 	DashPad,
 	Seagull2,
 	Eel,
-	Bat3
+	Bat3,
+	Shrimp2
 }
