@@ -153,6 +153,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void APaidStarStuffPackAddsWhatTheStoreAdvertisesForIt()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "int\tStarStuff\t100\nint\tstar_stuff_doubler_enabled\t1\n");
+				host.Paid = new string[] { "starstuff5000" };
+
+				string output = Menu(host, new string[] { "10 click Title", "50 click Buy More", "55 screen", "60 click Small Pack", "70 click Buy More", "80 click Medium Pack", "90 screen" }, "--platform", "Android");
+
+				Assert.Contains("<color=yellow>300000</color>", output);
+				Assert.DoesNotContain("ERROR", output);
+				Assert.Contains("text Star Stuff: 300100\n", output);
+				Assert.Contains("int\tStarStuff\t300100\n", File.ReadAllText(host.Prefs));
+			}
+		}
+
+		[Fact]
 		public void TheLeaderboardShowsThePlanetsSavedScores()
 		{
 			using (Host host = new Host()) {

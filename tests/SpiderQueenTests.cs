@@ -58,6 +58,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void WithCalypsosBossAlsoInTheSetupOneOfTheTwoComes()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "int\tBlackHole_BossPref_CalypsoMap\t1\n", "850 quit");
+
+				Assert.Contains("boss loop intro 1", output);
+			}
+		}
+
+		[Fact]
 		public void HerMissionEndsWithHerKillWhichWinsBronzeButNotSilverAfterThreeHitsOnThePlayer()
 		{
 			using (Host host = new Host()) {

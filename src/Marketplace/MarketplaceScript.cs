@@ -259,12 +259,15 @@ public class MarketplaceScript : MonoBehaviour
     #region purchase attempts
     public void AttemptPurchase_StarStuffSmall()
     {
+        AttemptPurchase(SMALL_STARSTUFF);
     }
     public void AttemptPurchase_StarStuffMedium()
     {
+        AttemptPurchase(MEDIUM_STARSTUFF);
     }
     public void AttemptPurchase_StarStuffLarge()
     {
+        AttemptPurchase(LARGE_STARSTUFF);
     }
     
     public void AttemptPurchase_StarStuffDoubler()
@@ -1192,6 +1195,15 @@ public class MarketplaceScript : MonoBehaviour
                 break;
             case FULL_UNLOCK:
 				SetFullStashUnlock();
+                break;
+            case SMALL_STARSTUFF:
+                UtilityManager.SetCurrentStarStuff(50000 * (HasSSDoubler ? 2 : 1), false);
+                break;
+            case MEDIUM_STARSTUFF:
+                UtilityManager.SetCurrentStarStuff(150000 * (HasSSDoubler ? 2 : 1), false);
+                break;
+            case LARGE_STARSTUFF:
+                UtilityManager.SetCurrentStarStuff(300000 * (HasSSDoubler ? 2 : 1), false);
                 break;
             default:
                 Debug.LogError("ERROR WITH IN APP PURCHASE ID");

@@ -100,6 +100,9 @@ public class BaseLevelManager : MonoBehaviour {
 		foreach (Biome b in biomes) {
 			b.Init(this);
 		}
+		foreach (CavernBossGenerator b in blackHoleBossesInUse) {
+			b.Init(this);
+		}
 
 		layoutManager.Init(this);
 		eventManager.Init(this);
