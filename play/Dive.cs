@@ -108,7 +108,8 @@ namespace Play
 			Gui().PauseButton.onClick.AddPersistentCall(level, "Pause");
 			level.crashMenu = Resources.Load<CrashMenu2>("Dive/Crash Menu");
 			Play.Build.Object("Front Wall", null, typeof(Canvas), typeof(Animator), typeof(FrontWall));
-			MyAudioManager audio = Play.Build.Add<MyAudioManager>("Audio Manager", null);
+			// the music plays from the camera, so that each dive's manager goes with its scene
+			MyAudioManager audio = Play.Build.Add<MyAudioManager>("Audio Manager", level.MainCamera.gameObject);
 			audio.gameMusic = audio.gameObject.AddComponent<AudioSource>();
 			audio.gameMusic.playOnAwake = true;
 			if (song != null)

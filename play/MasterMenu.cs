@@ -113,8 +113,8 @@ namespace Play
 			surface.planetLockText3D = Play.Build.Text("Planet Lock Text 3D", surface.planetLock, "");
 
 			// The radio plays the menu's clips and the bought songs
-			GameObject radio = Play.Build.Object("Radio", canvas, typeof(AudioSource), typeof(Animator));
-			Play.Build.Button("Radio Button", radio, surface, "ToggleRadio2");
+			GameObject radio = Play.Build.Object("Radio", canvas, typeof(AudioSource), typeof(Animator), typeof(Button));
+			radio.GetComponent<Button>().onClick.AddPersistentCall(surface, "ToggleRadio2");
 			surface.radioAudio = radio.GetComponent<AudioSource>();
 			surface.radio = radio.GetComponent<Animator>();
 			Set(surface, "defaultRadioClip", new AudioClip[] { Play.Build.Asset<AudioClip>("Menu Radio 1"), Play.Build.Asset<AudioClip>("Menu Radio 2") });

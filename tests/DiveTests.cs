@@ -189,15 +189,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheDiveMusicIsThePlanetsUnlessASongIsEquippedInTheStash()
+		public void TheDiveMusicIsThePlanetsUnlessASongIsEquippedInTheStashAndARetryPlaysItOnce()
 		{
 			using (Host host = new Host()) {
 				string planet = Dive(host, "AlphaCalypsoDive", "30 screen");
 				File.WriteAllText(host.Prefs, "string\tCurrentStashSkins.Music.Name\tCC1\n");
-				string equipped = Dive(host, "AlphaCalypsoDive", "30 screen");
+				string equipped = Dive(host, "AlphaCalypsoDive", "30 screen", "100 key Escape", "110 click Retry", "115 click Retry Yes", "200 screen");
 
 				Assert.Contains("playing Audio Manager: song_planet2Default\n", planet);
 				Assert.Contains("playing Audio Manager: song_CC1\n", equipped);
+				string retried = equipped.Substring(equipped.LastIndexOf("-- screen"));
+				Assert.Single(Regex.Matches(retried, "playing Audio Manager: .*\n"));
+				Assert.Contains("playing Audio Manager: song_CC1\n", retried);
 			}
 		}
 

@@ -43,6 +43,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheTabKeysOneAndTwoStepTheMenuTabs()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, Started);
+
+				string output = host.Run(new string[] { "10 key Alpha2", "20 key Alpha2", "22 screen", "30 key Alpha1", "32 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
+
+				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				Assert.Contains("selected: Stash\n", screens[1]);
+				Assert.Contains("selected: Arcade\n", screens[2]);
+			}
+		}
+
+		[Fact]
 		public void MenuTabsOpenThePlatformsVariantAndCloseOnCancel()
 		{
 			using (Host host = new Host()) {

@@ -84,17 +84,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ASongIsPreviewedOverTheRadioUntilTurnedOff()
+		public void ASongIsPreviewedOverTheRadioWhichCannotBeSwitchedOnUntilThePreviewIsTurnedOff()
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, Started);
 
-				string output = Menu(host, new string[] { "5 key R", "10 click Shop", "20 click Music Tab", "25 click TWWP1", "30 click Preview Song", "40 screen", "50 click Preview Song", "60 screen" });
+				string output = Menu(host, new string[] { "5 key R", "10 click Shop", "20 click Music Tab", "25 click TWWP1", "30 click Preview Song", "35 click Radio", "40 screen", "50 click Preview Song", "55 click Radio", "60 screen" });
 
 				string[] screens = Screens(output);
 				Assert.Contains("playing Audio-TWWP1: TWWP1", screens[1]);
 				Assert.DoesNotContain("playing Radio", screens[1]);
 				Assert.DoesNotContain("TWWP1: TWWP1", screens[2]);
+				Assert.Contains("playing Radio: Menu Radio 1", screens[2]);
 			}
 		}
 

@@ -18,8 +18,8 @@ namespace TeamUtility.IO
 	public static class InputManager
 	{
 		// The default mapping. Our choice for the alternate inputs: AltInput1 is R or pad button 2,
-		// AltInput2 is F or pad button 3. The triggers are only the host's axes of those names; the
-		// other axes add their keys to the host's axis of the same name.
+		// AltInput2 is F or pad button 3; the triggers are 1 and 2, the keys the menu's tabs show. The
+		// axes add their keys to the host's axis of the same name.
 		const string DefaultConfiguration = "KeyboardAndMouse";
 
 		class Binding
@@ -56,8 +56,8 @@ namespace TeamUtility.IO
 			Bind("AltInput2", new KeyCode[] { KeyCode.F, KeyCode.JoystickButton3 }, null);
 			Bind("Horizontal", new KeyCode[] { KeyCode.RightArrow, KeyCode.D }, new KeyCode[] { KeyCode.LeftArrow, KeyCode.A });
 			Bind("Vertical", new KeyCode[] { KeyCode.UpArrow, KeyCode.W }, new KeyCode[] { KeyCode.DownArrow, KeyCode.S });
-			Bind("LeftTrigger", new KeyCode[0], new KeyCode[0]);
-			Bind("RightTrigger", new KeyCode[0], new KeyCode[0]);
+			Bind("LeftTrigger", new KeyCode[] { KeyCode.Alpha1 }, null);
+			Bind("RightTrigger", new KeyCode[] { KeyCode.Alpha2 }, null);
 		}
 
 		static void Bind(string name, KeyCode[] positive, KeyCode[] negative)

@@ -77,13 +77,14 @@ namespace UnityEngine
 				Engine.QueueDestroy(obj, Time.time + t);
 		}
 
+		// Only a root object is kept, as in Unity; one with a parent goes with its scene.
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
 			if (go == null && target is Component)
 				go = ((Component)target).gameObject;
-			if (go != null)
-				go.transform.root.gameObject.kept = true;
+			if (go != null && go.transform.parent == null)
+				go.kept = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
