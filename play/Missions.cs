@@ -110,6 +110,8 @@ namespace Play
 			goals.missionName = mission;
 			GameObject g = goals.gameObject;
 			if (mission.ToString().EndsWith("24")) {
+				// the results show the depth reached, as a survival mission's do, not the kill that ends it
+				goals.survival = true;
 				goals.endingCriteria = new _LevelGoalComparisonComponent[] { Goal(typeof(LevelGoal_BossKills), g, "Boss Killed", ComparisonType.GreaterThanOrEquals, null, null) };
 				goals.bronzeGoal = new _LevelGoalComparisonComponent[] { Goal(typeof(LevelGoal_BossKills), g, "Bronze Boss Killed", ComparisonType.GreaterThanOrEquals, null, null) };
 				goals.silverGoal = new _LevelGoalComparisonComponent[] { Goal(typeof(LevelGoal_Hits), g, "Silver Hits", ComparisonType.LessThanOrEquals, "hitLimit", BossHits[planet][0]) };

@@ -108,12 +108,17 @@ namespace Tests
 		public void ABoulderMetInItsLaneBreaksIntoThreeFragmentsAndLeavesThePool()
 		{
 			using (Host host = new Host()) {
-				List<string> script = Watch(715, 745, 5, "Boulder(Clone)", "Fragment(Clone)");
-				script.AddRange(new string[] { "700 axis Horizontal -1", "701 axis Horizontal 0", "705 axis Vertical -1", "706 axis Vertical 0" });
+				List<string> script = Watch(710, 740, 5, "Boulder(Clone)", "Fragment(Clone)");
+				// a boost kills the bat that comes down the player's lane, then a lane left and a boost into the boulder
+				script.AddRange(new string[] { "686 axis Vertical -1", "687 axis Vertical 0", "699 screen", "700 axis Horizontal -1", "701 axis Horizontal 0", "705 axis Vertical -1", "706 axis Vertical 0", "750 screen" });
 				string output = Dive(host, "Centauri_Crag", script, Magnet);
 
 				List<float[][]> boulders = DiveTests.Where(output, "Boulder(Clone)");
 				List<float[][]> fragments = DiveTests.Where(output, "Fragment(Clone)");
+				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				Assert.Contains("text Score: 18\n", screens[1]);
+				Assert.Contains("text Score: 23\n", screens[2]);
+				Assert.Contains("image on: Health 3\n", screens[2]);
 				Assert.Equal(new float[] { 13f, -298f }, boulders[0][0]);
 				Assert.Empty(fragments[0]);
 				Assert.Equal(3, fragments[1].Length);

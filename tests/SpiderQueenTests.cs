@@ -80,6 +80,7 @@ namespace Tests
 				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
 				Assert.DoesNotContain("Get\n", screens[1]);
 				Assert.Contains("image on: bronzeGet\n", screens[2]);
+				Assert.Matches("text highscore: \\d{4}M\n", screens[2]);
 				Assert.DoesNotContain("silverGet", screens[2]);
 				string prefs = File.ReadAllText(host.Prefs);
 				Assert.Contains("int\tMissionCentauri24_Bronze\t1\n", prefs);
