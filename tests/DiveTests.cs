@@ -81,7 +81,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ThePlayerSteersBrakesAndCannotBoostWithoutAFullMeter()
+		public void ThePlayerSteersBoostsOnADashMeterAndBrakes()
 		{
 			using (Host host = new Host()) {
 				string output = Dive(host, "AlphaCentauriDive", "30 where Player", "31 axis Horizontal 1", "32 axis Horizontal 0", "60 where Player", "60 axis Vertical -1", "61 axis Vertical 0", "90 where Player", "90 axis Vertical 1", "91 axis Vertical 0", "120 where Player", "120 screen");
@@ -89,10 +89,11 @@ namespace Tests
 				Assert.Equal(17f, Player(output, 0)[0]);
 				Assert.Equal(21f, Player(output, 1)[0]);
 				Assert.Equal(-12f, Player(output, 1)[1] - Player(output, 0)[1], 1);
-				Assert.Equal(-12f, Player(output, 2)[1] - Player(output, 1)[1], 1);
+				Assert.Equal(-18f, Player(output, 2)[1] - Player(output, 1)[1], 1);
 				Assert.InRange(Player(output, 3)[1] - Player(output, 2)[1], -6f, -3f);
-				Assert.Contains("image on: Health 3\n", output);
-				Assert.DoesNotContain("image on: Boost", output);
+				Assert.Contains("image on: Health 2\n", output);
+				Assert.Contains("image on: Boost 2\n", output);
+				Assert.DoesNotContain("image on: Boost 3", output);
 			}
 		}
 
@@ -156,18 +157,34 @@ namespace Tests
 		}
 
 		[Fact]
-		public void OreRaisesScoreAndBoostAndTheMagneticPersonalityPullsItIn()
+		public void OreFillsTheMetersAndHealsButNotWithTheMagneticPersonalityWhichPullsItInAndTheThirdHitIsTheLast()
 		{
 			using (Host host = new Host()) {
-				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "900 screen" };
+				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "640 screen", "700 screen", "1100 screen" };
 
+				string boosted = Dive(host, "AlphaCentauriDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "110 axis Vertical -1", "111 axis Vertical 0", "120 screen", "400 screen", "550 screen", "600 screen");
 				string plain = Dive(host, "AlphaCentauriDive", script);
 				File.WriteAllText(host.Prefs, Magnet);
 				string magnet = Dive(host, "AlphaCentauriDive", script);
 
-				Assert.True(Number(plain, "Score", 0) > 0);
-				Assert.True(Number(magnet, "Score", 0) > 2 * Number(plain, "Score", 0));
-				Assert.Contains("image on: Boost 4\n", magnet);
+				// a dash uses one of three meters, four pieces of ore fill it again; the third hit ends the dive
+				string[] screens = boosted.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				Assert.Contains("image on: Boost 2\n", screens[1]);
+				Assert.DoesNotContain("image on: Boost 3", screens[1]);
+				Assert.Contains("image on: Boost 3\n", screens[2]);
+				Assert.DoesNotContain("image on: Health", screens[3]);
+				Assert.DoesNotContain("missionTypeText", screens[3]);
+				Assert.Contains("text missionTypeText: Arcade Mode", screens[4]);
+				// both are hurt at 260m; star stuff heals the plain diver, not the magnet's
+				string[] plainScreens = plain.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				string[] magnetScreens = magnet.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				Assert.Contains("image on: Health 2\n", plainScreens[1]);
+				Assert.DoesNotContain("image on: Health 2", plainScreens[2]);
+				Assert.DoesNotContain("image on: Health 2", magnetScreens[2]);
+				Assert.Contains("image on: Health 2\n", plainScreens[3]);
+				Assert.DoesNotContain("image on: Health 2", magnetScreens[3]);
+				Assert.True(Number(plain, "Score", 2) > 0);
+				Assert.True(Number(magnet, "Score", 2) > 2 * Number(plain, "Score", 2));
 			}
 		}
 

@@ -35,8 +35,8 @@ namespace Tests
 				Assert.True(bats[23][0][1] - bats[11][0][1] < 3f * (player[23][0][1] - player[11][0][1]));
 				Assert.All(bats, b => Assert.Equal(21f, b[0][0]));
 				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
-				Assert.Contains("image on: Health 3\n", screens[1]);
-				Assert.DoesNotContain("image on: Health 3\n", screens[2]);
+				Assert.Contains("image on: Health 1\n", screens[1]);
+				Assert.DoesNotContain("image on: Health 1\n", screens[2]);
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace Tests
 		public void OnlyTheSquadsFirstChasingBatDivesTheNextOneOnlyPursuesThePlayer()
 		{
 			using (Host host = new Host()) {
-				string output = EnemyTests.Dive(host, "Centauri_Crag", Steer(EnemyTests.Watch(2072, 2104, 4, "Chasing Bat(Clone)"), true));
+				string output = EnemyTests.Dive(host, "Centauri_Crag", Steer(EnemyTests.Watch(2072, 2104, 4, "Chasing Bat(Clone)"), true), EnemyTests.Golden);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
 				List<float[][]> bats = DiveTests.Where(output, "Chasing Bat(Clone)");
@@ -84,16 +84,18 @@ namespace Tests
 				for (int i = 18; i <= 22; i++)
 					Assert.Equal(player[17][0][1], player[i][0][1]);
 				Assert.True(player[24][0][1] < player[22][0][1]);
-				Assert.Contains("image on: Health 3\n", output.Split(new string[] { "-- screen" }, StringSplitOptions.None)[1]);
+				Assert.Contains("image on: Health 2\n", output.Split(new string[] { "-- screen" }, StringSplitOptions.None)[1]);
 			}
 		}
 
 		[Fact]
-		public void BouncyEggsFallWithTheScreenAndOneThatMeetsThePlayerPushesItALaneAsideAndBouncesBack()
+		public void BouncyEggsFallWithTheScreenAndEachThatMeetsThePlayerPushesItALaneAsideAndBouncesBack()
 		{
 			using (Host host = new Host()) {
-				List<string> script = EnemyTests.Watch(1746, 1766, 2, "Bouncy Egg(Clone)");
-				script.AddRange(new string[] { "1080 axis Horizontal 1", "1081 axis Horizontal 0", "1510 axis Horizontal -1", "1511 axis Horizontal 0" });
+				List<string> script = EnemyTests.Watch(1776, 1806, 2, "Bouncy Egg(Clone)");
+				// a brake evades the dive's third hit
+				script.AddRange(new string[] { "1080 axis Horizontal 1", "1081 axis Horizontal 0", "1295 axis Vertical 1", "1296 axis Vertical 0",
+					"1510 axis Horizontal -1", "1511 axis Horizontal 0", "1540 axis Horizontal -1", "1541 axis Horizontal 0" });
 				string output = EnemyTests.Dive(host, "Loki_Station", script);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
@@ -101,10 +103,11 @@ namespace Tests
 				// they fall a tenth faster than the player's speed and fly sideways
 				Assert.InRange(eggs[0][1][1] - eggs[5][1][1], 4.2f, 4.6f);
 				Assert.True(eggs[6][1][0] < eggs[5][1][0]);
-				// one flying left meets the player's body: the player goes a lane right, the egg back right
-				Assert.Equal(17f, player[6][0][0]);
-				Assert.Equal(21f, player[8][0][0]);
-				Assert.True(eggs[9][1][0] > eggs[8][1][0]);
+				// two flying left meet the player's body: the player goes a lane left for each, the eggs back right
+				Assert.Equal(13f, player[10][0][0]);
+				Assert.Equal(5f, player[13][0][0]);
+				Assert.True(eggs[12][1][0] > eggs[11][1][0]);
+				Assert.True(eggs[12][2][0] > eggs[11][2][0]);
 			}
 		}
 
@@ -118,11 +121,11 @@ namespace Tests
 				string boost = EnemyTests.Dive(host, "Centauri_Spider", script, EnemyTests.Magnet);
 
 				foreach (string output in new string[] { run, boost })
-					Assert.Contains("image on: Health 3\n", output.Split(new string[] { "-- screen" }, StringSplitOptions.None)[1]);
+					Assert.Contains("image on: Health 2\n", output.Split(new string[] { "-- screen" }, StringSplitOptions.None)[1]);
 				Assert.Contains("where Web: 1 at (21, -144)\n", run);
-				Assert.DoesNotContain("image on: Health 3\n", run.Split(new string[] { "-- screen" }, StringSplitOptions.None)[2]);
+				Assert.DoesNotContain("image on: Health 2\n", run.Split(new string[] { "-- screen" }, StringSplitOptions.None)[2]);
 				Assert.Contains("where Web: 0\n", boost);
-				Assert.Contains("image on: Health 3\n", boost.Split(new string[] { "-- screen" }, StringSplitOptions.None)[2]);
+				Assert.Contains("image on: Health 2\n", boost.Split(new string[] { "-- screen" }, StringSplitOptions.None)[2]);
 			}
 		}
 

@@ -8,6 +8,8 @@ namespace Tests
 	public class EnemyTests
 	{
 		internal const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
+		// Three health meters, for the dives long enough to take four hits.
+		internal const string Golden = "string\tCurrentStashSkins.Buddy.Name\tGoldenHeart\n";
 
 		internal static string Dive(Host host, string biome, List<string> script, string prefs = "")
 		{
@@ -71,7 +73,10 @@ namespace Tests
 		public void ABrawlerRisesToThePlayerAndEscapesUpPastItThrowingASpike()
 		{
 			using (Host host = new Host()) {
-				string output = Dive(host, "Centauri_Lava", Watch(540, 600, 10, "Brawler(Clone)", "Spike(Clone)"));
+				// a brake evades the spike, which would be the dive's third hit
+				List<string> script = Watch(540, 600, 10, "Brawler(Clone)", "Spike(Clone)");
+				script.AddRange(new string[] { "555 axis Vertical 1", "556 axis Vertical 0" });
+				string output = Dive(host, "Centauri_Lava", script);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
 				List<float[][]> brawlers = DiveTests.Where(output, "Brawler(Clone)");
@@ -100,7 +105,7 @@ namespace Tests
 				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
 				Assert.Contains("text Score: 13\n", screens[1]);
 				Assert.Contains("text Score: 18\n", screens[2]);
-				Assert.Contains("image on: Health 3\n", screens[2]);
+				Assert.Contains("image on: Health 2\n", screens[2]);
 			}
 		}
 
@@ -118,7 +123,7 @@ namespace Tests
 				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
 				Assert.Contains("text Score: 18\n", screens[1]);
 				Assert.Contains("text Score: 23\n", screens[2]);
-				Assert.Contains("image on: Health 3\n", screens[2]);
+				Assert.Contains("image on: Health 2\n", screens[2]);
 				Assert.Equal(new float[] { 13f, -298f }, boulders[0][0]);
 				Assert.Empty(fragments[0]);
 				Assert.Equal(3, fragments[1].Length);

@@ -69,8 +69,7 @@ namespace Tests
 				Assert.True(lava[0][0][1] > player[0][0][1]);
 				Assert.Contains("text Top Banner: WARNING", Screen(output, 0));
 				Assert.InRange(lava[1][0][1] - player[1][0][1], 0f, 30f);
-				Assert.Contains("image on: Health 2\n", Screen(output, 1));
-				Assert.DoesNotContain("image on: Health 3\n", Screen(output, 1));
+				Assert.DoesNotContain("image on: Health", Screen(output, 1));
 				Assert.True(lava[2][0][1] - player[2][0][1] > 50f);
 				Assert.Empty(lava[3]);
 				Assert.Contains("Error: CLEANING UP!!!", output);

@@ -32,7 +32,7 @@ namespace Tests
 					foreach (string part in Parts)
 						script.Add(frame + " where " + part);
 
-				string output = EventTests.Dive(host, "Loki_Crater", "int\tBlackHole_BossPref_LokiMap\t1\nfloat\tBlackHole_BossGenPref\t5\n", script.ToArray());
+				string output = EventTests.Dive(host, "Loki_Crater", EnemyTests.Golden + "int\tBlackHole_BossPref_LokiMap\t1\nfloat\tBlackHole_BossGenPref\t5\n", script.ToArray());
 
 				int[] far = Seen(output, "Lord Loki BG(Clone)"), lasers = Seen(output, "Loki Laser(Clone)"), enemies = Seen(output, "Enemy(Clone)");
 				int[] near = Seen(output, "Lord Loki FG(Clone)"), tentacles = Seen(output, "Loki Tentacle(Clone)");

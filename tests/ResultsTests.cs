@@ -51,6 +51,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ABrakeEvadesAHazardUnhurtAndTheCloseCallWinsCentauri2sBronze()
+		{
+			using (Host host = new Host()) {
+				string[] end = { "800 screen", "810 key Escape", "840 screen" };
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+				string hit = host.Run(end, "--prefs", host.Prefs, "--scene", "MissionCentauri2");
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+				string braked = host.Run(new string[] { "745 axis Vertical 1", "746 axis Vertical 0", end[0], end[1], end[2] }, "--prefs", host.Prefs, "--scene", "MissionCentauri2");
+
+				string[] hitScreens = hit.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] brakedScreens = braked.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				Assert.DoesNotContain("image on: Health 2", hitScreens[1]);
+				Assert.DoesNotContain("bronzeGet", hitScreens[2]);
+				Assert.Contains("image on: Health 2\n", brakedScreens[1]);
+				Assert.Contains("image on: bronzeGet\n", brakedScreens[2]);
+			}
+		}
+
+		[Fact]
 		public void APlanetsLastMissionGoesOnToItsChapterComicAndARetryReplaysItWithoutTheDialog()
 		{
 			using (Host host = new Host()) {
@@ -141,9 +160,9 @@ namespace Tests
 				string output = EventTests.Dive(host, "Centauri_Lava", prefs, "880 screen", "890 click Exit Now", "900 quit");
 
 				Assert.Contains("text missionTypeText: Arcade Mode\n", output);
-				Assert.Contains("text highscore: 283M\n", output);
-				Assert.Contains("string\tPCLeaderboardsDistArrayBlackHole\t500,283,100\n", File.ReadAllText(host.Prefs));
-				Assert.Contains("int\tbest_distance_blackHole\t283\n", File.ReadAllText(host.Prefs));
+				Assert.Contains("text highscore: 225M\n", output);
+				Assert.Contains("string\tPCLeaderboardsDistArrayBlackHole\t500,225,100\n", File.ReadAllText(host.Prefs));
+				Assert.Contains("int\tbest_distance_blackHole\t225\n", File.ReadAllText(host.Prefs));
 				Assert.Contains("Scene loaded: MasterMenuConsole", output);
 			}
 		}

@@ -8,7 +8,7 @@ namespace Tests
 	// The Spider Queen, met in a black hole dive kept to Loki's crater, the boss coming three times as early.
 	public class SpiderQueenTests
 	{
-		const string Prefs = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tBlackHole_BossPref_CentaruiMap\t1\n"
+		const string Prefs = EnemyTests.Golden + "int\tBlackHole_BossPref_CentaruiMap\t1\n"
 			+ "float\tBlackHole_BossGenPref\t3\nfloat\tBlackHole_EnemyGenPref\t3\n";
 
 		static string Dive(Host host, string prefs, params string[] script)
@@ -71,7 +71,8 @@ namespace Tests
 		public void HerMissionEndsWithHerKillWhichWinsBronzeButNotSilverAfterThreeHitsOnThePlayer()
 		{
 			using (Host host = new Host()) {
-				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n");
+				// the mod's three health meters take her three hits
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tNoManualPlease\n");
 				// two lanes right, a boost as she rises past, a lane left out of a dead end, then two more boosts
 				string output = host.Run(new string[] { "1450 axis Horizontal 1", "1451 axis Horizontal 0", "1454 axis Horizontal 1", "1455 axis Horizontal 0",
 					"2190 axis Vertical -1", "2192 axis Vertical 0", "2500 axis Horizontal -1", "2501 axis Horizontal 0", "2750 axis Vertical -1", "2752 axis Vertical 0",

@@ -38,8 +38,10 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	[SerializeField] float waterSpeedModifier = 0.5f;
 	[SerializeField] float blownSpeedModifier = 1.5f;
 	[SerializeField] float heldSpeedModifier = 0.5f;
-	[SerializeField] int maxHealth = 3;
-	[SerializeField] int maxBoost = 4;
+	// Health and dash meters; four pips of star stuff fill a meter.
+	[SerializeField] int maxHealth = 2;
+	[SerializeField] int maxBoost = 3;
+	[SerializeField] int pipsPerMeter = 4;
 	[SerializeField] float boostDuration = 1.5f;
 	[SerializeField] float superBoostDuration = 3f;
 	[SerializeField] float brakeDuration = 1f;
@@ -47,6 +49,7 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	[SerializeField] float stunDuration = 1f;
 	[SerializeField] float invincibleDuration = 1.5f;
 	[SerializeField] float healDelay = 5f;
+	[SerializeField] float wallHealDelay = 2f;
 	[SerializeField] float slowdownDuration = 0.5f;
 
 	public bool superBounce;
@@ -56,7 +59,9 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	int currentLane;
 	int accelerationMultiplier = 1;
 	int health;
+	int healthPips;
 	int currentBoost;
+	int boostPips;
 	int currentScore;
 	int totalKills;
 	float totalDiveTime;
@@ -90,10 +95,10 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	public bool IsAlive { get { return alive; } }
 	public bool IsAttacking { get { return state == PlayerState.PreBoost || state == PlayerState.Boost || state == PlayerState.SuperBoost; } }
 	public bool IsInvincible {
-		get { return superMode || state == PlayerState.SuperBoost || Time.time < invincibleEnd; }
+		get { return superMode || state == PlayerState.SuperBoost || state == PlayerState.Brake || Time.time < invincibleEnd; }
 		set { invincibleEnd = value ? Time.time + invincibleDuration : 0f; }
 	}
-	public bool IsHealing { get { return alive && health < maxHealth && Time.time - lastChange > healDelay; } }
+	public bool IsHealing { get { return alive && health < maxHealth; } }
 	public bool WallProximity { get { return wallSensor != null && wallSensor.WallDetected; } }
 	public bool SpeedMod_InWater { get { return inWater; } }
 	public bool SuperModeActive { get { return superMode; } }
@@ -121,8 +126,34 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		if (wrapper == null) {
 			wrapper = transform;
 		}
-		health = maxHealth;
 		equippedMod = StashToggle.ReturnModName(StashToggle.RetrievePlayerSkinPref(StashSkinType.Buddy));
+		// the mods' meters, as the stash counts them
+		switch (equippedMod) {
+		case Stash_ModName.NoSharpCorners:
+			maxHealth = 3;
+			break;
+		case Stash_ModName.MeteorDive:
+			maxBoost = 2;
+			break;
+		case Stash_ModName.Daredevil:
+		case Stash_ModName.Tourist:
+			maxHealth = 1;
+			break;
+		case Stash_ModName.NoManualPlease:
+		case Stash_ModName.GoldenHeart:
+			maxHealth = 3;
+			maxBoost = 4;
+			break;
+		case Stash_ModName.BouncyBall:
+			maxHealth = 1;
+			maxBoost = 2;
+			break;
+		case Stash_ModName.FlyingArrow:
+			maxBoost = 1;
+			break;
+		}
+		health = maxHealth;
+		currentBoost = maxBoost;
 		StarStuff.OnStarStuffHit += CollectStarStuff;
 		CavernEnemy.OnDeath += EnemyDied;
 		CavernEnemy.OnEnemyScoreUpdate += UpdateScore;
@@ -167,7 +198,9 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		float x = Mathf.MoveTowards(transform.position.x, BaseLevelManager.CalculatedLane(currentLane), laneChangeSpeed * Time.deltaTime);
 		transform.position = new Vector3(x, y, transform.position.z);
 
-		if (IsHealing) {
+		// Tourist regenerates over time, Daredevil faster while hugging a wall
+		float delay = equippedMod == Stash_ModName.Daredevil && WallProximity ? wallHealDelay : equippedMod == Stash_ModName.Tourist ? healDelay : 0f;
+		if (IsHealing && delay > 0f && Time.time - lastChange > delay) {
 			health++;
 			lastChange = Time.time;
 		}
@@ -221,12 +254,12 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		}
 	}
 
-	// A full boost meter dashes down a speed level faster, attacking on the way.
+	// A full dash meter dashes down a speed level faster, attacking on the way.
 	public void Boost () {
-		if (!alive || currentBoost < maxBoost || IsAttacking) {
+		if (!alive || currentBoost < 1 || IsAttacking) {
 			return;
 		}
-		currentBoost = 0;
+		currentBoost--;
 		if (OnBoostDrain != null) {
 			OnBoostDrain();
 		}
@@ -332,7 +365,8 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		if (dir == DamagingTrait.DamageDirection.HitUp) {
 			HitUp(true);
 		}
-		if (health <= 0) {
+		// a hit with no health meter left is the last
+		if (health < 0) {
 			Die();
 		}
 	}
@@ -358,11 +392,21 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		currentScore += amount;
 	}
 
-	// A piece of ore: a point of star stuff and a quarter of boost.
+	// A piece of ore: a pip of the dash meter and, but for the magnet, of the health meter.
 	public void TriggerOrePickupEffects () {
-		currentBoost = Mathf.Min(maxBoost, currentBoost + 1);
+		Fill(ref currentBoost, ref boostPips, maxBoost);
+		if (equippedMod != Stash_ModName.MagneticPersonality) {
+			Fill(ref health, ref healthPips, maxHealth);
+		}
 		if (hitBox != null && hitBox.pickupAudio != null) {
 			hitBox.pickupAudio.Play();
+		}
+	}
+
+	void Fill (ref int meters, ref int pips, int max) {
+		if (meters < max && ++pips >= pipsPerMeter) {
+			meters++;
+			pips = 0;
 		}
 	}
 
