@@ -34,6 +34,7 @@ namespace Play
 
 			Engine.AddPrefab("Dive/Row Block", RowBlockPrefab);
 			Engine.AddPrefab("Dive/Ore", OrePrefab);
+			Engine.AddPrefab("Dive/Buddy Shot", BuddyShot);
 			Engine.AddPrefab("Dive/Background", delegate { return Play.Build.Object("Background", null, typeof(SpriteRenderer)); });
 			foreach (string size in new string[] { "small", "medium", "large" }) {
 				string s = size;
@@ -157,7 +158,40 @@ namespace Play
 			Set(player, "hitBox", body.GetComponent<Player_HitBox>());
 			Set(player, "magneticField", magnet.GetComponent<Player_MagneticField>());
 			Set(player, "wallSensor", sensor.GetComponent<Player_WallSensor>());
+			// the mods' attacks: the buddy's shots, and beside the player the parts of a dash
+			Set(player, "buddyShot", Resources.Load<Rigidbody2D>("Dive/Buddy Shot"));
+			Set(player, "frontLaser", Attack("Front Laser", "Laser", root.transform.position + new Vector3(0f, -17f, 0f), new Vector2(2f, 20f)));
+			Set(player, "sideLasers", new Transform[] { Attack("Left Laser", "Laser", root.transform.position + new Vector3(-4f, -14f, 0f), new Vector2(2f, 20f)), Attack("Right Laser", "Laser", root.transform.position + new Vector3(4f, -14f, 0f), new Vector2(2f, 20f)) });
+			Set(player, "meteorReach", Attack("Meteor", "Meteor", root.transform.position + new Vector3(0f, -6f, 0f), new Vector2(12f, 4f)));
 			return player;
+		}
+
+		// A part of a mod's attack, placed beside the player: it hurts enemies, not the player, under the name
+		// that the missions count.
+		static Transform Attack(string name, string kind, Vector3 position, Vector2 size)
+		{
+			GameObject part = Play.Build.Object(name, null, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DamagingTrait));
+			part.tag = "PlayerAttack";
+			part.transform.position = position;
+			part.GetComponent<Rigidbody2D>().isKinematic = true;
+			BoxCollider2D box = part.GetComponent<BoxCollider2D>();
+			box.size = size;
+			box.isTrigger = true;
+			DamagingTrait damage = part.GetComponent<DamagingTrait>();
+			damage.collide = box;
+			damage.damageTraitName = kind;
+			Set(damage, "damagesPlayer", false);
+			Set(damage, "damagesEnemies", true);
+			return part.transform;
+		}
+
+		// The buddy's shot: the buddy's kill.
+		static GameObject BuddyShot()
+		{
+			GameObject shot = Attack("Buddy Shot", "Buddy", Vector3.zero, Vector2.one).gameObject;
+			shot.GetComponent<DamagingTrait>().isBuddyShot = true;
+			Set(shot.GetComponent<DamagingTrait>(), "buddyDamage", true);
+			return shot;
 		}
 
 		static LevelCameraScript Camera()

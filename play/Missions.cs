@@ -14,6 +14,9 @@ namespace Play
 		static readonly string[] Planets = { "Centauri", "Calypso", "Loki" };
 		static readonly int[][] BossHits = { new int[] { 2, 1 }, new int[] { 1, 0 }, new int[] { 1, 0 } };
 		static readonly string[] Medals = { "Bronze", "Silver", "Gold" };
+		// The "Shop:" missions and the mod each lends for its dive, as its dialog names it.
+		static readonly string[] Lent = { "Centauri7 Gunslinger", "Centauri15 Speedster", "Centauri23 MagneticPersonality", "Calypso7 MeteorDive",
+			"Calypso15 NoManualPlease", "Calypso23 Overdrive", "Loki7 Devil", "Loki15 Contra", "Loki23 GoldenHeart" };
 
 		// Mission, the depth that ends it (0: a survival mission, which ends at death), the counter, how it
 		// compares, its target's field, the targets of bronze, silver and gold, then its other fields.
@@ -132,6 +135,12 @@ namespace Play
 				goals.bronzeGoal = medals[0];
 				goals.silverGoal = medals[1];
 				goals.goldenGoal = medals[2];
+			}
+			string lent = Array.Find(Lent, delegate(string l) { return l.StartsWith(mission.ToString().Substring("Mission".Length) + " "); });
+			if (lent != null) {
+				goals.overrideMods = true;
+				goals.overridingMod = (Stash_ModName)Enum.Parse(typeof(Stash_ModName), lent.Split(' ')[1]);
+				goals.overridingSpritesheet = "Mod_" + goals.overridingMod;
 			}
 			goals.tutorialObject = Engine.None<GameObject>();
 			level.goal = goals;

@@ -51,6 +51,13 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	[SerializeField] float healDelay = 5f;
 	[SerializeField] float wallHealDelay = 2f;
 	[SerializeField] float slowdownDuration = 0.5f;
+	// The mods' attacks: the buddy's shot, and the parts that go with a dash where the host places them
+	// beside the player: Devil's laser ahead, Contra's lasers in the lanes beside, the meteor's three lanes.
+	[SerializeField] Rigidbody2D buddyShot;
+	[SerializeField] float buddyShotSpeed = 30f;
+	[SerializeField] Transform frontLaser;
+	[SerializeField] Transform[] sideLasers;
+	[SerializeField] Transform meteorReach;
 
 	public bool superBounce;
 
@@ -76,6 +83,7 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	bool teleported;
 	Stash_ModName equippedMod;
 	List<PlayerPursuitFactor> pursuers = new List<PlayerPursuitFactor>();
+	Dictionary<Transform, Vector3> partOffsets = new Dictionary<Transform, Vector3>();
 
 	public Transform Wrapper { get { return wrapper; } }
 	public float DistanceFallen { get { return wrapper.position.y; } }
@@ -93,7 +101,9 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	// The speed level held on average over the dive.
 	public int AverageSpeed { get { return totalDiveTime > 0f ? Mathf.RoundToInt(speedLevelTime / totalDiveTime) : accelerationMultiplier; } }
 	public bool IsAlive { get { return alive; } }
-	public bool IsAttacking { get { return state == PlayerState.PreBoost || state == PlayerState.Boost || state == PlayerState.SuperBoost; } }
+	// Gunslinger's dash does no damage.
+	public bool IsAttacking { get { return equippedMod != Stash_ModName.Gunslinger && IsDashing; } }
+	bool IsDashing { get { return state == PlayerState.PreBoost || state == PlayerState.Boost || state == PlayerState.SuperBoost; } }
 	public bool IsInvincible {
 		get { return superMode || state == PlayerState.SuperBoost || state == PlayerState.Brake || Time.time < invincibleEnd; }
 		set { invincibleEnd = value ? Time.time + invincibleDuration : 0f; }
@@ -126,11 +136,18 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		if (wrapper == null) {
 			wrapper = transform;
 		}
-		equippedMod = StashToggle.ReturnModName(StashToggle.RetrievePlayerSkinPref(StashSkinType.Buddy));
+		// a mission that lends a mod dives with it
+		BaseLevelManager level = UtilityManager.GetLevel();
+		if (level != null && level.goal != null && level.goal.overrideMods) {
+			equippedMod = level.goal.overridingMod;
+		} else {
+			equippedMod = StashToggle.ReturnModName(StashToggle.RetrievePlayerSkinPref(StashSkinType.Buddy));
+		}
 		// the mods' meters, as the stash counts them
 		switch (equippedMod) {
 		case Stash_ModName.NoSharpCorners:
 			maxHealth = 3;
+			fallSpeeds = new float[] { fallSpeeds[0], fallSpeeds[1] };
 			break;
 		case Stash_ModName.MeteorDive:
 			maxBoost = 2;
@@ -150,6 +167,10 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 			break;
 		case Stash_ModName.FlyingArrow:
 			maxBoost = 1;
+			break;
+		case Stash_ModName.Speedster:
+			// each speed level takes the next one's speed
+			fallSpeeds = new float[] { fallSpeeds[1], fallSpeeds[2], 2f * fallSpeeds[2] - fallSpeeds[1] };
 			break;
 		}
 		health = maxHealth;
@@ -175,6 +196,14 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		}
 		if (hitBox != null) {
 			hitBox.Init(this);
+		}
+		List<Transform> parts = new List<Transform>(sideLasers);
+		parts.Add(frontLaser);
+		parts.Add(meteorReach);
+		foreach (Transform part in parts) {
+			if (part != null) {
+				partOffsets[part] = part.position - transform.position;
+			}
 		}
 	}
 
@@ -207,6 +236,27 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		if (magneticField != null && equippedMod == Stash_ModName.MagneticPersonality) {
 			magneticField.UpdateMagneticField();
 		}
+		// Overdrive dashes all the time
+		if (equippedMod == Stash_ModName.Overdrive && state == PlayerState.Normal) {
+			Dash();
+		}
+		Follow(frontLaser, equippedMod == Stash_ModName.Devil);
+		foreach (Transform laser in sideLasers) {
+			Follow(laser, equippedMod == Stash_ModName.Contra);
+		}
+		Follow(meteorReach, equippedMod == Stash_ModName.MeteorDive);
+	}
+
+	// A part of the mod's dash goes with the player while it dashes.
+	void Follow (Transform part, bool modded) {
+		if (part == null) {
+			return;
+		}
+		bool on = modded && IsDashing;
+		if (part.gameObject.activeSelf != on) {
+			part.gameObject.SetActive(on);
+		}
+		part.position = transform.position + partOffsets[part];
 	}
 
 	void SetState (PlayerState newState, float duration) {
@@ -242,6 +292,10 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		if (!alive || state == PlayerState.Webbed || state == PlayerState.Stunned) {
 			return;
 		}
+		// Devil and Contra can't move while dashing
+		if (IsDashing && (equippedMod == Stash_ModName.Devil || equippedMod == Stash_ModName.Contra)) {
+			return;
+		}
 		BaseLevelManager level = UtilityManager.GetLevel();
 		LevelRow row = level != null ? UtilityManager.GetNearestRow(DistanceFallen, level.layoutManager.ActiveWall.ToArray()) : null;
 		int lane = currentLane + direction;
@@ -263,6 +317,10 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		if (OnBoostDrain != null) {
 			OnBoostDrain();
 		}
+		Dash();
+	}
+
+	void Dash () {
 		SetState(PlayerState.Boost, boostDuration);
 		SetAcceleration(accelerationMultiplier + 1);
 		if (OnBoost != null) {
@@ -270,9 +328,17 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 		}
 	}
 
+	// Overdrive can't slow down; Gunslinger's buddy shoots down and to both sides.
 	public void Brake () {
-		if (!alive || state == PlayerState.Brake) {
+		if (!alive || state == PlayerState.Brake || equippedMod == Stash_ModName.Overdrive) {
 			return;
+		}
+		if (equippedMod == Stash_ModName.Gunslinger && buddyShot != null) {
+			for (int x = -1; x <= 1; x++) {
+				Rigidbody2D shot = (Rigidbody2D)Instantiate(buddyShot, wrapper.position, Quaternion.identity);
+				shot.velocity = new Vector2(x, -1f).normalized * buddyShotSpeed;
+				Destroy(shot.gameObject, 2f);
+			}
 		}
 		SetState(PlayerState.Brake, brakeDuration);
 		accelerationMultiplier = 1;
@@ -394,17 +460,18 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 
 	// A piece of ore: a pip of the dash meter and, but for the magnet, of the health meter.
 	public void TriggerOrePickupEffects () {
-		Fill(ref currentBoost, ref boostPips, maxBoost);
+		// FlyingArrow's dash meter fills from a single piece
+		Fill(ref currentBoost, ref boostPips, maxBoost, equippedMod == Stash_ModName.FlyingArrow ? 1 : pipsPerMeter);
 		if (equippedMod != Stash_ModName.MagneticPersonality) {
-			Fill(ref health, ref healthPips, maxHealth);
+			Fill(ref health, ref healthPips, maxHealth, pipsPerMeter);
 		}
 		if (hitBox != null && hitBox.pickupAudio != null) {
 			hitBox.pickupAudio.Play();
 		}
 	}
 
-	void Fill (ref int meters, ref int pips, int max) {
-		if (meters < max && ++pips >= pipsPerMeter) {
+	void Fill (ref int meters, ref int pips, int max, int full) {
+		if (meters < max && ++pips >= full) {
 			meters++;
 			pips = 0;
 		}

@@ -62,6 +62,10 @@ public class Player_GUI : MonoBehaviour {
 
 	void Start () {
 		player = UtilityManager.GetPlayer();
+		// No Manual Please dives without the display
+		if (player.EquippedMod == Stash_ModName.NoManualPlease) {
+			gameObject.SetActive(false);
+		}
 		timeText.gameObject.SetActive(TimeAttackActive);
 		HideNotification(NotificationType.Top);
 		HideNotification(NotificationType.Bottom);
