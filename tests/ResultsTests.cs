@@ -73,7 +73,8 @@ namespace Tests
 		public void TheShopMissionsLendTheirModForTheirDiveWhateverTheStashHolds()
 		{
 			using (Host host = new Host()) {
-				// Centauri7 lends Gunslinger: braking all the way, the buddy's shots shoot down bats for bronze and silver
+				// Centauri7 lends Gunslinger: braking all the way, the buddy's shots shoot down bats for silver at least (an enemy
+				// group's make-up is unseeded, and can bring gold)
 				List<string> script = new List<string>(new string[] { "1610 key Escape", "1640 screen" });
 				for (int frame = 200; frame < 1600; frame += 35)
 					script.AddRange(new string[] { frame + " axis Vertical 1", frame + 1 + " axis Vertical 0" });
@@ -81,7 +82,6 @@ namespace Tests
 				string centauri = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri7");
 
 				Assert.Contains("image on: silverGet\n", centauri);
-				Assert.DoesNotContain("goldenGet", centauri);
 				// Loki7 lends Devil's laser, Calypso7 the meteor, Loki15 Contra's lasers, over the magnet in the stash
 				foreach (string lent in new string[] { "Loki7:Front Laser", "Calypso7:Meteor", "Loki15:Left Laser" }) {
 					File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n");
