@@ -8,7 +8,7 @@ namespace Tests
 	public class EnemyTests
 	{
 		internal const string Magnet = "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n";
-		// Three health meters, for the dives long enough to take four hits.
+		// Three health meters, for the dives that take three hits and go on.
 		internal const string Golden = "string\tCurrentStashSkins.Buddy.Name\tGoldenHeart\n";
 
 		internal static string Dive(Host host, string biome, List<string> script, string prefs = "")
