@@ -168,7 +168,7 @@ namespace Tests
 				string magnet = Dive(host, "AlphaCentauriDive", script);
 
 				// a dash uses one of three meters, four pieces of ore fill it again; the third hit ends the dive
-				string[] screens = boosted.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				string[] screens = Host.Screens(boosted);
 				Assert.Contains("image on: Boost 2\n", screens[1]);
 				Assert.DoesNotContain("image on: Boost 3", screens[1]);
 				Assert.Contains("image on: Boost 3\n", screens[2]);
@@ -176,8 +176,8 @@ namespace Tests
 				Assert.DoesNotContain("missionTypeText", screens[3]);
 				Assert.Contains("text missionTypeText: Arcade Mode", screens[4]);
 				// both are hurt at 260m; star stuff heals the plain diver, not the magnet's
-				string[] plainScreens = plain.Split(new string[] { "-- screen" }, StringSplitOptions.None);
-				string[] magnetScreens = magnet.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				string[] plainScreens = Host.Screens(plain);
+				string[] magnetScreens = Host.Screens(magnet);
 				Assert.Contains("image on: Health 2\n", plainScreens[1]);
 				Assert.DoesNotContain("image on: Health 2", plainScreens[2]);
 				Assert.DoesNotContain("image on: Health 2", magnetScreens[2]);

@@ -120,7 +120,7 @@ namespace Tests
 
 				List<float[][]> boulders = DiveTests.Where(output, "Boulder(Clone)");
 				List<float[][]> fragments = DiveTests.Where(output, "Fragment(Clone)");
-				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Score: 18\n", screens[1]);
 				Assert.Contains("text Score: 23\n", screens[2]);
 				Assert.Contains("image on: Health 2\n", screens[2]);

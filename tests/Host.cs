@@ -43,6 +43,12 @@ namespace Tests
 			Directory.Delete(Folder, true);
 		}
 
+		// What each "screen" line printed, after what came before the first (index 0).
+		internal static string[] Screens(string output)
+		{
+			return output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+		}
+
 		// Starts the host with the script's lines (none: the default run) and returns what it printed.
 		public string Run(string[] script, params string[] options)
 		{

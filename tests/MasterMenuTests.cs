@@ -50,7 +50,7 @@ namespace Tests
 
 				string output = host.Run(new string[] { "10 key Alpha2", "20 key Alpha2", "22 screen", "30 key Alpha1", "32 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("selected: Stash\n", screens[1]);
 				Assert.Contains("selected: Arcade\n", screens[2]);
 			}

@@ -16,7 +16,7 @@ namespace Tests
 
 		static string[] Crag(Host host, string mod, params string[] script)
 		{
-			return EventTests.Dive(host, "Centauri_Crag", Mod(mod), script).Split(new string[] { "-- screen" }, StringSplitOptions.None);
+			return Host.Screens(EventTests.Dive(host, "Centauri_Crag", Mod(mod), script));
 		}
 
 		static string Centauri(Host host, string mod, params string[] script)

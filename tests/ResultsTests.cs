@@ -60,8 +60,8 @@ namespace Tests
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 				string braked = host.Run(new string[] { "745 axis Vertical 1", "746 axis Vertical 0", end[0], end[1], end[2] }, "--prefs", host.Prefs, "--scene", "MissionCentauri2");
 
-				string[] hitScreens = hit.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
-				string[] brakedScreens = braked.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] hitScreens = Host.Screens(hit);
+				string[] brakedScreens = Host.Screens(braked);
 				Assert.DoesNotContain("image on: Health 2", hitScreens[1]);
 				Assert.DoesNotContain("bronzeGet", hitScreens[2]);
 				Assert.Contains("image on: Health 2\n", brakedScreens[1]);
