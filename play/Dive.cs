@@ -170,15 +170,12 @@ namespace Play
 		// that the missions count.
 		static Transform Attack(string name, string kind, Vector3 position, Vector2 size)
 		{
-			GameObject part = Play.Build.Object(name, null, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DamagingTrait));
+			GameObject part = DiveEvents.Trigger(name, null, typeof(Rigidbody2D), typeof(DamagingTrait));
 			part.tag = "PlayerAttack";
 			part.transform.position = position;
 			part.GetComponent<Rigidbody2D>().isKinematic = true;
-			BoxCollider2D box = part.GetComponent<BoxCollider2D>();
-			box.size = size;
-			box.isTrigger = true;
+			part.GetComponent<BoxCollider2D>().size = size;
 			DamagingTrait damage = part.GetComponent<DamagingTrait>();
-			damage.collide = box;
 			damage.damageTraitName = kind;
 			Set(damage, "damagesPlayer", false);
 			Set(damage, "damagesEnemies", true);
