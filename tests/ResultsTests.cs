@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -82,8 +83,13 @@ namespace Tests
 				string centauri = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri7");
 
 				Assert.Contains("image on: silverGet\n", centauri);
-				// Loki7 lends Devil's laser, Calypso7 the meteor, Loki15 Contra's lasers, over the magnet in the stash
-				foreach (string lent in new string[] { "Loki7:Front Laser", "Calypso7:Meteor", "Loki15:Left Laser" }) {
+				// Loki7 lends Devil: steered, braking by the enemies and dashing at those ahead, its laser kills five for bronze
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+				string loki = host.Run(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "MissionLoki7.in")), "--prefs", host.Prefs, "--scene", "MissionLoki7");
+
+				Assert.Contains("image on: bronzeGet\n", loki);
+				// Calypso7 lends the meteor, Loki15 Contra's lasers, over the magnet in the stash
+				foreach (string lent in new string[] { "Calypso7:Meteor", "Loki15:Left Laser" }) {
 					File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\n");
 					string part = lent.Split(':')[1];
 					string output = host.Run(new string[] { "100 axis Vertical -1", "101 axis Vertical 0", "105 where " + part }, "--prefs", host.Prefs, "--scene", "Mission" + lent.Split(':')[0]);
