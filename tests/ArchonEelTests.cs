@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -35,7 +34,7 @@ namespace Tests
 				Assert.Equal(eel[0], DiveTests.Where(output, "Archon Wall Break(Clone)")[0][0][0]);
 				Assert.True(eel[1] < DiveTests.Where(output, "Player")[0][0][1]);
 				// two boosts into its lunging head leave it in its distant phase; the third kills it
-				string[] halves = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				string[] halves = Host.Screens(output);
 				Assert.Equal(1, Regex.Matches(halves[0], "boss loop 2\n").Count);
 				string kill = halves[1].Substring(0, halves[1].IndexOf("boss loop intro 1"));
 				Assert.Equal(2, Regex.Matches(kill, "boss loop 2\n").Count);

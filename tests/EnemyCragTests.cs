@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -34,7 +33,7 @@ namespace Tests
 				Assert.Equal(player[11][0][1] - player[7][0][1], bats[11][0][1] - bats[7][0][1], 0);
 				Assert.True(bats[23][0][1] - bats[11][0][1] < 3f * (player[23][0][1] - player[11][0][1]));
 				Assert.All(bats, b => Assert.Equal(21f, b[0][0]));
-				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("image on: Health 1\n", screens[1]);
 				Assert.DoesNotContain("image on: Health 1\n", screens[2]);
 			}
@@ -84,7 +83,7 @@ namespace Tests
 				for (int i = 18; i <= 22; i++)
 					Assert.Equal(player[17][0][1], player[i][0][1]);
 				Assert.True(player[24][0][1] < player[22][0][1]);
-				Assert.Contains("image on: Health 2\n", output.Split(new string[] { "-- screen" }, StringSplitOptions.None)[1]);
+				Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
 			}
 		}
 
@@ -121,11 +120,11 @@ namespace Tests
 				string boost = EnemyTests.Dive(host, "Centauri_Spider", script, EnemyTests.Magnet);
 
 				foreach (string output in new string[] { run, boost })
-					Assert.Contains("image on: Health 2\n", output.Split(new string[] { "-- screen" }, StringSplitOptions.None)[1]);
+					Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
 				Assert.Contains("where Web: 1 at (21, -144)\n", run);
-				Assert.DoesNotContain("image on: Health 2\n", run.Split(new string[] { "-- screen" }, StringSplitOptions.None)[2]);
+				Assert.DoesNotContain("image on: Health 2\n", Host.Screens(run)[2]);
 				Assert.Contains("where Web: 0\n", boost);
-				Assert.Contains("image on: Health 2\n", boost.Split(new string[] { "-- screen" }, StringSplitOptions.None)[2]);
+				Assert.Contains("image on: Health 2\n", Host.Screens(boost)[2]);
 			}
 		}
 

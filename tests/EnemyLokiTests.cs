@@ -7,11 +7,6 @@ namespace Tests
 	// Loki's enemies, as the enemy manager places them in a black hole dive kept to the station or to space.
 	public class EnemyLokiTests
 	{
-		static string[] Screens(string output)
-		{
-			return output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
-		}
-
 		[Fact]
 		public void ABombazerHangsUntilThePlayerIsPastThenBlowsUpAndItsBombCatchesThePlayer()
 		{
@@ -35,8 +30,8 @@ namespace Tests
 				Assert.Equal(-2.88f, bombs[4][0][1] - bombs[3][0][1], 2);
 				Assert.Equal(-2f, player[4][0][1] - player[3][0][1], 2);
 				Assert.Equal(9f, player[6][0][0]);
-				Assert.Contains("image on: Health 2\n", Screens(output)[1]);
-				Assert.DoesNotContain("image on: Health 2\n", Screens(output)[2]);
+				Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
+				Assert.DoesNotContain("image on: Health 2\n", Host.Screens(output)[2]);
 			}
 		}
 
@@ -57,8 +52,8 @@ namespace Tests
 				Assert.True(player[4][0][1] > -395f);
 				Assert.Contains(bombs[4], b => b[0] == 17f && b[1] < -390f);
 				Assert.DoesNotContain(bombers[6], b => b[0] == 17f);
-				Assert.Contains("image on: Health 2\n", Screens(output)[1]);
-				Assert.DoesNotContain("image on: Health 2\n", Screens(output)[2]);
+				Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
+				Assert.DoesNotContain("image on: Health 2\n", Host.Screens(output)[2]);
 			}
 		}
 		[Fact]
@@ -83,8 +78,8 @@ namespace Tests
 				Assert.Equal(27.3f, robots[1][0][0], 1);
 				Assert.Equal(27.3f, robots[6][0][0], 1);
 				Assert.Equal(29f, player[1][0][0]);
-				Assert.Contains("image on: Health 2\n", Screens(output)[1]);
-				Assert.DoesNotContain("image on: Health 2\n", Screens(output)[2]);
+				Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
+				Assert.DoesNotContain("image on: Health 2\n", Host.Screens(output)[2]);
 			}
 		}
 

@@ -102,7 +102,7 @@ namespace Tests
 				List<float[][]> bats = DiveTests.Where(output, "Bat(Clone)");
 				Assert.Contains(bats[1], b => b[1] < -290f && b[1] > -300f);
 				Assert.DoesNotContain(bats[2], b => b[1] < -290f && b[1] > -300f);
-				string[] screens = output.Split(new string[] { "-- screen" }, StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Score: 13\n", screens[1]);
 				Assert.Contains("text Score: 18\n", screens[2]);
 				Assert.Contains("image on: Health 2\n", screens[2]);

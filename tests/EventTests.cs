@@ -43,7 +43,7 @@ namespace Tests
 		// What the nth screen showed.
 		static string Screen(string output, int index)
 		{
-			return output.Split(new string[] { "-- screen" }, StringSplitOptions.None)[index + 1];
+			return Host.Screens(output)[index + 1];
 		}
 
 		// The frames at which something sampled every step frames from the first frame appeared.

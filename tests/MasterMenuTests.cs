@@ -34,7 +34,7 @@ namespace Tests
 
 				string output = host.Run(new string[] { "5 click Calypso", "6 screen", "10 click Black Hole", "11 screen", "20 key Q", "21 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("toggle on: Centauri", screens[1]);
 				Assert.Contains("toggle on: Black Hole", screens[2]);
 				Assert.Contains("toggle on: Centauri", screens[3]);
@@ -118,7 +118,7 @@ namespace Tests
 
 				string output = host.Run(new string[] { "10 key R", "11 screen", "20 key R", "21 screen", "30 key R", "31 screen", "40 key R", "41 screen" }, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("playing Radio: Menu Radio 1", screens[1]);
 				Assert.Contains("playing Radio: Menu Radio 2", screens[2]);
 				Assert.Contains("playing Radio: Red1", screens[3]);

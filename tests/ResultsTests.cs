@@ -28,7 +28,7 @@ namespace Tests
 
 				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCalypso14");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Line: Time for another bet! Got any ideas Buddy?\n", screens[1]);
 				Assert.Contains("text Mission Bronze: Only slow down or brake four times", screens[2]);
 				Assert.Contains("image on: goldenGet\n", screens[2]);
@@ -134,7 +134,7 @@ namespace Tests
 			using (Host host = new Host()) {
 				string output = host.Run(new string[] { "60 key Escape", "70 click Stash", "72 screen", "80 click Buy More", "82 screen", "90 click Buy More", "92 screen" }, "--prefs", host.Prefs, "--scene", "AlphaCentauriDive");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Stash Title: STASH\n", screens[1]);
 				Assert.Contains("text Buy More Title: BUY MORE\n", screens[2]);
 				Assert.DoesNotContain("text Stash Title", screens[2]);
@@ -148,7 +148,7 @@ namespace Tests
 			using (Host host = new Host()) {
 				string output = host.Run(new string[] { "60 key Escape", "62 where Player", "62 screen", "70 click Settings Tab", "75 click Swipe", "100 where Player", "110 click Continue", "112 where 2 Start(Clone)", "180 where Player", "180 screen", "181 touch 600 360", "183 lift 300 360", "200 where Player" }, "--prefs", host.Prefs, "--scene", "AlphaCentauriDive");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text planetNameText: Alpha Centauri\n", screens[1]);
 				Assert.Contains("text missionTypeText: Arcade Mode\n", screens[1]);
 				Assert.Contains("text highscore: 23M\n", screens[1]);
@@ -172,7 +172,7 @@ namespace Tests
 				string output = host.Run(new string[] { "1800 screen", "1810 click Retry Now", "2400 axis Horizontal -1", "2401 axis Horizontal 0", "2700 screen", "2710 click Retry Now",
 					"3500 axis Horizontal -1", "3501 axis Horizontal 0", "4000 screen", "4010 click Super Mode Yes", "4020 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				for (int i = 1; i <= 3; i++) {
 					Assert.Contains("image on: failureGet\n", screens[i]);
 					Assert.Equal(i == 3, screens[i].Contains("selected: Super Mode Yes\n"));

@@ -7,11 +7,6 @@ namespace Tests
 	{
 		const string Started = "int\tAppStarted\t1\n";
 
-		static string[] Screens(string output)
-		{
-			return output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
-		}
-
 		static string Menu(Host host, string[] script, params string[] options)
 		{
 			string[] args = new string[options.Length + 4];
@@ -42,7 +37,7 @@ namespace Tests
 
 				string output = Menu(host, new string[] { "10 click Shop", "20 click BountyHunter", "25 click Purchase", "30 screen", "35 click Yes", "40 screen", "50 click Shop", "60 screen" });
 
-				string[] screens = Screens(output);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Purchase Cost: 3000", screens[1]);
 				Assert.Contains("text Star Stuff: 7000", screens[2]);
 				Assert.Contains("text Menu Title: Master Stash Menu CONSOLE", screens[2]);
@@ -74,7 +69,7 @@ namespace Tests
 
 				string output = Menu(host, script);
 
-				string[] screens = Screens(output);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Good Cost: FREE", screens[1]);
 				Assert.Contains("text Star Stuff: 9000", screens[2]);
 				string prefs = File.ReadAllText(host.Prefs);
@@ -91,7 +86,7 @@ namespace Tests
 
 				string output = Menu(host, new string[] { "5 key R", "10 click Shop", "20 click Music Tab", "25 click TWWP1", "30 click Preview Song", "35 click Radio", "40 screen", "50 click Preview Song", "55 click Radio", "60 screen" });
 
-				string[] screens = Screens(output);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("playing Audio-TWWP1: TWWP1", screens[1]);
 				Assert.DoesNotContain("playing Radio", screens[1]);
 				Assert.DoesNotContain("TWWP1: TWWP1", screens[2]);
@@ -177,7 +172,7 @@ namespace Tests
 
 				string output = Menu(host, new string[] { "10 click Arcade", "20 screen", "25 click Arcade", "40 click Calypso", "50 click Arcade", "55 click Kill Scores", "60 screen" });
 
-				string[] screens = Screens(output);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Rank 1 Score: 900\ntext Rank 1 Score 3D: 900\n", screens[1]);
 				Assert.Contains("text Rank 2 Score: 400", screens[1]);
 				Assert.Contains("text Rank 1 Score: 77", screens[2]);

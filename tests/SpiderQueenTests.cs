@@ -78,7 +78,7 @@ namespace Tests
 					"2190 axis Vertical -1", "2192 axis Vertical 0", "2500 axis Horizontal -1", "2501 axis Horizontal 0", "2750 axis Vertical -1", "2752 axis Vertical 0",
 					"3220 screen", "3230 axis Vertical -1", "3232 axis Vertical 0", "3400 screen", "3410 click Continue", "3460 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
 
-				string[] screens = output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
+				string[] screens = Host.Screens(output);
 				Assert.DoesNotContain("Get\n", screens[1]);
 				Assert.Contains("image on: bronzeGet\n", screens[2]);
 				Assert.Matches("text highscore: \\d{4}M\n", screens[2]);

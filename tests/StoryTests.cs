@@ -8,11 +8,6 @@ namespace Tests
 		const string Started = "int\tAppStarted\t1\n";
 		const string Centauri1Gold = "int\tMissionCentauri1_Base\t1\nint\tMissionCentauri1_Bronze\t1\nint\tMissionCentauri1_Silver\t1\nint\tMissionCentauri1_Gold\t1\n";
 
-		static string[] Screens(string output)
-		{
-			return output.Split(new string[] { "-- screen" }, System.StringSplitOptions.None);
-		}
-
 		static string Menu(Host host, params string[] script)
 		{
 			return host.Run(script, "--prefs", host.Prefs, "--scene", "MasterMenuConsole");
@@ -26,7 +21,7 @@ namespace Tests
 
 				string output = Menu(host, "10 click Story", "15 screen", "20 click Mission 2", "25 click Mission 3", "30 click Time Attack", "40 click Story", "60 click Story", "65 click Mission 2", "70 screen");
 
-				string[] screens = Screens(output);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Mission Name: Goal 1: Warm Up\n", screens[1]);
 				Assert.Contains("text timeAttackTimerText: 01:23:25\n", screens[1]);
 				Assert.Contains("image on: goldenSuccess\n", screens[1]);
@@ -93,7 +88,7 @@ namespace Tests
 
 				string output = Menu(host, "10 click Story", "20 click Dive Button", "25 screen", "175 screen", "280 screen", "290 click Continue", "300 quit");
 
-				string[] screens = Screens(output);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Comic Title: Level1 Dive Panel - Centauri\n", screens[1]);
 				Assert.Contains("Scene loaded: TutorialScene (frame 170)", screens[1]);
 				Assert.Contains("text Tutorial Text: Move \n", screens[2]);
@@ -111,7 +106,7 @@ namespace Tests
 
 				string output = Menu(host, "10 click Settings", "20 click Comic Centauri", "40 screen", "50 click Continue", "60 screen");
 
-				string[] screens = Screens(output);
+				string[] screens = Host.Screens(output);
 				Assert.Contains("text Comic Title: Ch1toCh2_Comic\n", screens[1]);
 				Assert.Contains("text Planet 1 Completed Text: CALYPSO UNLOCKED\n", screens[2]);
 				Assert.Contains("int\tShopItem.Map.CalypsoMap\t1", File.ReadAllText(host.Prefs));
