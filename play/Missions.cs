@@ -112,6 +112,7 @@ namespace Play
 			StoryGoals goals = Play.Build.Add<StoryGoals>("Story Goals", null);
 			goals.missionName = mission;
 			GameObject g = goals.gameObject;
+			string key = mission.ToString().Substring("Mission".Length) + " ";
 			if (mission.ToString().EndsWith("24")) {
 				// the results show the depth reached, as a survival mission's do, not the kill that ends it
 				goals.survival = true;
@@ -121,7 +122,6 @@ namespace Play
 				goals.goldenGoal = new _LevelGoalComparisonComponent[] { Goal(typeof(LevelGoal_Hits), g, "Gold Hits", ComparisonType.LessThanOrEquals, "hitLimit", BossHits[planet][1]) };
 			} else {
 				Dive.Set(level.eventManager, "bossEvent", null);
-				string key = mission.ToString().Substring("Mission".Length) + " ";
 				string[] row = (Array.Find(Goals, delegate(string r) { return r.StartsWith(key); }) ?? Goals[0]).Split(' ');
 				goals.survival = row[1] == "0";
 				goals.endingCriteria = new _LevelGoalComparisonComponent[] { goals.survival ? Goal(typeof(LevelGoal_Deaths), g, "Ending Death", ComparisonType.GreaterThanOrEquals, null, null) : Goal(typeof(LevelGoal_Distance), g, "Ending Depth", ComparisonType.LessThanOrEquals, "distance", row[1]) };
@@ -136,7 +136,7 @@ namespace Play
 				goals.silverGoal = medals[1];
 				goals.goldenGoal = medals[2];
 			}
-			string lent = Array.Find(Lent, delegate(string l) { return l.StartsWith(mission.ToString().Substring("Mission".Length) + " "); });
+			string lent = Array.Find(Lent, delegate(string l) { return l.StartsWith(key); });
 			if (lent != null) {
 				goals.overrideMods = true;
 				goals.overridingMod = (Stash_ModName)Enum.Parse(typeof(Stash_ModName), lent.Split(' ')[1]);
