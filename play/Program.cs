@@ -151,12 +151,13 @@ namespace Play
 			Console.WriteLine("where " + name + ": " + places.Count + (places.Count > 0 ? " at " + string.Join(", ", places.ToArray()) : ""));
 		}
 
-		// Under a canvas group faded out, nothing shows.
+		// Under a canvas group faded out or a canvas turned off, nothing shows.
 		static bool Faded(Transform t)
 		{
 			for (; t != null; t = t.parent) {
 				CanvasGroup group = t.GetComponent<CanvasGroup>();
-				if (group != null && group.alpha == 0f)
+				Canvas canvas = t.GetComponent<Canvas>();
+				if (group != null && group.alpha == 0f || canvas != null && !canvas.enabled)
 					return true;
 			}
 			return false;
@@ -174,7 +175,7 @@ namespace Play
 				if (t.isOn)
 					Console.WriteLine("toggle on: " + t.name);
 			foreach (Image i in UnityEngine.Object.FindObjectsOfType(typeof(Image)))
-				if (i.enabled)
+				if (i.enabled && !Faded(i.transform))
 					Console.WriteLine("image on: " + i.name);
 			foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
 				if (a.isPlaying)

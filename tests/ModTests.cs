@@ -59,7 +59,7 @@ namespace Tests
 				Assert.Contains("image on: Boost 1\n", arrow[3]);
 
 				// speed levels: Speedster's first is the second's speed, NoSharpCorners has no third, Overdrive
-				// dashes from the start and does not brake; No Manual Please has no display
+				// dashes from the start and does not brake; No Manual Please has no display, nor after a pause
 				string[] speeds = { "30 where Player", "30 screen", "31 axis Vertical -1", "32 axis Vertical 0", "81 axis Vertical -1", "82 axis Vertical 0",
 					"100 where Player", "130 where Player", "131 axis Vertical 1", "132 axis Vertical 0", "160 where Player" };
 				Assert.Equal(-18f, DiveTests.Where(Centauri(host, "Speedster", speeds), "Player")[0][0][1], 1);
@@ -67,8 +67,9 @@ namespace Tests
 				Assert.Equal(-18f, baby[2][0][1] - baby[1][0][1], 1);
 				List<float[][]> overdrive = DiveTests.Where(Centauri(host, "Overdrive", speeds), "Player");
 				Assert.Equal(-24f, overdrive[3][0][1] - overdrive[2][0][1], 1);
-				string manual = Centauri(host, "NoManualPlease", speeds);
+				string manual = Centauri(host, "NoManualPlease", new List<string>(speeds) { "170 key Escape", "200 click Continue", "230 screen" }.ToArray());
 				Assert.DoesNotContain("text Score", manual);
+				Assert.DoesNotContain("Exception", manual);
 				List<float[][]> plain = DiveTests.Where(manual, "Player");
 				Assert.Equal(-24f, plain[2][0][1] - plain[1][0][1], 1);
 				Assert.InRange(plain[3][0][1] - plain[2][0][1], -6f, -3f);

@@ -64,7 +64,7 @@ public class Player_GUI : MonoBehaviour {
 		player = UtilityManager.GetPlayer();
 		// No Manual Please dives without the display
 		if (player.EquippedMod == Stash_ModName.NoManualPlease) {
-			gameObject.SetActive(false);
+			GetComponent<Canvas>().enabled = false;
 		}
 		timeText.gameObject.SetActive(TimeAttackActive);
 		HideNotification(NotificationType.Top);
