@@ -30,8 +30,9 @@ namespace Tests
 				Assert.Equal(-2.88f, bombs[4][0][1] - bombs[3][0][1], 2);
 				Assert.Equal(-2f, player[4][0][1] - player[3][0][1], 2);
 				Assert.Equal(9f, player[6][0][0]);
-				Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
-				Assert.DoesNotContain("image on: Health 2\n", Host.Screens(output)[2]);
+				string[] screens = Host.Screens(output);
+				Assert.Contains("image on: Health 2\n", screens[1]);
+				Assert.DoesNotContain("image on: Health 2\n", screens[2]);
 			}
 		}
 
@@ -52,8 +53,9 @@ namespace Tests
 				Assert.True(player[4][0][1] > -395f);
 				Assert.Contains(bombs[4], b => b[0] == 17f && b[1] < -390f);
 				Assert.DoesNotContain(bombers[6], b => b[0] == 17f);
-				Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
-				Assert.DoesNotContain("image on: Health 2\n", Host.Screens(output)[2]);
+				string[] screens = Host.Screens(output);
+				Assert.Contains("image on: Health 2\n", screens[1]);
+				Assert.DoesNotContain("image on: Health 2\n", screens[2]);
 			}
 		}
 		[Fact]
@@ -78,8 +80,9 @@ namespace Tests
 				Assert.Equal(27.3f, robots[1][0][0], 1);
 				Assert.Equal(27.3f, robots[6][0][0], 1);
 				Assert.Equal(29f, player[1][0][0]);
-				Assert.Contains("image on: Health 2\n", Host.Screens(output)[1]);
-				Assert.DoesNotContain("image on: Health 2\n", Host.Screens(output)[2]);
+				string[] screens = Host.Screens(output);
+				Assert.Contains("image on: Health 2\n", screens[1]);
+				Assert.DoesNotContain("image on: Health 2\n", screens[2]);
 			}
 		}
 
