@@ -70,6 +70,7 @@ namespace Tests
 				Assert.DoesNotContain("Master Story Menu", console.Substring(console.IndexOf("frame 60")));
 				Assert.Contains("text Menu Title: Master Shop Menu CONSOLE\n", console);
 				Assert.Contains("text Menu Title: Master Shop Menu CONSOLE LINUX\n", linux);
+				Assert.DoesNotContain("Master Story Menu", linux.Substring(linux.IndexOf("frame 60")));
 				Assert.DoesNotContain("frame 100", console);
 			}
 		}

@@ -20,7 +20,8 @@ namespace Tests
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "int\tAppStarted\t1\n");
 				// three brakes: "Don't Brake" allows four for bronze, two for silver and none for gold
-				List<string> script = new List<string>(new string[] { "30 screen", "400 key Escape", "430 screen", "440 click Continue", "700 key Escape", "730 screen" });
+				// a second click while the first line clears is ignored: the next line shown is the second
+				List<string> script = new List<string>(new string[] { "30 screen", "45 click Dialog Window", "90 screen", "400 key Escape", "430 screen", "440 click Continue", "700 key Escape", "730 screen" });
 				for (int frame = 40; frame < 300; frame += 20)
 					script.Add(frame + " click Dialog Window");
 				for (int frame = 500; frame < 680; frame += 60)
@@ -30,10 +31,11 @@ namespace Tests
 
 				string[] screens = Host.Screens(output);
 				Assert.Contains("text Line: Time for another bet! Got any ideas Buddy?\n", screens[1]);
-				Assert.Contains("text Mission Bronze: Only slow down or brake four times", screens[2]);
-				Assert.Contains("image on: goldenGet\n", screens[2]);
-				Assert.Contains("image on: bronzeGet\n", screens[3]);
-				Assert.DoesNotContain("silverGet", screens[3]);
+				Assert.Contains("text Line: If you insist: Dive with no helmet on?\n", screens[2]);
+				Assert.Contains("text Mission Bronze: Only slow down or brake four times", screens[3]);
+				Assert.Contains("image on: goldenGet\n", screens[3]);
+				Assert.Contains("image on: bronzeGet\n", screens[4]);
+				Assert.DoesNotContain("silverGet", screens[4]);
 			}
 		}
 
@@ -151,6 +153,7 @@ namespace Tests
 				string[] screens = Host.Screens(output);
 				Assert.Contains("text planetNameText: Alpha Centauri\n", screens[1]);
 				Assert.Contains("text missionTypeText: Arcade Mode\n", screens[1]);
+				Assert.Contains("selected: Scores Tab\n", screens[1]);
 				Assert.Contains("text highscore: 23M\n", screens[1]);
 				Assert.DoesNotContain("text Depth:", screens[1]);
 				Assert.Equal(Y(output, 0), Y(output, 1));

@@ -37,7 +37,7 @@ public class MasterMenuSettings : MonoBehaviour {
 			worldComic3.interactable = false;
 		}
 		
-		if((QualitySettings.antiAliasing = PlayerPrefs.GetInt("Settings-AntiAliasing", 1)) == 1)
+		if((QualitySettings.antiAliasing = PlayerPrefs.GetInt("Settings-AntiAliasing", 1) * 2) == 2)
 		{
 			antiAliasing.isOn = true;
 		}
@@ -54,7 +54,7 @@ public class MasterMenuSettings : MonoBehaviour {
 		{
 			aaVal = 1;
 		}
-		QualitySettings.antiAliasing = aaVal;
+		QualitySettings.antiAliasing = aaVal * 2;
 		PlayerPrefs.SetInt("Settings-AntiAliasing", aaVal);
 		PlayerPrefs.Save();
 	}

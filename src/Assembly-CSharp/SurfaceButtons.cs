@@ -1036,9 +1036,11 @@ public class SurfaceButtons : MonoBehaviour {
 			}
 
 			if (Application.isConsolePlatform || Application.isEditor || Application.platform == RuntimePlatform.WindowsPlayer || 
-					Application.platform == RuntimePlatform.OSXPlayer) {
-				StopCoroutine(ExitInputCheck());
-				StartCoroutine(ExitInputCheck());
+					Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.LinuxPlayer) {
+				if (exitInputCheck != null) {
+					StopCoroutine(exitInputCheck);
+				}
+				exitInputCheck = StartCoroutine(ExitInputCheck());
 			}
 		}
 	}
@@ -1275,7 +1277,7 @@ public class SurfaceButtons : MonoBehaviour {
 
 	void CheckDiveMenuInput () {
 		if (TeamUtility.IO.InputManager.GetButtonDown("Submit")) {
-			UIStoryOption obj = EventSystem.current.currentSelectedGameObject.GetComponent<UIStoryOption>();
+			UIStoryOption obj = EventSystem.current.currentSelectedGameObject != null ? EventSystem.current.currentSelectedGameObject.GetComponent<UIStoryOption>() : null;
 			if (obj != null && !obj.lockImage.enabled || (curMenuType == MenuType.Arcade && currentPlanet != PlanetChoices.BlackHole)) {
 				MasterMenuDiveButton diveButton = curMenu.GetComponentInChildren<MasterMenuDiveButton>();
 				if (diveButton != null) {
@@ -1283,7 +1285,7 @@ public class SurfaceButtons : MonoBehaviour {
 				}
 			}
 		} else if (TeamUtility.IO.InputManager.GetKeyDown(KeyCode.Return) && TeamUtility.IO.InputManager.PlayerOneConfiguration.name == "KeyboardAndMouse") {
-			UIStoryOption obj = EventSystem.current.currentSelectedGameObject.GetComponent<UIStoryOption>();
+			UIStoryOption obj = EventSystem.current.currentSelectedGameObject != null ? EventSystem.current.currentSelectedGameObject.GetComponent<UIStoryOption>() : null;
 			if (obj != null && !obj.lockImage.enabled || (curMenuType == MenuType.Arcade)) {
 				MasterMenuDiveButton diveButton = curMenu.GetComponentInChildren<MasterMenuDiveButton>();
 				if (diveButton != null) {
@@ -1291,7 +1293,7 @@ public class SurfaceButtons : MonoBehaviour {
 				}
 			}
 		} else if (TeamUtility.IO.InputManager.GetButtonDown("AltInput2") && TeamUtility.IO.InputManager.PlayerOneConfiguration.name != "KeyboardAndMouse") {
-			UIStoryOption obj = EventSystem.current.currentSelectedGameObject.GetComponent<UIStoryOption>();
+			UIStoryOption obj = EventSystem.current.currentSelectedGameObject != null ? EventSystem.current.currentSelectedGameObject.GetComponent<UIStoryOption>() : null;
 			if (obj != null && !obj.lockImage.enabled || (curMenuType == MenuType.Arcade)) {
 				MasterMenuDiveButton diveButton = curMenu.GetComponentInChildren<MasterMenuDiveButton>();
 				if (diveButton != null) {
@@ -1311,7 +1313,7 @@ public class SurfaceButtons : MonoBehaviour {
 	}
 
 	void CheckStashMenuInput () {
-		if (TeamUtility.IO.InputManager.GetButtonDown("Submit")) {
+		if (TeamUtility.IO.InputManager.GetButtonDown("Submit") && EventSystem.current.currentSelectedGameObject != null) {
 			StashToggle equipStash = EventSystem.current.currentSelectedGameObject.GetComponent<StashToggle>();
 			if (equipStash != null) {
 				Image equipSprite = equipStash.GetComponent<Image>();
@@ -1323,7 +1325,7 @@ public class SurfaceButtons : MonoBehaviour {
 	}
 
 	void CheckShopMenuInput (MasterMenuShopUtility shopUtil) {
-		if (TeamUtility.IO.InputManager.GetButtonDown("Submit") && shopUtil != null) {
+		if (TeamUtility.IO.InputManager.GetButtonDown("Submit") && shopUtil != null && EventSystem.current.currentSelectedGameObject != null) {
 			ShopStatusCheck shopCheck = EventSystem.current.currentSelectedGameObject.GetComponent<ShopStatusCheck>();
 			if (shopCheck != null && shopCheck.Available) {
 				shopUtil.RequestPurchase();
@@ -1334,7 +1336,7 @@ public class SurfaceButtons : MonoBehaviour {
 	bool CheckMenuExit () {
 		// Exit Menus
 		if (TeamUtility.IO.InputManager.GetButtonDown("Cancel")) {
-			if (EventSystem.current.currentSelectedGameObject.CompareTag("CodeIgnore")) {
+			if (EventSystem.current.currentSelectedGameObject != null && EventSystem.current.currentSelectedGameObject.CompareTag("CodeIgnore")) {
 				SliderFocus sliderRef = EventSystem.current.currentSelectedGameObject.GetComponent<SliderFocus> ();
 				if (sliderRef != null && !sliderRef.enabled) {
 					// Don't close menu if slider is active (too much clutter otherwise)
@@ -1371,6 +1373,8 @@ public class SurfaceButtons : MonoBehaviour {
 		return false;
 	}
 	
+	Coroutine exitInputCheck;
+
 	IEnumerator ExitInputCheck ()
     {
 		bool clicked = false;

@@ -235,10 +235,11 @@ public class MyAudioManager : MonoBehaviour {
 
                 }
             }
-
-
-            loopStartTime = LevelCameraScript.instance.musicLoopStart;
-            loopStopTime = LevelCameraScript.instance.musicLoopStop;
+            else
+            {
+                loopStartTime = LevelCameraScript.instance.musicLoopStart;
+                loopStopTime = LevelCameraScript.instance.musicLoopStop;
+            }
         }
 
     }

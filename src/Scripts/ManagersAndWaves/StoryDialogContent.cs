@@ -927,13 +927,13 @@ public static class StoryDialogContent
                     case 1:
                         return new DialogObj(DiverEmotions.Grin, "Feels good showing these creatures who’s the boss around here.");
                     case 2:
-                        return new DialogObj(BuddyEmotions.Normal, "Agreed. We’ve got no boss, we are free. <color=#e3b00>There are no strings on me</color>.");
+                        return new DialogObj(BuddyEmotions.Normal, "Agreed. We’ve got no boss, we are free. <color=#e3b000>There are no strings on me</color>.");
                     case 3:
                         return new DialogObj(DiverEmotions.Awkward, "Um, creepy much? Stop quoting Pinocchio, you weirdo!");
                     case 4:
-                        return new DialogObj(BuddyEmotions.Crazy, "<color=#e3b00>I've got no strings! To hold me down! La la la! There are no strings on me!</color>");
+                        return new DialogObj(BuddyEmotions.Crazy, "<color=#e3b000>I've got no strings! To hold me down! La la la! There are no strings on me!</color>");
                     case 5:
-                        return new DialogObj(DiverEmotions.Scream, "Fine, Ill sing along... <color=#e3b00>Hi-ho the me-ri-o! That's the only way to be!</color>");
+                        return new DialogObj(DiverEmotions.Scream, "Fine, Ill sing along... <color=#e3b000>Hi-ho the me-ri-o! That's the only way to be!</color>");
                 }
             #endregion
             case MissionName.MissionCalypso22:

@@ -23,6 +23,7 @@ public class PCLeaderboards : MonoBehaviour {
 
 	private Transform tr;
 	private static bool initd;
+	private static PlanetChoices scoresPlanet;
 	
 	
 	void Start () {
@@ -38,7 +39,9 @@ public class PCLeaderboards : MonoBehaviour {
 		} else {
 			SetLeaderboard_Distance();
 		}
-		
+	}
+	
+	void OnEnable(){
 		SurfaceButtons.OnPlanetChange += SetPlanetScores;
 	}
 	
@@ -53,7 +56,7 @@ public class PCLeaderboards : MonoBehaviour {
 				if (leaderboardScores.Count > 20)
 					leaderboardScores.RemoveRange (20, leaderboardScores.Count - 20);
 				leaderboardScores.TrimExcess ();
-				SetArcadePrefs ();
+				SetArcadePrefs (planet);
 				return;
 			}
 		}
@@ -63,11 +66,10 @@ public class PCLeaderboards : MonoBehaviour {
 		}
 	}
 
-	private static void SetArcadePrefs(){
-		PlanetChoices currentPlanet = (PlanetChoices)SurfaceButtons.GetCurrentPlanet();
-		PlayerPrefsX.SetIntArray(LEADERBOARDS_DIST_PREF_KEY + currentPlanet.ToString(), leaderboardScores_distance.ToArray());
-		PlayerPrefsX.SetIntArray(LEADERBOARDS_SS_PREF_KEY + currentPlanet.ToString(), leaderboardScores_starStuff.ToArray());
-		PlayerPrefsX.SetIntArray(LEADERBOARDS_KILLS_PREF_KEY + currentPlanet.ToString(), leaderboardScores_kills.ToArray());
+	private static void SetArcadePrefs(PlanetChoices planet){
+		PlayerPrefsX.SetIntArray(LEADERBOARDS_DIST_PREF_KEY + planet.ToString(), leaderboardScores_distance.ToArray());
+		PlayerPrefsX.SetIntArray(LEADERBOARDS_SS_PREF_KEY + planet.ToString(), leaderboardScores_starStuff.ToArray());
+		PlayerPrefsX.SetIntArray(LEADERBOARDS_KILLS_PREF_KEY + planet.ToString(), leaderboardScores_kills.ToArray());
 	}
 	
 	private static int[] GetArcadeScores(string id){
@@ -147,7 +149,8 @@ public class PCLeaderboards : MonoBehaviour {
 	}
 	
 	public static void SetArcadeScores(PlanetChoices planet, float distance, int starStuff, int kills){
-		if (!initd){
+		if (!initd || planet != scoresPlanet){
+			scoresPlanet = planet;
 			leaderboardScores_distance = new List<int>(GetArcadeScores(LEADERBOARDS_DIST_PREF_KEY + planet.ToString()));
 			leaderboardScores_starStuff = new List<int>(GetArcadeScores(LEADERBOARDS_SS_PREF_KEY + planet.ToString()));
 			leaderboardScores_kills = new List<int>(GetArcadeScores(LEADERBOARDS_KILLS_PREF_KEY + planet.ToString()));
@@ -156,10 +159,11 @@ public class PCLeaderboards : MonoBehaviour {
 		SetArcadeScore (planet, (int)distance, leaderboardScores_distance);
 		SetArcadeScore (planet, starStuff, leaderboardScores_starStuff);
 		SetArcadeScore (planet, kills, leaderboardScores_kills);
-		SetArcadePrefs ();
+		SetArcadePrefs (planet);
 	}
 
 	public void SetPlanetScores(PlanetChoices newPlanet){
+		scoresPlanet = newPlanet;
 		leaderboardScores_distance = new List<int>(GetArcadeScores(LEADERBOARDS_DIST_PREF_KEY + newPlanet.ToString()));
 		leaderboardScores_starStuff = new List<int>(GetArcadeScores(LEADERBOARDS_SS_PREF_KEY + newPlanet.ToString()));
 		leaderboardScores_kills = new List<int>(GetArcadeScores(LEADERBOARDS_KILLS_PREF_KEY + newPlanet.ToString()));

@@ -338,7 +338,6 @@ public class UIStoryText : MonoBehaviour
 			case(MissionName.MissionCalypso20):
 			case(MissionName.MissionCalypso21):
 			case(MissionName.MissionLoki1):
-			case(MissionName.MissionLoki2):
 			case(MissionName.MissionLoki11):
 			case(MissionName.MissionLoki17):
 			case(MissionName.MissionLoki19):
@@ -359,6 +358,7 @@ public class UIStoryText : MonoBehaviour
 			return "3500M";
 			
 			case(MissionName.MissionCalypso7):
+			case(MissionName.MissionLoki2):
 			case(MissionName.MissionLoki5):
 			case(MissionName.MissionLoki13):
 			return "4000M";
@@ -706,13 +706,13 @@ public class UIStoryText : MonoBehaviour
 			case(MissionName.MissionCentauri18):
 			case(MissionName.MissionCentauri20):
 			case(MissionName.MissionCalypso5):
-			case(MissionName.MissionLoki12):
 			case(MissionName.MissionLoki18):
 			return cyan + "Depth Mission: " + cyan2 + "2000M";
 			
 			case(MissionName.MissionCentauri2):
 			case(MissionName.MissionCentauri17):
 			case(MissionName.MissionCalypso4):
+			case(MissionName.MissionLoki12):
 			return cyan + "Depth Mission: " + cyan2 + "2500M";
 			
 			case(MissionName.MissionCentauri4):

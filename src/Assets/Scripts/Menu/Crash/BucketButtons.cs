@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class BucketButtons : MonoBehaviour {
 
@@ -33,7 +34,16 @@ public class BucketButtons : MonoBehaviour {
 
 	public void PrimaryListOutro() {
 		primaryListAnimation.SetTrigger("PrimaryOutroTrigger");
-		Invoke("PrimaryListOutroInvoke", 0.5f);
+		StartCoroutine(PrimaryListOutroDelayed());
+	}
+
+	IEnumerator PrimaryListOutroDelayed() {
+		float timer = Time.realtimeSinceStartup + 0.5f;
+		while (timer > Time.realtimeSinceStartup)
+		{
+			yield return null;
+		}
+		PrimaryListOutroInvoke();
 	}
 
 	public void toggleBigGoal1() {

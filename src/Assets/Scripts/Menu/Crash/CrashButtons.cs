@@ -170,6 +170,7 @@ public class CrashButtons : MonoBehaviour {
 		}
 		Level.UnsubscribeEvents();
 		Time.timeScale = 1;
+		UtilityManager.LoadMasterMenu();
 	}
 
 	public void Retry () {

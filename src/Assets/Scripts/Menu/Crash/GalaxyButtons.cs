@@ -34,7 +34,7 @@ public class GalaxyButtons : MonoBehaviour {
 			centauriPanel.alpha = 1; break;
 
 			case PlanetChoices.AlphaCalypso: 
-			calypsoPanel.interactable = false;
+			calypsoPanel.interactable = true;
 			calypsoPanel.alpha = 1; break;
 
 			case PlanetChoices.AlphaLoki: 

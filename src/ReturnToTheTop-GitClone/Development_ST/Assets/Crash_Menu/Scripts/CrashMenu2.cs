@@ -518,10 +518,10 @@ public class CrashMenu2 : MonoBehaviour {
 		else { 
 			if (superModeToggleStart != null) {
 				if (EventSystem.current.currentSelectedGameObject != superModeToggleStart.gameObject) {
-					EventSystem.current.SetSelectedGameObject(scoreTab_story.gameObject);
+					EventSystem.current.SetSelectedGameObject(scoreTab_arcade.gameObject);
 				}
 			} else {
-				EventSystem.current.SetSelectedGameObject(scoreTab_story.gameObject);
+				EventSystem.current.SetSelectedGameObject(scoreTab_arcade.gameObject);
 			}
 
 			planetLineHighlight.sprite = 	planetLineHighlightArcade;
@@ -912,7 +912,7 @@ public class CrashMenu2 : MonoBehaviour {
         {
 			windowAnimator.SetTrigger("Slider");
 
-			StartCoroutine (_FadeMusic (true));
+			MyAudioManager.instance.StartCoroutine (_FadeMusic (true));
 
             if (ContinueAnimation == null)
                 ContinueAnimation = Instantiate(Resources.Load("Dives/2 Start")) as GameObject;

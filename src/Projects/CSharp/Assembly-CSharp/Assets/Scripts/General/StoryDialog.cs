@@ -41,7 +41,8 @@ public class StoryDialog : MonoBehaviour
 
     MissionName mission;
     int windowNum;
-    bool isDiver,animating,finished;
+    bool isDiver,animating,finished,clearing;
+    Coroutine slideIn;
 
     GameObject tutorialObj;
 
@@ -75,7 +76,7 @@ public class StoryDialog : MonoBehaviour
         {
             windowNum = 1;
             finished = false;
-            StartCoroutine(SlideInWindow());
+            slideIn = StartCoroutine(SlideInWindow());
         }
         else
         {
@@ -92,7 +93,7 @@ public class StoryDialog : MonoBehaviour
 
     public void ContinueClick()
     {
-        if (!finished)
+        if (!finished && !clearing)
         {
             StartCoroutine(ClearWindow());
         }
@@ -100,9 +101,10 @@ public class StoryDialog : MonoBehaviour
 
     IEnumerator ClearWindow()
     {
+        clearing = true;
         if (animating)
         {
-            StopCoroutine(SlideInWindow());
+            StopCoroutine(slideIn);
             diverAnim.Play("Null_Diver");
             buddyAnim.Play("Null");
         }
@@ -125,7 +127,8 @@ public class StoryDialog : MonoBehaviour
         yield return new WaitForSeconds(animDelay);
 
         windowNum++;
-        StartCoroutine(SlideInWindow());
+        clearing = false;
+        slideIn = StartCoroutine(SlideInWindow());
     }
 
     IEnumerator SlideInWindow()
@@ -140,7 +143,7 @@ public class StoryDialog : MonoBehaviour
             windowButton.interactable = false;
             if (animating)
             {
-                StopCoroutine(SlideInWindow());
+                StopCoroutine(slideIn);
                 diverAnim.Play("Null_Diver");
                 buddyAnim.Play("Null");
             }
