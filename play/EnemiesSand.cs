@@ -14,7 +14,7 @@ namespace Play
 		}
 
 		// A wall spider (or shrimp) that runs along the wall once it sees the player 40 above it, then a second
-		// later leaps across the cavern, spitting a spike up at the player, and dies on the first wall it meets.
+		// later leaps across the cavern, spitting a spike up at the player at every second lane it crosses, and dies on the first wall it meets.
 		static GameObject Jumper(string name, EnemyTypes type)
 		{
 			GameObject jumper = Spider();

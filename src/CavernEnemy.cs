@@ -300,7 +300,7 @@ public class CavernEnemy : MonoBehaviour, IBlowable, IRangedAttackerObject, IMov
 			DamagingTrait trait = GetComponent<DamagingTrait>(); 
 			if(trait != null)
 			{
-				trait.DamagesEnemies = true;
+				trait.DamagesEnemies = false;
 			}
 		}
 
@@ -529,7 +529,10 @@ public class CavernEnemy : MonoBehaviour, IBlowable, IRangedAttackerObject, IMov
 			foreach (AudioSource src in sources) 
 			{
 				if(src.isPlaying && !src.gameObject.Equals(this.gameObject))
+				{
 					src.transform.parent = null;
+					UtilityManager.GetLevel().StartCoroutine(AudioRemoval(src));
+				}
 			}
 		}
 		

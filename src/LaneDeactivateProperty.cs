@@ -13,12 +13,12 @@ public class LaneDeactivateProperty : MonoBehaviour {
 	private int laneTracker;
 
 	public void OnDisable () {
-		StopCoroutine(SelfDestruct());
+		StopAllCoroutines();
 	}
 
     public IEnumerator SelfDestruct() {
 		laneTracker = 0;
-		targetLane = Random.Range(laneMax, laneMax);
+		targetLane = Random.Range(laneMin, laneMax);
 		float startPoint = transform.position.x;
 		//distance along the x axis to travel before deactivating
 		float distance = (targetLane * 4) + 1;

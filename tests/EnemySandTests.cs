@@ -107,10 +107,11 @@ namespace Tests
 				Assert.Equal(5f, shrimps[6][0][0]);
 				Assert.NotEqual(-380f, shrimps[3][0][1]);
 				Assert.Empty(spikes[6]);
-				// then it leaps right, spitting a spike up at the player from where it left the wall
+				// then it leaps right, spitting a spike up at the player at every second lane it crosses
 				Assert.True(shrimps[8][0][0] - shrimps[7][0][0] > 3f);
-				Assert.Equal(5f, spikes[7][0][0]);
-				Assert.True(spikes[8][0][1] > spikes[7][0][1]);
+				Assert.Empty(spikes[9]);
+				Assert.Equal(new float[] { 13.27f, 21.27f, 29.27f }, Array.ConvertAll(spikes[14], p => p[0]));
+				Assert.True(spikes[11][0][1] > spikes[10][0][1]);
 				// the right wall stops and kills it; its death plays, and it is gone
 				Assert.Equal(shrimps[15][0], shrimps[16][0]);
 				Assert.Empty(shrimps[17]);

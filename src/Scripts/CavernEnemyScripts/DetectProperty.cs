@@ -69,7 +69,7 @@ public class DetectProperty : MonoBehaviour {
 		}
 
         //get the list of active enemies on stage
-		for (int iter = 0; iter < EnemyManager.ActiveEnemiesList.Count; iter++) {
+		for (int iter = 0; !triggered && iter < EnemyManager.ActiveEnemiesList.Count; iter++) {
 			CavernEnemy enemy = EnemyManager.ActiveEnemiesList[iter];
 			if (enemy != null) {
                 //if enemy is alive and within the detection distance of this object

@@ -87,7 +87,7 @@ public class ProjectileScreenBounceTrait : ProjectileTrait
             {
                 fallSpeed = Mathf.MoveTowards(fallSpeed, targetSpd * ratio, acceleration);
             }
-            transform.position += new Vector3(shotDirection.x * (xVelocity * Time.smoothDeltaTime), fallSpeed * Time.smoothDeltaTime, 0f);
+            transform.position += new Vector3(shotDirection.x * (xVelocity * Time.fixedDeltaTime), fallSpeed * Time.fixedDeltaTime, 0f);
         }
     }
 }

@@ -125,11 +125,11 @@ public class ProjectileScreenTrait : ProjectileTrait
 
                 if (!risingVersion)
                 {
-                    transform.position += new Vector3(0f, fallSpeed * Time.smoothDeltaTime, 0f);
+                    transform.position += new Vector3(0f, fallSpeed * Time.fixedDeltaTime, 0f);
                 }
                 else
                 {
-                    transform.position -= new Vector3(0f, fallSpeed * Time.smoothDeltaTime, 0f);
+                    transform.position -= new Vector3(0f, fallSpeed * Time.fixedDeltaTime, 0f);
                 }
             }
             else
@@ -167,11 +167,11 @@ public class ProjectileScreenTrait : ProjectileTrait
                 }
                 if (risingVersion)
                 {
-                    transform.position -= new Vector3(0f, fallSpeed/2f * Time.smoothDeltaTime, 0f);
+                    transform.position -= new Vector3(0f, fallSpeed/2f * Time.fixedDeltaTime, 0f);
                 }
                 else
                 {
-                    transform.position += new Vector3(0f, fallSpeed * Time.smoothDeltaTime, 0f);
+                    transform.position += new Vector3(0f, fallSpeed * Time.fixedDeltaTime, 0f);
                 }
             }
         }

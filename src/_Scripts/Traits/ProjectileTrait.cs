@@ -107,9 +107,9 @@ public class ProjectileTrait : MonoBehaviour, IPortable
         else
         {
             customVelocityActive = false;
-            if(!nonForceMovement)
-                rigid.AddForce(shotDirection * velocity, ForceMode2D.Impulse);
         }
+        if(!nonForceMovement)
+            rigid.AddForce(shotDirection * velocity, ForceMode2D.Impulse);
         hitchhiker = _hitchhiker;
     }
 

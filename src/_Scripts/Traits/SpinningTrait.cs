@@ -70,7 +70,7 @@ public class SpinningTrait : MonoBehaviour
 	        }
 	        else if (isLocal)
 	        {
-	            transform.localRotation = Quaternion.Euler(0f, 0f, transform.rotation.eulerAngles.z + torque);
+	            transform.localRotation = Quaternion.Euler(0f, 0f, transform.localRotation.eulerAngles.z + torque);
 	        }
 	        else
 	        {

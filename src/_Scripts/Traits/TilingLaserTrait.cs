@@ -189,7 +189,7 @@ public class TilingLaserTrait : MonoBehaviour, IPortable
             {
                 newLength = Vector2.Distance(hit.transform.position, transform.position);
             }
-            else if (hit.transform != laserMid.transform && hit.transform.gameObject.layer != ignoredLayer.value)
+            else if (hit.transform != laserMid.transform && (ignoredLayer.value & (1 << hit.transform.gameObject.layer)) == 0)
             {
                 newLength = Vector2.Distance(hit.transform.position, transform.position);
             }

@@ -140,6 +140,7 @@ public class CavernEnemyGenerator : BaseCavernGeneratorComponent {
                 curRow = curRow.PreviousRow;
                 justForReferenceRowInc = maxPerRow;
                 slots = PlacementOptions(curRow, this);
+                availableSlots = new List<int>(slots);
             }
 
             int index = UtilityManager.rand.Next(0, slots.Length);

@@ -163,6 +163,7 @@ public class EnemyManager : MonoBehaviour {
 
         if (enemy == null) {
             enemy = Instantiate(_enemyGenerator.EnemyPrefab);
+            enemy.Body.localScale = new Vector3(_enemyGenerator.ScaleX, _enemyGenerator.ScaleY, 1f);
             enemyPool[_enemyGenerator.EnemyPrefab.name].Add(enemy);
         }
 

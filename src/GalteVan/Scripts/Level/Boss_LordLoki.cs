@@ -931,36 +931,37 @@ public class CavernBoss_LordLoki : CavernBossGenerator
         if (attack == 0)
         {
 
-            StartCoroutine(RandomTentacleLasers());
+            StartCoroutine("RandomTentacleLasers");
 
         }
         else if (attack == 1)
         {
 
-            StartCoroutine(FanningTentacleLasers());
+            StartCoroutine("FanningTentacleLasers");
 
         }
         else if (attack == 2)
         {
 
-            StartCoroutine(ArrowTentacleLasers());
+            StartCoroutine("ArrowTentacleLasers");
 
         }
         else
         {
-            StartCoroutine(AlternatingTentacleLasers());
+            StartCoroutine("AlternatingTentacleLasers");
         }
     }
 
     private void StopAttackCoroutines()
     {
         attackInProgress = false;
-        StopCoroutine(RandomTentacleLasers());
-        StopCoroutine(FanningTentacleLasers());
-        StopCoroutine(ArrowTentacleLasers());
-        StopCoroutine(AlternatingTentacleLasers());
-        StopCoroutine(EyeLaserSweep());
-        StopCoroutine(CloseEyeLaserSweep());
+        attackState = LokiAttackState.Idle;
+        StopCoroutine("RandomTentacleLasers");
+        StopCoroutine("FanningTentacleLasers");
+        StopCoroutine("ArrowTentacleLasers");
+        StopCoroutine("AlternatingTentacleLasers");
+        StopCoroutine("EyeLaserSweep");
+        StopCoroutine("CloseEyeLaserSweep");
 
         lokiFGLaserAnim.SetBool("Prepping", false);
         lokiFGLaserAnim.SetBool("Firing", false);
@@ -1138,7 +1139,7 @@ public class CavernBoss_LordLoki : CavernBossGenerator
                     }
                     else
                     {
-                        StartCoroutine(EyeLaserSweep());
+                        StartCoroutine("EyeLaserSweep");
                     }
                 }
                 else
@@ -1205,17 +1206,17 @@ public class CavernBoss_LordLoki : CavernBossGenerator
             {
                 if (pursuitOffset > 10)
                 {
-                    StartCoroutine(CloseEyeLaserSweep());
+                    StartCoroutine("CloseEyeLaserSweep");
                 }
                 else
                 {
                     if (UnityEngine.Random.Range(0, 2) == 0)
                     {
-                        StartCoroutine(AlternatingTentacleLasers());
+                        StartCoroutine("AlternatingTentacleLasers");
                     }
                     else
                     {
-                        StartCoroutine(FanningTentacleLasers());
+                        StartCoroutine("FanningTentacleLasers");
                     }
                 }
             }

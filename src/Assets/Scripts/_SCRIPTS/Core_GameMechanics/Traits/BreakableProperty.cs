@@ -307,7 +307,7 @@ public class BreakableProperty : MonoBehaviour
 				}
 				if (OnBetterObjectBreak != null)
 				{
-					OnBetterObjectBreak(breakTag, true);
+					OnBetterObjectBreak(breakTag, false);
 				}
 			}
 

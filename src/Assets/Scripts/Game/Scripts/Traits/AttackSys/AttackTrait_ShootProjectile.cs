@@ -126,7 +126,7 @@ public class AttackTrait_ShootProjectile : AttackTrait
 		LaneDeactivateProperty lane = obj.GetComponent<LaneDeactivateProperty>();
 		if (lane != null)
 		{
-			StartCoroutine(lane.SelfDestruct());
+			lane.StartCoroutine(lane.SelfDestruct());
 		}
 
 		if (projectile != null)
@@ -164,7 +164,7 @@ public class AttackTrait_ShootProjectile : AttackTrait
 		LaneDeactivateProperty lane = obj.GetComponent<LaneDeactivateProperty>();
 		if (lane != null)
 		{
-			StartCoroutine(lane.SelfDestruct());
+			lane.StartCoroutine(lane.SelfDestruct());
 		}
 
 		if (projectile != null)

@@ -76,20 +76,20 @@ public class AttackTrait_SuicideJump : AttackTrait
 					float firePoint = BaseLevelManager.CalculatedLane(targetLane);
 					if (this.owner.FacingRight)
 					{
-						if (this.owner.Wrapper.position.x < firePoint)
-						{
-							this.Attack();
-							this.Audio();
-							targetLane -= this.jumpFireRate;
-						}
-					}
-					else
-					{
 						if (this.owner.Wrapper.position.x > firePoint)
 						{
 							this.Attack();
 							this.Audio();
 							targetLane += this.jumpFireRate;
+						}
+					}
+					else
+					{
+						if (this.owner.Wrapper.position.x < firePoint)
+						{
+							this.Attack();
+							this.Audio();
+							targetLane -= this.jumpFireRate;
 						}
 					}
 
