@@ -218,7 +218,7 @@ public abstract class BaseMovementTrait : MonoBehaviour
 		}
 		else
 		{
-			diff = new Vector3(this.body.position.x + curSpeed.x * 4.0f, this.body.position.y + curSpeed.y * 4.0f * Time.deltaTime, targetZ);
+			diff = new Vector3(this.body.position.x + curSpeed.x * 4.0f * Time.deltaTime, this.body.position.y + curSpeed.y * 4.0f * Time.deltaTime, targetZ);
 		}
 		return diff;
 	}
