@@ -13,16 +13,16 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 where Eel(Clone)",
-					"1480 where Archon Eel(Clone)", "1480 where Archon Wall Break(Clone)", "1480 where Player", "2204 screen", "3000 quit" });
+					"1480 where Archon Eel(Clone)", "1480 where Archon Wall Break(Clone)", "1480 where Player", "2204 screen", "3300 quit" });
 				foreach (int boost in new int[] { 1455, 1830, 2205 }) {
 					script.Add(boost + " axis Vertical -1");
 					script.Add((boost + 1) + " axis Vertical 0");
 				}
 				for (int frame = 1100; frame < 1400; frame += 20)
 					script.Add(frame + " where Archon Laser(Clone)");
-				// three lanes left, out of the dead end after the fight
-				for (int frame = 2580; frame < 2660; frame += 30)
-					script.AddRange(new string[] { frame + " axis Horizontal -1", frame + 1 + " axis Horizontal 0" });
+				// four lanes right, out of the dead end after the fight
+				for (int frame = 2460; frame < 2476; frame += 4)
+					script.AddRange(new string[] { frame + " axis Horizontal 1", frame + 1 + " axis Horizontal 0" });
 				string output = EventTests.Dive(host, "Loki_Crater", "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tBlackHole_BossPref_CalypsoMap\t1\n", script.ToArray());
 
 				// the intro brings two of its eels; the dashes fire lasers from its back
@@ -36,6 +36,8 @@ namespace Tests
 				// two boosts into its lunging head leave it in its distant phase; the third kills it
 				string[] halves = Host.Screens(output);
 				Assert.Equal(1, Regex.Matches(halves[0], "boss loop 2\n").Count);
+				// each boost hits the head once: the head hidden after a hit is not hit again
+				Assert.Equal(2, Regex.Matches(halves[0], "SHAKE\n").Count);
 				string kill = halves[1].Substring(0, halves[1].IndexOf("boss loop intro 1"));
 				Assert.Equal(2, Regex.Matches(kill, "boss loop 2\n").Count);
 				Assert.Contains("CLEANING UP", kill);

@@ -692,7 +692,7 @@ public class CavernBoss_ArchonEel : CavernBossGenerator {
 				skeleton.Reset();
 				SetHeadDelay(ReturnAnimationDuration(CavernBoss_ArchonEel.ArchonEelAnimationNames.WallRetract));
 			}else if(currentState == ArchonEelState.Attacking_WallLungeWithdrawl || currentState == ArchonEelState.Attacking_WallLungeRecoilWithdrawl) {
-				headHitbox.enabled = true;
+				headHitbox.enabled = false;
 				rend.enabled = false;
 				currentState = ArchonEelState.Attacking_WallLungeFinished;
 				skeleton.AnimationName = CavernBoss_ArchonEel.ArchonEelAnimationNames.SwimNormal.ToString();
