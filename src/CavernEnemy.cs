@@ -351,8 +351,8 @@ public class CavernEnemy : MonoBehaviour, IBlowable, IRangedAttackerObject, IMov
 		wrapper.localRotation = _newRot;
 		body.localRotation = Quaternion.Euler(initialRotation);
 		
-		StopCoroutine(Behaviour());
-		StartCoroutine(Behaviour());
+		StopCoroutine("Behaviour");
+		StartCoroutine("Behaviour");
 	}
 
 	public void LaneUpdate()
@@ -890,7 +890,7 @@ public class CavernEnemy : MonoBehaviour, IBlowable, IRangedAttackerObject, IMov
 
 	public void Retreat()
 	{
-		StopCoroutine(Behaviour());
+		StopCoroutine("Behaviour");
 		
 		if(primaryAttack != null)
 			primaryAttack.enabled = true;

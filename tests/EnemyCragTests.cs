@@ -34,8 +34,8 @@ namespace Tests
 				Assert.True(bats[23][0][1] - bats[11][0][1] < 3f * (player[23][0][1] - player[11][0][1]));
 				Assert.All(bats, b => Assert.Equal(21f, b[0][0]));
 				string[] screens = Host.Screens(output);
-				Assert.Contains("image on: Health 1\n", screens[1]);
-				Assert.DoesNotContain("image on: Health 1\n", screens[2]);
+				Assert.Contains("image on: Health 2\n", screens[1]);
+				Assert.DoesNotContain("image on: Health 2\n", screens[2]);
 			}
 		}
 
@@ -43,15 +43,15 @@ namespace Tests
 		public void OnlyTheSquadsFirstChasingBatDivesTheNextOneOnlyPursuesThePlayer()
 		{
 			using (Host host = new Host()) {
-				string output = EnemyTests.Dive(host, "Centauri_Crag", Steer(EnemyTests.Watch(2072, 2104, 4, "Chasing Bat(Clone)"), true), EnemyTests.Golden);
+				string output = EnemyTests.Dive(host, "Centauri_Crag", Steer(EnemyTests.Watch(1980, 2012, 4, "Chasing Bat(Clone)"), true), EnemyTests.Golden);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
 				List<float[][]> bats = DiveTests.Where(output, "Chasing Bat(Clone)");
 				// the first bat, that dived at the player at 1700, pursues it 25 below
 				Assert.InRange(player[0][0][1] - bats[0][0][1], 24f, 26f);
-				// the second sees the player, above it in its lane, and falls half as fast again as the player
-				Assert.Equal(new float[] { 29f, -814f }, bats[0][1]);
-				Assert.True(player[0][0][1] > -829f && player[1][0][1] < -829f);
+				// the second sees the player 15 below it, and falls half as fast again as the player
+				Assert.Equal(new float[] { 29f, -778f }, bats[0][1]);
+				Assert.True(player[0][0][1] > -793f && player[1][0][1] < -793f);
 				for (int i = 3; i <= 8; i++) {
 					Assert.Equal(29f, bats[i][1][0]);
 					Assert.True(bats[i][1][1] > player[i][0][1]);

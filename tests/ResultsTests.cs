@@ -172,8 +172,8 @@ namespace Tests
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 				// the queen kills the player three times, steered out of the cavern's dead ends on the later dives
-				string output = host.Run(new string[] { "1800 screen", "1810 click Retry Now", "2400 axis Horizontal -1", "2401 axis Horizontal 0", "2700 screen", "2710 click Retry Now",
-					"3500 axis Horizontal -1", "3501 axis Horizontal 0", "4000 screen", "4010 click Super Mode Yes", "4020 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
+				string output = host.Run(new string[] { "2200 screen", "2210 click Retry Now", "3700 axis Horizontal -1", "3701 axis Horizontal 0", "3704 axis Horizontal -1", "3705 axis Horizontal 0",
+					"4600 screen", "4610 click Retry Now", "5950 axis Horizontal 1", "5951 axis Horizontal 0", "6400 screen", "6410 click Super Mode Yes", "6420 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
 
 				string[] screens = Host.Screens(output);
 				for (int i = 1; i <= 3; i++) {
@@ -181,7 +181,7 @@ namespace Tests
 					Assert.Equal(i == 3, screens[i].Contains("selected: Super Mode Yes\n"));
 				}
 				Assert.Contains("int\tsuperMode_activeMissions_MissionCentauri24\t1\n", File.ReadAllText(host.Prefs));
-				Assert.Contains("Scene loaded: MissionCentauri24 (frame 4010)", output);
+				Assert.Contains("Scene loaded: MissionCentauri24 (frame 6410)", output);
 			}
 		}
 

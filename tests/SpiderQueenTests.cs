@@ -73,10 +73,20 @@ namespace Tests
 			using (Host host = new Host()) {
 				// the mod's three health meters take her three hits
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tNoManualPlease\n");
-				// two lanes right, a boost as she rises past, a lane left out of a dead end, then two more boosts
-				string output = host.Run(new string[] { "1450 axis Horizontal 1", "1451 axis Horizontal 0", "1454 axis Horizontal 1", "1455 axis Horizontal 0",
-					"2190 axis Vertical -1", "2192 axis Vertical 0", "2500 axis Horizontal -1", "2501 axis Horizontal 0", "2750 axis Vertical -1", "2752 axis Vertical 0",
-					"3220 screen", "3230 axis Vertical -1", "3232 axis Vertical 0", "3400 screen", "3410 click Continue", "3460 screen" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
+				// a lane left off a webbed rock, a boost as she rises past, then two more boosts
+				List<string> script = EnemyTests.Watch(2400, 2409, 1, "Spider Queen Close(Clone)");
+				script.AddRange(new string[] { "1700 axis Horizontal -1", "1701 axis Horizontal 0",
+					"2190 axis Vertical -1", "2192 axis Vertical 0", "2730 axis Vertical -1", "2732 axis Vertical 0",
+					"3200 axis Vertical -1", "3202 axis Vertical 0", "3220 screen", "3400 screen", "3410 click Continue", "3460 screen" });
+				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri24");
+
+				// between her lunges she holds ten above the falling player
+				List<float[][]> player = Where(output, "Player");
+				List<float[][]> queen = Where(output, "Spider Queen Close(Clone)");
+				float gap = 0f;
+				for (int i = 0; i < 10; i++)
+					gap += queen[i][0][1] - player[i][0][1];
+				Assert.InRange(gap / 10f, 9.9f, 10.3f);
 
 				string[] screens = Host.Screens(output);
 				Assert.DoesNotContain("Get\n", screens[1]);

@@ -52,6 +52,7 @@ public class CavernBoss_SpiderQueen : CavernBossGenerator
     protected Spine.Unity.SkeletonAnimation fgSkeleton;
     protected Spine.Unity.SkeletonAnimation bgSkeleton;
     protected MovementTrait_Pursuit fgMovement;
+    Coroutine lungeAttack;
     #region Phase variables
     [SerializeField]
     BossPhase introPhase;
@@ -418,7 +419,10 @@ public class CavernBoss_SpiderQueen : CavernBossGenerator
 
             fgAnimator.SetBool("stunned", true);
 
-            StopCoroutine(Close_LungeAttack());
+            if (lungeAttack != null) { level.StopCoroutine(lungeAttack); }
+            LevelCameraScript.instance.TriggerYOffsetOverride(LevelCameraScript.TargetY.Mid, null);
+            fgAnimator.SetBool(SpiderQueenAnimState.attack_lunge.ToString(), false);
+            fgMovement.DisablePursuit = false;
         }
     }
 
@@ -915,7 +919,7 @@ public class CavernBoss_SpiderQueen : CavernBossGenerator
                         {
                             currentState = SpiderQueenState.Attacking_Swipe;
                             angerMeter = 0;
-                            level.StartCoroutine(Close_LungeAttack());
+                            lungeAttack = level.StartCoroutine(Close_LungeAttack());
                         }
                     }
                     else

@@ -251,7 +251,7 @@ public class MovementTrait_Pursuit : BaseMovementTrait
                     else
                     {
                         //	determine if waiting or holding
-                        if (waiting)
+                        if (!waiting)
                         {
                             targetSpeedRatioY = holdingSpeedRatio;
                             behaviour = "holding";
