@@ -210,11 +210,12 @@ public class CavernObstacle : BaseCavernGeneratorComponent, ICavernGenerationObj
 	{
 		row = BaseLevelManager.GetRowAncestor(row, rowDelay - (rowHeight/2));
 		base.Setup(row, config);
+		faceRight = _faceRight;
 
 		Vector3 wPlace = GetWallPlacementEdge(row);
 
 		Transform obj = GenerateObject(wPlace, Key, objPrefab);
-		if (_faceRight)
+		if (faceRight)
 		{
 			obj.transform.rotation = Quaternion.Euler(0f, initialFacing + 180f, 0f);
 		}

@@ -118,7 +118,7 @@ public class CavernObstacleGenerator : BaseCavernGeneratorComponent {
 			base.Setup(row, config);
 			if (row.RowLayout.CavernType == CavernLayoutType.Normal || row.RowLayout.CavernType == CavernLayoutType.Resize || row.RowLayout.CavernType == CavernLayoutType.Offset)
 			{
-				if (Random.Range(0, 2) == 1)
+				if (faceRight)
 				{
 					faceRight = true;
 					wPlace = row.GetLeftEdge2();

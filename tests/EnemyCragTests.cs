@@ -66,7 +66,7 @@ namespace Tests
 			using (Host host = new Host()) {
 				List<string> script = EnemyTests.Watch(1760, 1885, 5, "Swimming Shrimp(Clone)", "Bolt(Clone)");
 				script.AddRange(new string[] { "810 axis Horizontal -1", "811 axis Horizontal 0", "1010 axis Horizontal 1", "1011 axis Horizontal 0",
-					"1780 axis Horizontal 1", "1781 axis Horizontal 0", "1784 axis Horizontal 1", "1785 axis Horizontal 0", "1850 screen" });
+					"1740 axis Horizontal 1", "1741 axis Horizontal 0", "1744 axis Horizontal 1", "1745 axis Horizontal 0", "1850 screen" });
 				string output = EnemyTests.Dive(host, "Calypso_Reef", script);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");

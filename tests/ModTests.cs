@@ -44,6 +44,8 @@ namespace Tests
 				string[] gunslinger = Crag(host, "Gunslinger", "686 axis Vertical -1", "687 axis Vertical 0", "699 screen");
 				Assert.Contains("text Score: 7\n", gunslinger[1]);
 				Assert.DoesNotContain("image on: Health 2", gunslinger[1]);
+				// and a second press while it dashes takes no second dash meter
+				Assert.Contains("image on: Boost 2\n", Centauri(host, "Gunslinger", "31 axis Vertical -1", "32 axis Vertical 0", "35 axis Vertical -1", "36 axis Vertical 0", "40 screen"));
 				// hurt at 690m, Daredevil heals in two seconds by the crag's walls, Tourist in five
 				string[] heal = { "700 screen", "760 screen", "860 screen" };
 				string[] daredevil = Crag(host, "Daredevil", heal), tourist = Crag(host, "Tourist", heal);
@@ -61,12 +63,15 @@ namespace Tests
 				// speed levels: Speedster's first is the second's speed, NoSharpCorners has no third, Overdrive
 				// dashes from the start and does not brake; No Manual Please has no display, nor after a pause
 				string[] speeds = { "30 where Player", "30 screen", "31 axis Vertical -1", "32 axis Vertical 0", "81 axis Vertical -1", "82 axis Vertical 0",
-					"100 where Player", "130 where Player", "131 axis Vertical 1", "132 axis Vertical 0", "160 where Player" };
+					"100 where Player", "130 where Player", "131 axis Vertical 1", "132 axis Vertical 0", "160 where Player", "160 where Main Camera" };
 				Assert.Equal(-18f, DiveTests.Where(Centauri(host, "Speedster", speeds), "Player")[0][0][1], 1);
 				List<float[][]> baby = DiveTests.Where(Centauri(host, "NoSharpCorners", speeds), "Player");
 				Assert.Equal(-18f, baby[2][0][1] - baby[1][0][1], 1);
-				List<float[][]> overdrive = DiveTests.Where(Centauri(host, "Overdrive", speeds), "Player");
+				string overdriveDive = Centauri(host, "Overdrive", speeds);
+				List<float[][]> overdrive = DiveTests.Where(overdriveDive, "Player");
 				Assert.Equal(-24f, overdrive[3][0][1] - overdrive[2][0][1], 1);
+				// dashing again at the top level, the camera stays zoomed out for it
+				Assert.Contains(" size 32\n", overdriveDive);
 				string manual = Centauri(host, "NoManualPlease", new List<string>(speeds) { "170 key Escape", "200 click Continue", "230 screen" }.ToArray());
 				Assert.DoesNotContain("text Score", manual);
 				Assert.DoesNotContain("Exception", manual);

@@ -245,7 +245,7 @@ public class LevelRow{
 		if(_rowBlocks.ContainsKey(index)){
 			_rowBlocks[index].gameObject.SetActive(false);
 		}
-		_rowBlockCors[index] = _rowBlocks[index].BlockCenterAdjusted();
+		_rowBlockCors[index] = new Vector3((float)(index * 4), _yPos, _zPos);
 
 	}
 	public void Render(LevelRow preRow, LevelRow nextRow, bool isVisible = true){

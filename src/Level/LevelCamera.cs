@@ -528,7 +528,7 @@ public class LevelCameraScript : MonoBehaviour {
 		
 		Player plyr = UtilityManager.GetPlayer();
 		
-		while (camera.orthographicSize != resizeTarget && !masterZoomOverride)
+		while (camera.orthographicSize != resizeTarget * cameraResizeValueAdj && !masterZoomOverride)
 		{
 
 			curCameraResize = Mathf.MoveTowards(camera.orthographicSize, resizeTarget * cameraResizeValueAdj, _speed * Time.deltaTime);
@@ -561,7 +561,7 @@ public class LevelCameraScript : MonoBehaviour {
 		
 		Player plyr = UtilityManager.GetPlayer();
 
-		while (camera.orthographicSize != resizeTarget)
+		while (camera.orthographicSize != resizeTarget * cameraResizeValueAdj)
 		{
 
 			curCameraResize = Mathf.MoveTowards(camera.orthographicSize, resizeTarget * cameraResizeValueAdj, _speed * Time.deltaTime);

@@ -422,7 +422,7 @@ public class Biome: MonoBehaviour {
 		} else {
 			genObstacles = potentialObstacleTypes;
 		}
-		CavernObstacle pickedObstacle = this.level.CurrentBiome.RandomlyPickObstacle(true);
+		CavernObstacle pickedObstacle = null;
 		int totalWeight = 0;
 
 		//Add all possible weight

@@ -283,7 +283,7 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 	void SetAcceleration (int val) {
 		accelerationMultiplier = Mathf.Clamp(val, 1, fallSpeeds.Length);
 		if (OnAccelerationChange != null) {
-			OnAccelerationChange(val);
+			OnAccelerationChange(accelerationMultiplier);
 		}
 	}
 
@@ -310,7 +310,7 @@ public class Player : MonoBehaviour, IPortable, IBlowable {
 
 	// A full dash meter dashes down a speed level faster, attacking on the way.
 	public void Boost () {
-		if (!alive || currentBoost < 1 || IsAttacking) {
+		if (!alive || currentBoost < 1 || IsDashing) {
 			return;
 		}
 		currentBoost--;

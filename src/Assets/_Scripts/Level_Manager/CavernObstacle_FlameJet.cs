@@ -52,7 +52,7 @@ public class CavernObstacle_FlameJet : CavernObstacle {
 			spawnPos = row.GetLeftEdge2();	
 		}
 		Transform trap = ObstacleManager.SpawnObstacle(obstacleType2,spawnPos,geyserPrefab);
-		level.StartCoroutine(SpawnGeyser(trap,faceRight));
+		trap.GetComponent<DamagingTrait>().StartCoroutine(SpawnGeyser(trap,faceRight));
 	}
 	#endregion
 

@@ -109,7 +109,7 @@ public class ObstacleManager : MonoBehaviour {
 			foreach(Transform t in obstacleObjectPools[trapType]){
 				if(t!=null){	
 					bool flag = t.position.y>Camera.main.ViewportToWorldPoint(new Vector3(0,3,0)).y;	
-					if(LevelCameraScript.instance.IsFlipped){
+					if(LevelCameraScript.instance!=null&&LevelCameraScript.instance.IsFlipped){
 						flag = t.position.y<Camera.main.ViewportToWorldPoint(new Vector3(0,3,0)).y; 
 					}
 					if(flag){	

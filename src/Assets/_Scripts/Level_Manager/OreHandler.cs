@@ -203,7 +203,7 @@ public class CavernOreSystem{
 						break;
 					}
 					oreTimer = oreReset;
-					currentLaneType = (OreLaneType) UnityEngine.Random.Range(0,2);
+					currentLaneType = (OreLaneType) UnityEngine.Random.Range(0,3);
 				}
 			}
 			#endregion

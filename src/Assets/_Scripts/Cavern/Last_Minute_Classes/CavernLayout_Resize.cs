@@ -104,7 +104,7 @@ public class CavernLayout_Resize : CavernLayout{
 			laneTarget = Mathf.Clamp(level.totalLanes + (xGrowthIncrementer * shiftDir), XSizeMin, XSizeMax);
 		switch(dir){
 			case CavernShiftDirection.Right:
-				level.totalLanes += (xGrowthIncrementer * shiftDir);
+				level.totalLanes = Mathf.Clamp(level.totalLanes + (xGrowthIncrementer * shiftDir), XSizeMin, XSizeMax);
 				break;
 			case CavernShiftDirection.Left:
 				level.totalLanes = Mathf.Clamp(level.totalLanes + (xGrowthIncrementer * shiftDir), XSizeMin, XSizeMax);

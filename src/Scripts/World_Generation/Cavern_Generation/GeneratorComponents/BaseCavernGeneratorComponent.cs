@@ -325,7 +325,10 @@ public class BaseCavernGeneratorComponent : MonoBehaviour {
 
 				if (peakActive) {
 					if(peakDecline){ 
-						sign = -1;
+						if(incrementCount > maxIncrements){
+							incrementCount -= maxIncrements * 2;
+							sign = -1;
+						}
 					} else {
 						incrementCount = Mathf.Clamp(incrementCount, 0, maxIncrements);
 					}
@@ -379,7 +382,10 @@ public class BaseCavernGeneratorComponent : MonoBehaviour {
 				
 				if (peakActive) {
 					if(peakDecline){ 
-						sign = -1;
+						if(incrementCount > maxIncrements){
+							incrementCount -= maxIncrements * 2;
+							sign = -1;
+						}
 					} else {
 						incrementCount = Mathf.Clamp(incrementCount, 0, maxIncrements);
 					}
