@@ -80,6 +80,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AJetTakenAgainFromThePoolBurstsInItsOwnTimeOnThePlayerPassingIt()
+		{
+			using (Host host = new Host()) {
+				// the water jet on the reef's left wall at 600m is set up for the third time, its name a side for each
+				string output = Dive(host, "Calypso_Reef", "", "810 axis Horizontal -1", "811 axis Horizontal 0", "1010 axis Horizontal 1", "1011 axis Horizontal 0",
+					"1700 screen", "1760 screen", "1760 where Water Jet(Clone)rightleftleft");
+
+				Assert.Single(Where(output, "Water Jet(Clone)rightleftleft")[0]);
+				Assert.Contains("image on: Health 2\n", Screen(output, 0));
+				Assert.DoesNotContain("image on: Health 2\n", Screen(output, 1));
+			}
+		}
+
+		[Fact]
 		public void TheWhalesBreathBlowsThePlayerThroughDeepWaterFasterOrHoldsItBack()
 		{
 			using (Host host = new Host()) {
