@@ -120,12 +120,10 @@ public class CavernObstacleGenerator : BaseCavernGeneratorComponent {
 			{
 				if (faceRight)
 				{
-					faceRight = true;
 					wPlace = row.GetLeftEdge2();
 				}
 				else
 				{
-					faceRight = false;
 					wPlace = row.GetRightEdge2();
 				}
 			}
