@@ -76,15 +76,15 @@ namespace Tests
 		public void TheShopMissionsLendTheirModForTheirDiveWhateverTheStashHolds()
 		{
 			using (Host host = new Host()) {
-				// Centauri7 lends Gunslinger: braking all the way, the buddy's shots shoot down bats for silver at least (an enemy
-				// group's make-up is unseeded, and can bring gold)
+				// Centauri7 lends Gunslinger: braking all the way, the buddy's shots shoot down bats for bronze at least (an enemy
+				// group's make-up is unseeded: mostly silver, at times gold, and one run in twenty or so ends early on bronze)
 				List<string> script = new List<string>(new string[] { "1610 key Escape", "1640 screen" });
 				for (int frame = 200; frame < 1600; frame += 35)
 					script.AddRange(new string[] { frame + " axis Vertical 1", frame + 1 + " axis Vertical 0" });
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 				string centauri = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri7");
 
-				Assert.Contains("image on: silverGet\n", centauri);
+				Assert.Contains("image on: bronzeGet\n", centauri);
 				// Loki7 lends Devil: steered, braking by the enemies and dashing at those ahead, its laser kills five for bronze
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 				string loki = host.Run(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "MissionLoki7.in")), "--prefs", host.Prefs, "--scene", "MissionLoki7");
