@@ -73,6 +73,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void HuggingTheWallCountsOnlyTheTimeAtTheMissionsSpeed()
+		{
+			using (Host host = new Host()) {
+				// Loki14 wants five seconds by the wall at speed x1: the five after a dash, at x2, count for nothing
+				List<string> script = new List<string>(new string[] { "100 axis Vertical -1", "101 axis Vertical 0", "250 axis Vertical 1", "251 axis Vertical 0", "280 key Escape", "290 screen", "300 key Escape", "460 key Escape", "470 screen" });
+				for (int frame = 60; frame < 85; frame += 5)
+					script.AddRange(new string[] { frame + " axis Horizontal -1", frame + 1 + " axis Horizontal 0" });
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+
+				string[] screens = Host.Screens(host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionLoki14"));
+
+				Assert.DoesNotContain("bronzeGet", screens[1]);
+				Assert.Contains("image on: bronzeGet\n", screens[2]);
+			}
+		}
+
+		[Fact]
 		public void TheShopMissionsLendTheirModForTheirDiveWhateverTheStashHolds()
 		{
 			using (Host host = new Host()) {

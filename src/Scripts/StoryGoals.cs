@@ -139,9 +139,9 @@ public class StoryGoals : MonoBehaviour
             }
         }
 
-        if (endingCriteria[0] != null || popUpExitEnabled)
+        if ((endingCriteria.Length > 0 && endingCriteria[0] != null) || popUpExitEnabled)
         {
-            LevelGoal_Distance distComponent = endingCriteria[0] != null ? endingCriteria[0].GetComponent<LevelGoal_Distance>() : null;
+            LevelGoal_Distance distComponent = endingCriteria.Length > 0 && endingCriteria[0] != null ? endingCriteria[0].GetComponent<LevelGoal_Distance>() : null;
             if (popUpExitEnabled)
             {
                 Transform exit = Instantiate(exitBanner) as Transform;
@@ -306,7 +306,7 @@ public class StoryGoals : MonoBehaviour
         return goalCriteria;
     }
 
-    public static void SetMissionSuccess(MissionName mission, bool success,MissionCheckVariant variant = MissionCheckVariant.Completion)
+    public static void SetMissionSuccess(MissionName mission, bool success,MissionCheckVariant variant = MissionCheckVariant.Base)
     {
         string nameKey = mission.ToString() + "_" + variant.ToString();
         if (success)

@@ -59,6 +59,10 @@ public class LevelGoal_CloseCallWallProximity : _LevelGoalComparisonComponent
 			{
 				curValue = storedProximityCounter + (Time.time - curProximityCounter);
 			}
+			else
+			{
+				curProximityCounter += Time.deltaTime;
+			}
 		}
 		else if(inProximity)
 		{

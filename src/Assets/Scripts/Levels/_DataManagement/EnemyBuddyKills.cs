@@ -7,11 +7,19 @@ public class LevelGoal_EnemyBuddyKills : LevelGoal_EnemyKills
 	#region Unity Functions
 	void Start() 
 	{
+		if(includePlayerKills)
+		{
+			base.Start();
+		}
 		DamagingTrait.OnBuddyHit += LogBuddyHit;
 	}
 	
 	void OnDestroy() 
 	{
+		if(includePlayerKills)
+		{
+			base.OnDestroy();
+		}
 		DamagingTrait.OnBuddyHit -= LogBuddyHit;
 	}
 	#endregion

@@ -14,17 +14,17 @@ public class LevelGoal_PortalTracker : _LevelGoalComparisonComponent
 	#region Unity Functions
 	void Start() 
 	{
-		GravitySwitchTrait.OnGravityFlip += LogGravityFlip;
+		PortalTrait.OnPortalSwitch += LogPortalSwitch;
 	}
 
 	void OnDestroy() 
 	{
-		GravitySwitchTrait.OnGravityFlip -= LogGravityFlip;
+		PortalTrait.OnPortalSwitch -= LogPortalSwitch;
 	}
 	#endregion
 	
 	#region Custom Functions
-	void LogGravityFlip()
+	void LogPortalSwitch()
 	{
 		curValue += 1;
 	}
