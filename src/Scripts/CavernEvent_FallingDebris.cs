@@ -70,6 +70,7 @@ public class CavernEvent_FallingDebris : CavernEvent
     {
         if (debrisItems.Count <= 0)
         {
+            RaiseNotificationEnd(Player_GUI.NotificationType.Top);
             yield break;
         }
 

@@ -40,7 +40,7 @@ public class CavernEvent_HuffNPuff : CavernDurationalEvent
         base.Init(_level);
         if(eventLayout == null)
         {
-            CavernLayout previousLayout = eventLayout.GetComponent<CavernLayout>();
+            CavernLayout previousLayout = GetComponent<CavernLayout>();
         }
         if(eventLayout != null)
         {

@@ -125,9 +125,19 @@ namespace UnityEngine
 		}
 	}
 
+	public enum SpriteDrawMode
+	{
+		Simple,
+		Sliced,
+		Tiled
+	}
+
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
+		public SpriteDrawMode drawMode;
+		// the area a sliced or tiled sprite covers
+		public Vector2 size;
 		[SerializeField]
 		Color m_Color = Color.white;
 

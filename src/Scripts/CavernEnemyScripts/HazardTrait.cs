@@ -51,12 +51,12 @@ public class HazardTrait : MonoBehaviour {
 		Vector3 topRightOfArea = (transform.position - new Vector3((width / 2), (height / 2)));
 		Collider2D[] cols = Physics2D.OverlapAreaAll(bottomLeftOfArea, topRightOfArea);
 		foreach (Collider2D col in cols) {
-			OnTriggerEnter2D(col);
+			OnTriggerExit2D(col);
 		}
-        // disable splashes created by recent OnTriggerEnter2D calls
+        // disable splashes created by recent OnTriggerExit2D calls
         for (int iter = 0; iter < transform.childCount; ++iter) {
             Transform child = transform.GetChild(iter);
-            for (int iterTwo = 0; iterTwo < child.childCount; ++iterTwo) {
+            for (int iterTwo = child.childCount - 1; iterTwo >= 0; --iterTwo) {
                 child.GetChild(iterTwo).gameObject.SetActive(false);
                 // remove parent for quick reset
                 child.GetChild(iterTwo).parent = null;
@@ -118,7 +118,15 @@ public class HazardTrait : MonoBehaviour {
     void OnTriggerExit2D( Collider2D hit ) {
 
         var player = hit.GetComponentInParent<Player>();
-        if (player != null) {
+        if (player != null && !enemyOnly) {
+            // Ignore lasers and damaging objects
+            if (hit.GetComponentInParent<TilingLaserTrait>()) {
+                return;
+            }
+
+            if (hit.GetComponent<DamagingTrait>()) {
+                return;
+            }
 
             player.OnWaterExit(Type);
 

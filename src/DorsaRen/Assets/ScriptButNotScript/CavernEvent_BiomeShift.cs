@@ -109,7 +109,7 @@ public class CavernEvent_BiomeShift : CavernEvent {
                     newBiome = level.BossBiome;
                 }
                 else if (biomeConfig.overwritetype != BiomeType.NULL) {
-                    newBiome = level.CavernBiomes.Find(x => x.biomeType == privConfig.overwritetype);
+                    newBiome = level.CavernBiomes.Find(x => x.biomeType == biomeConfig.overwritetype);
                 }
                 else {
                     newBiome = biomeOptions[UnityEngine.Random.Range(0, biomeOptions.Length)];

@@ -142,7 +142,7 @@ public class EventManager : MonoBehaviour {
             curEvent = level.CurrentBiome.RandomlyPickEvent();
         }
         if (curEvent == null) {
-            level.CurrentBiome.RandomlyPickEvent();
+            curEvent = level.CurrentBiome.RandomlyPickEvent();
         }
     }
     

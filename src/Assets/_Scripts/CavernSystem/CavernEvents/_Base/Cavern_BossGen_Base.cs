@@ -208,7 +208,7 @@ public abstract class CavernBossGenerator : CavernEvent {
             Debug.LogWarning("boss loop 1");
 
             //If we should exit to another state
-            if (currentPhase.PhaseExitTrigger()) {
+            if (currentPhase != null && currentPhase.PhaseExitTrigger()) {
                 angerMeter = 0;
                 hitMeter = 0;
 
@@ -227,6 +227,7 @@ public abstract class CavernBossGenerator : CavernEvent {
 
                     //New Phase!
                     currentPhase = currentPhase.PhaseBehaviourExit();
+                    cachedLayout = 0;
                     if (currentPhase != null) {
                         Debug.LogError("boss loop 5");
                         //New phase, new loop
@@ -245,7 +246,7 @@ public abstract class CavernBossGenerator : CavernEvent {
                     Debug.LogError("boss loop 8");
                     isAlive = false;
                 }
-            } else { //Otherwise, just loop in the current phase
+            } else if (currentPhase != null) { //Otherwise, just loop in the current phase
                 if (currentPhase.PhaseBehaviourUpdate != null) {
                     currentPhase.PhaseBehaviourUpdate();
                 }
