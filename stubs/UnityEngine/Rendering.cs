@@ -128,7 +128,6 @@ namespace UnityEngine
 	public enum SpriteDrawMode
 	{
 		Simple,
-		Sliced,
 		Tiled
 	}
 
@@ -136,7 +135,7 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public SpriteDrawMode drawMode;
-		// the area a sliced or tiled sprite covers
+		// the area a tiled sprite covers
 		public Vector2 size;
 		[SerializeField]
 		Color m_Color = Color.white;
