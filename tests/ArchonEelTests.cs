@@ -20,8 +20,8 @@ namespace Tests
 				}
 				for (int frame = 1100; frame < 1400; frame += 20)
 					script.Add(frame + " where Archon Laser(Clone)");
-				// four lanes right, out of the dead end after the fight
-				for (int frame = 2460; frame < 2476; frame += 4)
+				// two lanes right, out of the dead end after the fight
+				for (int frame = 2460; frame < 2468; frame += 4)
 					script.AddRange(new string[] { frame + " axis Horizontal 1", frame + 1 + " axis Horizontal 0" });
 				string output = EventTests.Dive(host, "Loki_Crater", "string\tCurrentStashSkins.Buddy.Name\tMagneticPersonality\nint\tBlackHole_BossPref_CalypsoMap\t1\n", script.ToArray());
 
@@ -51,7 +51,7 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "");
-				string output = host.Run(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1200 where Archon Eel(Clone)" }, "--prefs", host.Prefs, "--scene", "AlphaCalypsoDive");
+				string output = host.Run(new string[] { "100 axis Horizontal -1", "101 axis Horizontal 0", "1200 where Archon Eel(Clone)" }, "--prefs", host.Prefs, "--scene", "AlphaCalypsoDive");
 				Assert.Contains("boss loop intro 1", output);
 				Assert.Single(DiveTests.Where(output, "Archon Eel(Clone)")[0]);
 			}

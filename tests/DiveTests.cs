@@ -79,6 +79,15 @@ namespace Tests
 				Assert.Contains(Where(output, "Right Border")[0], p => p[0] != 33f);
 			}
 		}
+		[Fact]
+		public void TheOpenLayoutPlacesPushBlocksInTheRowsThatThePushReaches()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "AlphaCentauriDive", "30 where right 1");
+
+				Assert.NotEmpty(Where(output, "right 1")[0]);
+			}
+		}
 
 		[Fact]
 		public void ThePlayerSteersBoostsOnADashMeterAndBrakes()
@@ -134,7 +143,7 @@ namespace Tests
 		public void TheCavernShiftsToAnotherOfThePlanetsBiomes()
 		{
 			using (Host host = new Host()) {
-				string output = Dive(host, "AlphaCentauriDive", "30 where Static Background", "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 axis Horizontal 1", "1001 axis Horizontal 0", "1004 axis Horizontal 1", "1005 axis Horizontal 0", "1500 where Static Background");
+				string output = Dive(host, "AlphaCentauriDive", "30 where Static Background", "100 axis Horizontal 1", "101 axis Horizontal 0", "450 axis Horizontal -1", "451 axis Horizontal 0", "850 axis Horizontal -1", "851 axis Horizontal 0", "1000 axis Horizontal -1", "1001 axis Horizontal 0", "1500 where Static Background");
 
 				Assert.Contains("Error: START DISTANCE: ", output);
 				MatchCollection biomes = Regex.Matches(output, @"where Static Background: 1 at \([^)]*\) (\w+) wallBGStatic");
@@ -147,12 +156,12 @@ namespace Tests
 		public void InLokisSpaceBiomeTheCameraDrawsBackAndTheSidesArePortals()
 		{
 			using (Host host = new Host()) {
-				string output = Dive(host, "AlphaLokiDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 axis Horizontal 1", "1001 axis Horizontal 0", "1004 axis Horizontal 1", "1005 axis Horizontal 0", "1090 where Player", "1200 where Player", "1500 where Static Background", "1500 where Main Camera");
+				string output = Dive(host, "AlphaLokiDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "800 axis Horizontal 1", "801 axis Horizontal 0", "804 axis Horizontal 1", "805 axis Horizontal 0", "887 axis Horizontal -1", "888 axis Horizontal 0", "1120 axis Horizontal -1", "1121 axis Horizontal 0", "1124 axis Horizontal -1", "1125 axis Horizontal 0", "1128 axis Horizontal -1", "1129 axis Horizontal 0", "1160 where Player", "1170 axis Horizontal -1", "1171 axis Horizontal 0", "1200 where Player", "1500 where Static Background", "1500 where Main Camera");
 
 				Assert.Contains(") Loki_Space wallBGStatic", output);
 				Assert.Contains(" size 50\n", output);
-				Assert.Equal(29f, Player(output, 0)[0]);
-				Assert.Equal(5f, Player(output, 1)[0]);
+				Assert.Equal(13f, Player(output, 0)[0]);
+				Assert.Equal(33f, Player(output, 1)[0]);
 			}
 		}
 
@@ -160,9 +169,9 @@ namespace Tests
 		public void OreFillsTheMetersAndHealsButNotWithTheMagneticPersonalityWhichPullsItInAndTheThirdHitIsTheLast()
 		{
 			using (Host host = new Host()) {
-				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "640 screen", "700 screen", "1100 screen" };
+				string[] script = { "100 axis Horizontal 1", "101 axis Horizontal 0", "450 axis Horizontal -1", "451 axis Horizontal 0", "590 axis Horizontal -1", "591 axis Horizontal 0", "600 screen", "650 axis Horizontal 1", "651 axis Horizontal 0", "695 axis Horizontal 1", "696 axis Horizontal 0", "700 screen", "760 axis Horizontal -1", "761 axis Horizontal 0", "800 screen" };
 
-				string boosted = Dive(host, "AlphaCentauriDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "110 axis Vertical -1", "111 axis Vertical 0", "120 screen", "400 screen", "550 screen", "600 screen");
+				string boosted = Dive(host, "AlphaCentauriDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "110 axis Vertical -1", "111 axis Vertical 0", "120 screen", "175 axis Horizontal 1", "176 axis Horizontal 0", "225 axis Horizontal -1", "226 axis Horizontal 0", "229 axis Horizontal -1", "230 axis Horizontal 0", "233 axis Horizontal -1", "234 axis Horizontal 0", "237 axis Horizontal -1", "238 axis Horizontal 0", "290 axis Horizontal -1", "291 axis Horizontal 0", "400 screen", "445 axis Horizontal 1", "446 axis Horizontal 0", "480 screen", "485 axis Horizontal 1", "486 axis Horizontal 0", "489 axis Horizontal 1", "490 axis Horizontal 0", "550 screen");
 				string plain = Dive(host, "AlphaCentauriDive", script);
 				File.WriteAllText(host.Prefs, Magnet);
 				string magnet = Dive(host, "AlphaCentauriDive", script);
@@ -175,7 +184,7 @@ namespace Tests
 				Assert.DoesNotContain("image on: Health", screens[3]);
 				Assert.DoesNotContain("missionTypeText", screens[3]);
 				Assert.Contains("text missionTypeText: Arcade Mode", screens[4]);
-				// both are hurt at 260m; star stuff heals the plain diver, not the magnet's
+				// both are hurt at 250m; star stuff heals the plain diver, not the magnet's
 				string[] plainScreens = Host.Screens(plain);
 				string[] magnetScreens = Host.Screens(magnet);
 				Assert.Contains("image on: Health 2\n", plainScreens[1]);
@@ -189,12 +198,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OreLanesTakeTheWeightedTypeAStraightLaneOfFiveWhenNoWeightsAreSet()
+		{
+			using (Host host = new Host()) {
+				string output = Dive(host, "AlphaCentauriDive", "500 where Player", "500 where Star Stuff(Clone)", "700 where Player", "700 where Star Stuff(Clone)");
+
+				// the ore not yet reached stands in the middle of a lane, five in a column
+				for (int i = 0; i < 2; i++) {
+					List<float[]> ore = new List<float[]>(Where(output, "Star Stuff(Clone)")[i]);
+					foreach (float[] p in ore)
+						if (p[1] < Player(output, i)[1] - 20f) {
+							Assert.Equal(1f, (p[0] + 400f) % 4f);
+							Assert.True(ore.FindAll(q => q[0] == p[0] && Math.Abs(q[1] - p[1]) <= 16f).Count >= 5);
+						}
+				}
+			}
+		}
+
+		[Fact]
 		public void TheCameraFollowsThePlayerAndZoomsOutWhenABoostSpeedsItUp()
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, Magnet);
 
-				string output = Dive(host, "AlphaCentauriDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "599 where Main Camera", "599 where Player", "600 axis Vertical -1", "601 axis Vertical 0", "650 where Main Camera", "650 where Player", "650 screen", "680 where Player");
+				string output = Dive(host, "AlphaCentauriDive", "100 axis Horizontal 1", "101 axis Horizontal 0", "450 axis Horizontal -1", "451 axis Horizontal 0", "599 where Main Camera", "599 where Player", "600 axis Vertical -1", "601 axis Vertical 0", "650 where Main Camera", "650 where Player", "650 screen", "680 where Player");
 
 				float[] camera = Where(output, "Main Camera")[0][0];
 				Assert.InRange(camera[0], Player(output, 0)[0] - 1f, Player(output, 0)[0] + 1f);

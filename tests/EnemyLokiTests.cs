@@ -12,7 +12,8 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				List<string> script = EnemyTests.Watch(530, 640, 5, "Bombazer(Clone)", "Bomb(Clone)");
-				script.AddRange(new string[] { "530 screen", "550 axis Horizontal -1", "551 axis Horizontal 0", "556 axis Horizontal -1", "557 axis Horizontal 0", "640 screen" });
+				script.AddRange(new string[] { "200 axis Horizontal 1", "201 axis Horizontal 0", "202 axis Horizontal 1", "203 axis Horizontal 0", "204 axis Horizontal 1",
+					"205 axis Horizontal 0", "530 screen", "547 axis Horizontal -1", "548 axis Horizontal 0", "640 screen" });
 				string output = EnemyTests.Dive(host, "Loki_Space", script);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
@@ -20,16 +21,16 @@ namespace Tests
 				List<float[][]> bombs = DiveTests.Where(output, "Bomb(Clone)");
 				// it hangs in its lane while the player falls past it; 5 below it, it blows up and drops its bomb
 				for (int i = 0; i < 4; i++)
-					Assert.Contains(bombers[i], b => b[0] == 9f && b[1] == -210f);
+					Assert.Contains(bombers[i], b => b[0] == 1f && b[1] == -210f);
 				Assert.True(player[1][0][1] > -215f && player[2][0][1] < -215f);
 				Assert.Empty(bombs[2]);
-				Assert.Equal(9f, bombs[3][0][0]);
+				Assert.Equal(1f, bombs[3][0][0]);
 				Assert.InRange(bombs[3][0][1], -215f, -210f);
-				Assert.DoesNotContain(bombers[5], b => b[0] == 9f);
+				Assert.DoesNotContain(bombers[5], b => b[0] == 1f);
 				// the bomb falls half as fast again as the player and hits it in its lane
 				Assert.Equal(-2.88f, bombs[4][0][1] - bombs[3][0][1], 2);
 				Assert.Equal(-2f, player[4][0][1] - player[3][0][1], 2);
-				Assert.Equal(9f, player[6][0][0]);
+				Assert.Equal(1f, player[6][0][0]);
 				string[] screens = Host.Screens(output);
 				Assert.Contains("image on: Health 2\n", screens[1]);
 				Assert.DoesNotContain("image on: Health 2\n", screens[2]);
@@ -40,18 +41,18 @@ namespace Tests
 		public void ABombazerKilledByABoostStillDropsItsBombAfterThePlayer()
 		{
 			using (Host host = new Host()) {
-				List<string> script = EnemyTests.Watch(935, 965, 5, "Bombazer(Clone)", "Bomb(Clone)");
-				script.AddRange(new string[] { "930 axis Vertical -1", "931 axis Vertical 0", "965 screen", "1000 screen" });
+				List<string> script = EnemyTests.Watch(795, 825, 5, "Bombazer(Clone)", "Bomb(Clone)");
+				script.AddRange(new string[] { "790 axis Vertical -1", "791 axis Vertical 0", "825 screen", "860 screen" });
 				string output = EnemyTests.Dive(host, "Loki_Space", script, EnemyTests.Magnet);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
 				List<float[][]> bombers = DiveTests.Where(output, "Bombazer(Clone)");
 				List<float[][]> bombs = DiveTests.Where(output, "Bomb(Clone)");
-				Assert.Contains(bombers[0], b => b[0] == 17f && b[1] == -390f);
+				Assert.Contains(bombers[0], b => b[0] == 17f && b[1] == -334f);
 				Assert.DoesNotContain(bombs[3], b => b[0] == 17f);
 				// the boost kills it before the player is past it, and its bomb drops all the same
-				Assert.True(player[4][0][1] > -395f);
-				Assert.Contains(bombs[4], b => b[0] == 17f && b[1] < -390f);
+				Assert.True(player[4][0][1] > -339f);
+				Assert.Contains(bombs[4], b => b[0] == 17f && b[1] < -334f);
 				Assert.DoesNotContain(bombers[6], b => b[0] == 17f);
 				string[] screens = Host.Screens(output);
 				Assert.Contains("image on: Health 2\n", screens[1]);
@@ -63,8 +64,7 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				List<string> script = EnemyTests.Watch(480, 510, 5, "Laser Brawler(Clone)", "Laser Beam");
-				script.AddRange(new string[] { "470 axis Horizontal 1", "471 axis Horizontal 0", "476 axis Horizontal 1", "477 axis Horizontal 0",
-					"482 axis Horizontal 1", "483 axis Horizontal 0", "480 screen", "510 screen" });
+				script.AddRange(new string[] { "300 axis Horizontal -1", "301 axis Horizontal 0", "480 screen", "510 screen" });
 				string output = EnemyTests.Dive(host, "Loki_Station", script);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
@@ -77,9 +77,9 @@ namespace Tests
 					Assert.Equal(20f, beams[i][0][1] - robots[i][0][1], 2);
 				}
 				// it keeps to its place across the lanes while the laser fires, and the player in its beam is burnt
-				Assert.Equal(27.3f, robots[1][0][0], 1);
-				Assert.Equal(27.3f, robots[6][0][0], 1);
-				Assert.Equal(29f, player[1][0][0]);
+				Assert.Equal(14.7f, robots[1][0][0], 1);
+				Assert.Equal(14.7f, robots[6][0][0], 1);
+				Assert.Equal(13f, player[1][0][0]);
 				string[] screens = Host.Screens(output);
 				Assert.Contains("image on: Health 2\n", screens[1]);
 				Assert.DoesNotContain("image on: Health 2\n", screens[2]);
@@ -91,12 +91,12 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				List<string> script = EnemyTests.Watch(615, 635, 5, "Dash Pad(Clone)");
-				script.AddRange(new string[] { "560 axis Horizontal 1", "561 axis Horizontal 0" });
+				script.AddRange(new string[] { "398 axis Horizontal -1", "399 axis Horizontal 0", "560 axis Horizontal 1", "561 axis Horizontal 0" });
 				string output = EnemyTests.Dive(host, "Loki_Station", script);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
-				Assert.Equal(new float[] { 21f, -250f }, DiveTests.Where(output, "Dash Pad(Clone)")[0][0]);
-				Assert.Equal(21f, player[0][0][0]);
+				Assert.Equal(new float[] { 17f, -250f }, DiveTests.Where(output, "Dash Pad(Clone)")[0][0]);
+				Assert.Equal(17f, player[0][0][0]);
 				Assert.Equal(-2f, player[1][0][1] - player[0][0][1], 2);
 				// on the pad, at its top speed half as fast again
 				Assert.Equal(-6f, player[4][0][1] - player[3][0][1], 2);
@@ -107,7 +107,9 @@ namespace Tests
 		public void AGravitazerComesFromUnderTheScreenAndCirclesInOntoThePlayer()
 		{
 			using (Host host = new Host()) {
-				string output = EnemyTests.Dive(host, "Loki_Station", EnemyTests.Watch(880, 1100, 20, "Gravitazer(Clone)"));
+				List<string> script = EnemyTests.Watch(540, 760, 20, "Gravitazer(Clone)");
+				script.AddRange(new string[] { "415 axis Horizontal -1", "416 axis Horizontal 0" });
+				string output = EnemyTests.Dive(host, "Loki_Station", script);
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
 				List<float[][]> gravitazers = DiveTests.Where(output, "Gravitazer(Clone)");

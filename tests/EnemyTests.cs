@@ -56,12 +56,12 @@ namespace Tests
 		public void ABatHangsUntilThePlayerPassesThenOvertakesItInItsLane()
 		{
 			using (Host host = new Host()) {
-				string output = Dive(host, "Centauri_Crag", Watch(630, 700, 10, "Bat(Clone)"));
+				string output = Dive(host, "Centauri_Crag", Watch(820, 890, 10, "Bat(Clone)"));
 
 				List<float[][]> player = DiveTests.Where(output, "Player");
 				List<float[][]> bats = DiveTests.Where(output, "Bat(Clone)");
-				Assert.Equal(new float[] { 25f, -254f }, bats[0][0]);
-				Assert.Equal(new float[] { 25f, -254f }, bats[1][0]);
+				Assert.Equal(new float[] { 13f, -330f }, bats[0][0]);
+				Assert.Equal(new float[] { 13f, -330f }, bats[1][0]);
 				// passed, it falls half as fast again as the player and turns into its lane
 				Assert.Equal(-6f, bats[4][0][1] - bats[3][0][1], 1);
 				Assert.Equal(-4f, player[4][0][1] - player[3][0][1], 1);
@@ -73,8 +73,7 @@ namespace Tests
 		public void ABrawlerRisesToThePlayerAndEscapesUpPastItThrowingASpike()
 		{
 			using (Host host = new Host()) {
-				// a brake evades the spike, which would be the dive's third hit
-				List<string> script = Watch(540, 600, 10, "Brawler(Clone)", "Spike(Clone)");
+				List<string> script = Watch(537, 597, 10, "Brawler(Clone)", "Spike(Clone)");
 				script.AddRange(new string[] { "555 axis Vertical 1", "556 axis Vertical 0" });
 				string output = Dive(host, "Centauri_Lava", script);
 
@@ -95,16 +94,16 @@ namespace Tests
 		public void ABoostKillsTheBatItMeetsForFivePointsAndTheBatGoesBackToItsPool()
 		{
 			using (Host host = new Host()) {
-				List<string> script = Watch(690, 720, 10, "Bat(Clone)");
-				script.AddRange(new string[] { "649 axis Vertical -1", "650 axis Vertical 0", "690 screen", "720 screen" });
+				List<string> script = Watch(800, 830, 10, "Bat(Clone)");
+				script.AddRange(new string[] { "760 axis Horizontal -1", "761 axis Horizontal 0", "790 axis Vertical -1", "791 axis Vertical 0", "800 screen", "830 screen" });
 				string output = Dive(host, "Centauri_Crag", script, Magnet);
 
 				List<float[][]> bats = DiveTests.Where(output, "Bat(Clone)");
-				Assert.Contains(bats[1], b => b[1] < -290f && b[1] > -300f);
-				Assert.DoesNotContain(bats[2], b => b[1] < -290f && b[1] > -300f);
+				Assert.Contains(bats[1], b => b[1] < -325f && b[1] > -335f);
+				Assert.DoesNotContain(bats[2], b => b[1] < -325f && b[1] > -335f);
 				string[] screens = Host.Screens(output);
-				Assert.Contains("text Score: 13\n", screens[1]);
-				Assert.Contains("text Score: 18\n", screens[2]);
+				Assert.Contains("text Score: 10\n", screens[1]);
+				Assert.Contains("text Score: 15\n", screens[2]);
 				Assert.Contains("image on: Health 2\n", screens[2]);
 			}
 		}
@@ -113,21 +112,21 @@ namespace Tests
 		public void ABoulderMetInItsLaneBreaksIntoThreeFragmentsAndLeavesThePool()
 		{
 			using (Host host = new Host()) {
-				List<string> script = Watch(710, 740, 5, "Boulder(Clone)", "Fragment(Clone)");
-				// a boost kills the bat that comes down the player's lane, then a lane left and a boost into the boulder
-				script.AddRange(new string[] { "686 axis Vertical -1", "687 axis Vertical 0", "699 screen", "700 axis Horizontal -1", "701 axis Horizontal 0", "705 axis Vertical -1", "706 axis Vertical 0", "750 screen" });
+				List<string> script = Watch(665, 695, 5, "Boulder(Clone)", "Fragment(Clone)");
+				// boosts break the two boulders of the lane on the left, a brake slows down, then a lane right and a boost into the next boulder
+				script.AddRange(new string[] { "470 axis Horizontal -1", "471 axis Horizontal 0", "500 axis Vertical -1", "501 axis Vertical 0", "570 axis Vertical -1", "571 axis Vertical 0", "590 axis Vertical 1", "591 axis Vertical 0", "600 axis Horizontal 1", "601 axis Horizontal 0", "640 axis Vertical -1", "641 axis Vertical 0", "654 screen", "705 screen" });
 				string output = Dive(host, "Centauri_Crag", script, Magnet);
 
 				List<float[][]> boulders = DiveTests.Where(output, "Boulder(Clone)");
 				List<float[][]> fragments = DiveTests.Where(output, "Fragment(Clone)");
 				string[] screens = Host.Screens(output);
-				Assert.Contains("text Score: 18\n", screens[1]);
-				Assert.Contains("text Score: 23\n", screens[2]);
+				Assert.Contains("text Score: 15\n", screens[1]);
+				Assert.Contains("text Score: 20\n", screens[2]);
 				Assert.Contains("image on: Health 2\n", screens[2]);
-				Assert.Equal(new float[] { 13f, -298f }, boulders[0][0]);
+				Assert.Equal(new float[] { 17f, -294f }, boulders[0][0]);
 				Assert.Empty(fragments[0]);
 				Assert.Equal(3, fragments[1].Length);
-				Assert.True(fragments[2][0][0] < 12f);
+				Assert.True(fragments[2][0][0] < 16f);
 				Assert.Empty(boulders[6]);
 			}
 		}

@@ -60,7 +60,7 @@ namespace Tests
 		public void TheLavaChasesThePlayerUntilABoostOutrunsIt()
 		{
 			using (Host host = new Host()) {
-				string output = Dive(host, "Centauri_Lava", Magnet, "120 where Player", "120 where Lava(Clone)", "120 screen",
+				string output = Dive(host, "Centauri_Lava", Magnet, "120 where Player", "120 where Lava(Clone)", "120 screen", "220 axis Horizontal 1", "221 axis Horizontal 0",
 					"540 where Player", "540 where Lava(Clone)", "540 screen", "545 axis Vertical -1", "546 axis Vertical 0",
 					"570 where Player", "570 where Lava(Clone)", "600 where Lava(Clone)", "600 screen", "600 where Flame Jet(Clone)right");
 
@@ -83,11 +83,12 @@ namespace Tests
 		public void AJetTakenAgainFromThePoolBurstsInItsOwnTimeOnThePlayerPassingIt()
 		{
 			using (Host host = new Host()) {
-				// the water jet on the reef's left wall at 600m is set up for the third time, its name a side for each
-				string output = Dive(host, "Calypso_Reef", "", "810 axis Horizontal -1", "811 axis Horizontal 0", "1010 axis Horizontal 1", "1011 axis Horizontal 0",
-					"1700 screen", "1760 screen", "1760 where Water Jet(Clone)rightleftleft");
+				// the water jet on the reef's right wall at 608m is set up for the third time, its name a side for each
+				string output = Dive(host, "Calypso_Reef", "", "840 axis Horizontal -1", "841 axis Horizontal 0", "1200 axis Horizontal -1", "1201 axis Horizontal 0",
+					"1300 axis Horizontal -1", "1301 axis Horizontal 0", "1420 axis Horizontal 1", "1421 axis Horizontal 0", "1680 axis Horizontal -1", "1681 axis Horizontal 0",
+					"1730 axis Horizontal -1", "1731 axis Horizontal 0", "1740 screen", "1800 screen", "1800 where Water Jet(Clone)leftleftright");
 
-				Assert.Single(Where(output, "Water Jet(Clone)rightleftleft")[0]);
+				Assert.Single(Where(output, "Water Jet(Clone)leftleftright")[0]);
 				Assert.Contains("image on: Health 2\n", Screen(output, 0));
 				Assert.DoesNotContain("image on: Health 2\n", Screen(output, 1));
 			}
@@ -115,8 +116,8 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				string output = Dive(host, "Calypso_Reef", "", "200 where Player", "230 where Player", "250 where WaterEntrySpray(Clone)", "250 screen",
-					"290 where WaterEntrySpray(Clone)", "300 where Player", "330 where Player", "450 where Player", "480 where Player",
-					"600 where Water(Clone)", "600 where Rock(Clone)", "600 where Coral(Clone)", "600 where blergh", "600 where Legs", "600 where Fins");
+					"290 where WaterEntrySpray(Clone)", "300 where Player", "330 where Player", "450 where Player", "480 where Player", "840 axis Horizontal -1", "841 axis Horizontal 0",
+					"1000 where Water(Clone)", "1000 where Rock(Clone)", "1000 where Coral(Clone)", "1000 where blergh", "1000 where Legs", "1000 where Fins");
 
 				Assert.Equal(-12f, Fall(output, 0), 1);
 				Assert.Equal(-6f, Fall(output, 2), 1);
@@ -137,16 +138,16 @@ namespace Tests
 		public void ObstaclesTakeTheirPlacesAndAPusherDrawsBackUnderThePlayer()
 		{
 			using (Host host = new Host()) {
-				string output = Dive(host, "Loki_Station", "", "200 where -96", "250 axis Horizontal -1", "251 axis Horizontal 0", "256 axis Horizontal -1", "257 axis Horizontal 0",
-					"300 where -96", "300 where Barrier Edge(Clone)", "300 where Wall Pusher(Clone)", "300 where Player",
-					"470 where Wall Pusher(Clone)", "470 where Player", "470 where Gravity Switch(Clone)",
-					"475 axis Horizontal 1", "476 axis Horizontal 0", "481 axis Horizontal 1", "482 axis Horizontal 0", "1290 where Wall Crusher(Clone)", "1300 where Wall Crusher(Clone)");
+				string output = Dive(host, "Loki_Station", "", "300 axis Horizontal -1", "301 axis Horizontal 0", "306 axis Horizontal -1", "307 axis Horizontal 0",
+					"300 where Wall Pusher(Clone)", "300 where Player", "430 where Wall Pusher(Clone)", "430 where Player",
+					"440 where -212", "460 axis Horizontal 1", "461 axis Horizontal 0", "600 where -212", "600 where Barrier Edge(Clone)",
+					"600 where Wall Crusher(Clone)", "610 where Wall Crusher(Clone)", "670 where Gravity Switch(Clone)");
 
-				MatchCollection row = Regex.Matches(output, "^where -96: .*$", RegexOptions.Multiline);
-				Assert.Contains("(17, -96) Barrier Break", row[0].Value);
+				MatchCollection row = Regex.Matches(output, "^where -212: .*$", RegexOptions.Multiline);
+				Assert.Contains("(13, -212) Barrier Break", row[0].Value);
 				Assert.Contains("Barrier Whole", row[0].Value);
-				Assert.DoesNotContain("(17, -96)", row[1].Value);
-				Assert.Contains("where Barrier Edge(Clone): 2 at (1, -96) Barrier Edge, (33, -96) Barrier Edge\n", output);
+				Assert.DoesNotContain("(13, -212)", row[1].Value);
+				Assert.Contains("where Barrier Edge(Clone): 2 at (1, -212) Barrier Edge, (29, -212) Barrier Edge\n", output);
 				Assert.Equal(9f, Where(output, "Wall Pusher(Clone)")[0][0][0]);
 				Assert.Equal(1f, Where(output, "Wall Pusher(Clone)")[1][0][0]);
 				float[] player = Where(output, "Player")[1][0];
@@ -160,15 +161,17 @@ namespace Tests
 		public void APortalSendsThePlayerToItsPairAndAGravitySwitchTurnsTheCameraBack()
 		{
 			using (Host host = new Host()) {
-				string space = Dive(host, "Loki_Space", "", "150 axis Horizontal 1", "151 axis Horizontal 0", "220 where Player", "230 where Player", "230 screen", "230 where Portal(Clone)");
-				string station = Dive(host, "Loki_Station", "", "380 axis Horizontal -1", "381 axis Horizontal 0", "440 where Main Camera", "440 where Gravity Switch(Clone)", "490 where Main Camera");
+				string space = Dive(host, "Loki_Space", "", "150 axis Horizontal 1", "151 axis Horizontal 0", "870 where Player", "880 where Player", "880 screen", "880 where Portal(Clone)");
+				string station = Dive(host, "Loki_Station", "", "380 axis Horizontal -1", "381 axis Horizontal 0", "386 axis Horizontal -1", "387 axis Horizontal 0", "392 axis Horizontal -1", "393 axis Horizontal 0",
+					"745 axis Horizontal 1", "746 axis Horizontal 0", "751 axis Horizontal 1", "752 axis Horizontal 0", "757 axis Horizontal 1", "758 axis Horizontal 0", "880 axis Horizontal 1", "881 axis Horizontal 0",
+					"1000 where Main Camera", "1000 where Gravity Switch(Clone)", "1060 where Main Camera");
 
-				Assert.Contains("where Portal(Clone): 2 at (21, -98) Portal, (13, -98) Portal\n", space);
+				Assert.Contains("where Portal(Clone): 2 at (21, -358) Portal, (13, -358) Portal\n", space);
 				Assert.Equal(21f, Where(space, "Player")[0][0][0]);
 				Assert.Equal(13f, Where(space, "Player")[1][0][0]);
-				Assert.True(Where(space, "Player")[1][0][1] < -98f);
+				Assert.True(Where(space, "Player")[1][0][1] < -358f);
 				Assert.Contains("playing Audio-BlackholeTeleporter", Screen(space, 0));
-				Assert.Equal(13f, Where(station, "Gravity Switch(Clone)")[0][0][0]);
+				Assert.Equal(21f, Where(station, "Gravity Switch(Clone)")[0][0][0]);
 				Assert.Matches(@"where Main Camera: 1 at \([^)]*\) size 28 turned 180\n", station);
 				Assert.Matches(@"where Main Camera: .* size 28\n", station);
 			}
@@ -179,21 +182,21 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				List<string> script = new List<string>(new string[] { "150 where Player", "150 where Web Ball(Clone)", "160 where Player", "160 where Web Ball(Clone)",
-					"470 axis Horizontal -1", "471 axis Horizontal 0", "476 axis Horizontal -1", "477 axis Horizontal 0", "560 where blergh" });
-				for (int frame = 510; frame <= 625; frame += 5)
+					"350 axis Horizontal -1", "351 axis Horizontal 0", "356 axis Horizontal -1", "357 axis Horizontal 0", "560 where blergh" });
+				for (int frame = 370; frame <= 485; frame += 5)
 					script.Add(frame + " where Web Shot(Clone)");
 
 				string output = Dive(host, "Centauri_Spider", "", script.ToArray());
 
 				Assert.True(Where(output, "Web Ball(Clone)")[1][0][1] - Where(output, "Web Ball(Clone)")[0][0][1] < Fall(output, 0));
-				Assert.Equal(new float[] { 5f, -231f }, Where(output, "blergh")[0][0]);
+				Assert.Equal(new float[] { 17f, -175f }, Where(output, "blergh")[0][0]);
 				List<float[][]> shots = Where(output, "Web Shot(Clone)");
-				// two webs, the second from the pool, each from lane 1 to lane 3 and gone
-				Assert.True(shots.TrueForAll(s => s.Length == 0 || s[0][0] >= 5f && s[0][0] < 16f));
-				Assert.Equal(new int[] { 515, 595 }, Starts(shots, 510, 5));
-				Assert.True(shots[6][0][0] >= 13f && shots[22][0][0] >= 13f);
+				// two webs, the second from the pool, each from lane 4 to lane 6 and gone
+				Assert.True(shots.TrueForAll(s => s.Length == 0 || s[0][0] >= 17f && s[0][0] < 28f));
+				Assert.Equal(new int[] { 375, 450 }, Starts(shots, 370, 5));
+				Assert.True(shots[6][0][0] >= 25f && shots[21][0][0] >= 25f);
 				Assert.Empty(shots[7]);
-				Assert.Empty(shots[23]);
+				Assert.Empty(shots[22]);
 			}
 		}
 	}

@@ -25,9 +25,9 @@ namespace Tests
 		public void LokiChasesFiresAtTheLanesThenFightsCloseFlippingGravityAndDiesOfThePlayersHits()
 		{
 			using (Host host = new Host()) {
-				// round the crater's walls, then out of the narrowing chase's way
-				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1000 axis Horizontal -1", "1001 axis Horizontal 0",
-					"2000 axis Horizontal 1", "2001 axis Horizontal 0", Last + " screen" });
+				// round the crater's walls, then out of the way of the chases' lasers and enemies
+				List<string> script = new List<string>(new string[] { "100 axis Horizontal 1", "101 axis Horizontal 0", "1680 axis Horizontal 1", "1681 axis Horizontal 0",
+					"1684 axis Horizontal 1", "1685 axis Horizontal 0", "2150 axis Horizontal -1", "2151 axis Horizontal 0", Last + " screen" });
 				for (int frame = First; frame <= Last; frame += Step)
 					foreach (string part in Parts)
 						script.Add(frame + " where " + part);

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Tests
 {
-	// The stash's mods, each equipped for a dive: in the crag, the bat that hangs in lane 25 at 254m and the
-	// one that comes down the player's lane at 690m; on Centauri, the speed levels.
+	// The stash's mods, each equipped for a dive: in the crag, the bat that hangs in lane 13 at 330m and then
+	// comes down the player's lane at 350m; on Centauri, the speed levels.
 	public class ModTests
 	{
 		static string Mod(string mod)
@@ -30,24 +30,24 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				// Devil's laser ahead kills the bat before the player meets it, and a dash cannot steer
-				string[] devil = Crag(host, "Devil", "570 axis Horizontal 1", "571 axis Horizontal 0", "574 axis Horizontal 1", "575 axis Horizontal 0",
-					"600 axis Vertical -1", "601 axis Vertical 0", "604 screen", "606 axis Horizontal -1", "607 axis Horizontal 0", "620 where Player");
-				Assert.Contains("text Score: 13\n", devil[1]);
-				Assert.Equal(25f, DiveTests.Where(devil[1], "Player")[0][0][0]);
+				string[] devil = Crag(host, "Devil", "570 axis Horizontal -1", "571 axis Horizontal 0",
+					"780 axis Vertical -1", "781 axis Vertical 0", "784 screen", "786 axis Horizontal 1", "787 axis Horizontal 0", "800 where Player");
+				Assert.Contains("text Score: 10\n", devil[1]);
+				Assert.Equal(13f, DiveTests.Where(devil[1], "Player")[0][0][0]);
 				// from the lane beside it, Contra's lasers kill it at once, the meteor's three lanes when it is reached
-				string[] beside = { "570 axis Horizontal 1", "571 axis Horizontal 0", "600 axis Vertical -1", "601 axis Vertical 0", "606 screen", "630 screen" };
-				Assert.Contains("text Score: 13\n", Crag(host, "Contra", beside)[1]);
+				string[] beside = { "780 axis Vertical -1", "781 axis Vertical 0", "786 screen", "815 screen" };
+				Assert.Contains("text Score: 15\n", Crag(host, "Contra", beside)[1]);
 				string[] meteor = Crag(host, "MeteorDive", beside);
-				Assert.Contains("text Score: 8\n", meteor[1]);
-				Assert.Contains("text Score: 13\n", meteor[2]);
+				Assert.Contains("text Score: 5\n", meteor[1]);
+				Assert.Contains("text Score: 15\n", meteor[2]);
 				// Gunslinger's dash does no damage: the bat hurts the player
-				string[] gunslinger = Crag(host, "Gunslinger", "686 axis Vertical -1", "687 axis Vertical 0", "699 screen");
-				Assert.Contains("text Score: 7\n", gunslinger[1]);
+				string[] gunslinger = Crag(host, "Gunslinger", "866 axis Vertical -1", "867 axis Vertical 0", "879 screen");
+				Assert.Contains("text Score: 5\n", gunslinger[1]);
 				Assert.DoesNotContain("image on: Health 2", gunslinger[1]);
 				// and a second press while it dashes takes no second dash meter
 				Assert.Contains("image on: Boost 2\n", Centauri(host, "Gunslinger", "31 axis Vertical -1", "32 axis Vertical 0", "35 axis Vertical -1", "36 axis Vertical 0", "40 screen"));
-				// hurt at 690m, Daredevil heals in two seconds by the crag's walls, Tourist in five
-				string[] heal = { "700 screen", "760 screen", "860 screen" };
+				// hurt at 350m, Daredevil heals in two seconds by the crag's walls, Tourist in five
+				string[] heal = { "886 screen", "946 screen", "1046 screen" };
 				string[] daredevil = Crag(host, "Daredevil", heal), tourist = Crag(host, "Tourist", heal);
 				Assert.DoesNotContain("image on: Health 1", daredevil[1]);
 				Assert.Contains("image on: Health 1\n", daredevil[2]);

@@ -57,11 +57,11 @@ namespace Tests
 		public void ABrakeEvadesAHazardUnhurtAndTheCloseCallWinsCentauri2sBronze()
 		{
 			using (Host host = new Host()) {
-				string[] end = { "800 screen", "810 key Escape", "840 screen" };
+				string[] end = { "569 screen", "570 key Escape", "600 screen" };
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 				string hit = host.Run(end, "--prefs", host.Prefs, "--scene", "MissionCentauri2");
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
-				string braked = host.Run(new string[] { "745 axis Vertical 1", "746 axis Vertical 0", end[0], end[1], end[2] }, "--prefs", host.Prefs, "--scene", "MissionCentauri2");
+				string braked = host.Run(new string[] { "567 axis Vertical 1", "568 axis Vertical 0", end[0], end[1], end[2] }, "--prefs", host.Prefs, "--scene", "MissionCentauri2");
 
 				string[] hitScreens = Host.Screens(hit);
 				string[] brakedScreens = Host.Screens(braked);
@@ -77,9 +77,10 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				// Loki14 wants five seconds by the wall at speed x1: the five after a dash, at x2, count for nothing
-				List<string> script = new List<string>(new string[] { "100 axis Vertical -1", "101 axis Vertical 0", "250 axis Vertical 1", "251 axis Vertical 0", "280 key Escape", "290 screen", "300 key Escape", "460 key Escape", "470 screen" });
-				for (int frame = 60; frame < 85; frame += 5)
-					script.AddRange(new string[] { frame + " axis Horizontal -1", frame + 1 + " axis Horizontal 0" });
+				// it keeps to the lane by the left wall, stepping out of it round the ledge at 80m
+				List<string> script = new List<string>(new string[] { "100 axis Vertical -1", "101 axis Vertical 0", "320 axis Vertical 1", "321 axis Vertical 0", "350 key Escape", "360 screen", "370 key Escape", "520 key Escape", "530 screen" });
+				script.AddRange(new string[] { "70 axis Horizontal -1", "71 axis Horizontal 0", "75 axis Horizontal -1", "76 axis Horizontal 0", "128 axis Horizontal -1", "129 axis Horizontal 0",
+					"185 axis Horizontal 1", "186 axis Horizontal 0", "222 axis Horizontal -1", "223 axis Horizontal 0" });
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
 
 				string[] screens = Host.Screens(host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionLoki14"));
@@ -188,9 +189,11 @@ namespace Tests
 		{
 			using (Host host = new Host()) {
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
-				// the queen kills the player three times, steered out of the cavern's dead ends on the later dives
-				string output = host.Run(new string[] { "2200 screen", "2210 click Retry Now", "3700 axis Horizontal -1", "3701 axis Horizontal 0", "3704 axis Horizontal -1", "3705 axis Horizontal 0",
-					"4600 screen", "4610 click Retry Now", "5950 axis Horizontal 1", "5951 axis Horizontal 0", "6400 screen", "6410 click Super Mode Yes", "6420 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
+				// the queen kills the player three times: the second dive is steered out of a dead end, the third under a falling rock
+				// and back onto the web beam in the lane where the queen comes down
+				string output = host.Run(new string[] { "2200 screen", "2210 click Retry Now", "2550 axis Horizontal -1", "2551 axis Horizontal 0", "2555 axis Horizontal -1", "2556 axis Horizontal 0",
+					"4600 screen", "4610 click Retry Now", "6060 axis Horizontal -1", "6061 axis Horizontal 0", "6068 axis Horizontal 1", "6069 axis Horizontal 0", "6075 axis Horizontal 1", "6076 axis Horizontal 0",
+					"6400 screen", "6410 click Super Mode Yes", "6420 quit" }, "--prefs", host.Prefs, "--scene", "MissionCentauri24");
 
 				string[] screens = Host.Screens(output);
 				for (int i = 1; i <= 3; i++) {
@@ -210,9 +213,9 @@ namespace Tests
 				string output = EventTests.Dive(host, "Centauri_Lava", prefs, "880 screen", "890 click Exit Now", "900 quit");
 
 				Assert.Contains("text missionTypeText: Arcade Mode\n", output);
-				Assert.Contains("text highscore: 225M\n", output);
-				Assert.Contains("string\tPCLeaderboardsDistArrayBlackHole\t500,225,100\n", File.ReadAllText(host.Prefs));
-				Assert.Contains("int\tbest_distance_blackHole\t225\n", File.ReadAllText(host.Prefs));
+				Assert.Contains("text highscore: 211M\n", output);
+				Assert.Contains("string\tPCLeaderboardsDistArrayBlackHole\t500,211,100\n", File.ReadAllText(host.Prefs));
+				Assert.Contains("int\tbest_distance_blackHole\t211\n", File.ReadAllText(host.Prefs));
 				Assert.Contains("Scene loaded: MasterMenuConsole", output);
 			}
 		}

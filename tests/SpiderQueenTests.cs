@@ -73,11 +73,11 @@ namespace Tests
 			using (Host host = new Host()) {
 				// the mod's three health meters take her three hits
 				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\nstring\tCurrentStashSkins.Buddy.Name\tNoManualPlease\n");
-				// a lane left off a webbed rock, a boost as she rises past, then two more boosts
+				// two lanes right past a wall and a web, a boost as she rises past, then a lane left and a boost, twice
 				List<string> script = EnemyTests.Watch(2400, 2409, 1, "Spider Queen Close(Clone)");
-				script.AddRange(new string[] { "1700 axis Horizontal -1", "1701 axis Horizontal 0",
-					"2190 axis Vertical -1", "2192 axis Vertical 0", "2730 axis Vertical -1", "2732 axis Vertical 0",
-					"3200 axis Vertical -1", "3202 axis Vertical 0", "3220 screen", "3400 screen", "3410 click Continue", "3460 screen" });
+				script.AddRange(new string[] { "1050 axis Horizontal 1", "1051 axis Horizontal 0", "1400 axis Horizontal 1", "1401 axis Horizontal 0",
+					"2190 axis Vertical -1", "2192 axis Vertical 0", "2560 axis Horizontal -1", "2561 axis Horizontal 0", "2730 axis Vertical -1", "2732 axis Vertical 0",
+					"2800 axis Horizontal -1", "2801 axis Horizontal 0", "3200 axis Vertical -1", "3202 axis Vertical 0", "3220 screen", "3400 screen", "3410 click Continue", "3460 screen" });
 				string output = host.Run(script.ToArray(), "--prefs", host.Prefs, "--scene", "MissionCentauri24");
 
 				// between her lunges she holds ten above the falling player

@@ -212,7 +212,7 @@ public class StarStuffManager : MonoBehaviour {
                 if (validRows.Count > 0) {//If there is at least one spot to place a possible ore lane
                     Transform oreTrans;
                     Vector3 orePos = Vector3.zero;
-                    laneRow = validRows[UtilityManager.rand.Next(0, validRows.Count - 1)];
+                    laneRow = validRows[UtilityManager.rand.Next(0, validRows.Count)];
                     LevelRow curBlockRow;
                     int oreLength = 5;
                     switch (currentLaneType) {
@@ -360,7 +360,7 @@ public class StarStuffManager : MonoBehaviour {
             }
 
 
-            currentLaneType = (OreLaneType)UnityEngine.Random.Range(0, Enum.GetNames(typeof(OreLaneType)).Length);
+            currentLaneType = ore;
 
 
         }

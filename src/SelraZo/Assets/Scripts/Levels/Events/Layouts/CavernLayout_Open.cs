@@ -10,6 +10,7 @@ public class CavernLayout_Open : CavernLayout {
 
     public override void Init(BaseLevelManager _level) {
         base.Init(_level);
+        canIntensify = true;
     }
     
     public override void Upkeep(LevelRow row) {
