@@ -97,9 +97,9 @@ public class LevelRow{
 	#region Methods 
 	public void Destroy(){
 		initd = false;
-		foreach (RowBlock temphit in _rowBlocks.Values) {
-			if(temphit){
-				temphit.gameObject.SetActive(false);
+		foreach (RowBlock block in _rowBlocks.Values) {
+			if(block){
+				block.gameObject.SetActive(false);
 			}
 		}
 		if(_rowBorders[0] != null){
@@ -356,9 +356,9 @@ public class LevelRow{
 		}
 	}
 	public void SetCollisions(bool active){
-		foreach (RowBlock _hitBox in _rowBlocks.Values){
+		foreach (RowBlock block in _rowBlocks.Values){
 			// turn on all the col boxes
-			_hitBox.SetBlockCollision(active);
+			block.SetBlockCollision(active);
 		}
 	}
 	/// this helper function assings proper row positioning for looped rows
@@ -546,18 +546,18 @@ public class LevelRow{
 		try{
 			Vector3 tempLeft = new Vector3(BaseLevelManager.CalculatedLane(leftLaneExtent), RowYPos);
 			if(rowLayout.CavernType == CavernLayoutType.PushLeft){
-				foreach (int eE in _rowBlockCors.Keys) {
+				foreach (int index in _rowBlockCors.Keys) {
 				// foreach (int index in active row cols as index)
-					if(_rowBlocks.ContainsKey(eE) && _rowBlocks[eE].BlockConfigType == RowBlock.BlockConfigurationType.HalfLeft){
+					if(_rowBlocks.ContainsKey(index) && _rowBlocks[index].BlockConfigType == RowBlock.BlockConfigurationType.HalfLeft){
 						// if half col does not exist to the left
 						tempLeft = new Vector3(
-							_rowBlockCors[eE].x + 2f,
-							_rowBlockCors[eE].y,
-							_rowBlockCors[eE].z);
+							_rowBlockCors[index].x + 2f,
+							_rowBlockCors[index].y,
+							_rowBlockCors[index].z);
 						break;
-					}else if( _rowBlocks.ContainsKey(eE - 1) && !_rowBlocks.ContainsKey(eE) && _rowBlocks[eE- 1].BlockConfigType == RowBlock.BlockConfigurationType.Full){
+					}else if( _rowBlocks.ContainsKey(index - 1) && !_rowBlocks.ContainsKey(index) && _rowBlocks[index- 1].BlockConfigType == RowBlock.BlockConfigurationType.Full){
 						// if full col does not exist to the left
-						tempLeft = _rowBlockCors[eE];
+						tempLeft = _rowBlockCors[index];
 						break;
 					}
 				}
@@ -573,18 +573,18 @@ public class LevelRow{
 
 			Vector3 tempRight = new Vector3(BaseLevelManager.CalculatedLane(rightLaneExtent), RowYPos);
 			if(rowLayout.CavernType == CavernLayoutType.PushRight){
-				foreach (int eE in this._rowBlockCors.Keys.Reverse()) {
+				foreach (int index in this._rowBlockCors.Keys.Reverse()) {
 				// foreach (int index in active row cols as index)
-					if(_rowBlocks.ContainsKey(eE) && _rowBlocks[eE].BlockConfigType == RowBlock.BlockConfigurationType.HalfRight){
+					if(_rowBlocks.ContainsKey(index) && _rowBlocks[index].BlockConfigType == RowBlock.BlockConfigurationType.HalfRight){
 						// if half col does not exist to the right
 						tempRight = new Vector3(
-							_rowBlockCors[eE].x - 2f,
-							_rowBlockCors[eE].y,
-							_rowBlockCors[eE].z);
+							_rowBlockCors[index].x - 2f,
+							_rowBlockCors[index].y,
+							_rowBlockCors[index].z);
 						break;
-					}else if(_rowBlockCors.ContainsKey(eE) && _rowBlocks.ContainsKey(eE + 1 ) && !_rowBlocks.ContainsKey(eE) && _rowBlocks[eE + 1].BlockConfigType == RowBlock.BlockConfigurationType.Full){
+					}else if(_rowBlockCors.ContainsKey(index) && _rowBlocks.ContainsKey(index + 1 ) && !_rowBlocks.ContainsKey(index) && _rowBlocks[index + 1].BlockConfigType == RowBlock.BlockConfigurationType.Full){
 						// if full col does not exist to the right
-						tempRight = _rowBlockCors[eE];
+						tempRight = _rowBlockCors[index];
 						break;
 					}
 

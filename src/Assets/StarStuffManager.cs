@@ -141,18 +141,18 @@ public class StarStuffManager : MonoBehaviour {
         int totalVal = 0;
         float dist = UtilityManager.GetPlayer().DistanceFallen;
         OreLaneType retVal = OreLaneType.Normal;
-        foreach (StarStuffWeight wweeigghaght in weights) {
-            totalVal += wweeigghaght.CurWeight(dist);
+        foreach (StarStuffWeight weight in weights) {
+            totalVal += weight.CurWeight(dist);
         }
         //Roll a die
         int rand = UtilityManager.rand.Next(1, totalVal + 1);
 
         //Get OreLaneType that has been rolled.
         totalVal = 0;
-        foreach (StarStuffWeight weeeight in weights) {
-            totalVal += weeeight.CurWeight(dist);
+        foreach (StarStuffWeight weight in weights) {
+            totalVal += weight.CurWeight(dist);
             if (totalVal >= rand) {
-                retVal = weeeight.laneType;
+                retVal = weight.laneType;
                 break;
             }
         }
@@ -175,7 +175,7 @@ public class StarStuffManager : MonoBehaviour {
         if (oreTimer <= 0) {
             List<int> validRows = new List<int>();
 
-            OreLaneType ore = DetermineOreType();
+            OreLaneType nextLaneType = DetermineOreType();
             int laneRow = 0;
 
             if (currentLaneType == OreLaneType.Field) {//If we are in an ore field, spawn a bunch of ore in a somewhat even spread
@@ -360,7 +360,7 @@ public class StarStuffManager : MonoBehaviour {
             }
 
 
-            currentLaneType = ore;
+            currentLaneType = nextLaneType;
 
 
         }
@@ -577,19 +577,19 @@ public class StarStuffManager : MonoBehaviour {
             }
         }
 
-        Transform temp = ((Transform)Instantiate(orePrefab));
-        temp.parent = level.levelOreParent.transform;
-        temp.GetComponent<Animator>().SetTrigger(currentOreTrigger);
+        Transform ore = ((Transform)Instantiate(orePrefab));
+        ore.parent = level.levelOreParent.transform;
+        ore.GetComponent<Animator>().SetTrigger(currentOreTrigger);
 
 
-        orePool.Add(temp);
+        orePool.Add(ore);
 
 		if(level.Player.EquippedMod == Stash_ModName.MagneticPersonality){
 			
-			iTween.Init(temp.gameObject);
+			iTween.Init(ore.gameObject);
 		}
 
-        return temp;
+        return ore;
     }
     public void ChangeOre(int oreIntensity) {
         if (oreIntensity == 1) {

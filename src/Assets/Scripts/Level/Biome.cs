@@ -260,13 +260,13 @@ public class Biome: MonoBehaviour {
 	}
 	public List<CavernLayout> AvailableLayouts{
 		get{
-			List<CavernLayout> genObstacles = new List<CavernLayout>();
+			List<CavernLayout> genLayouts = new List<CavernLayout>();
 			foreach(CavernLayout layout in potentialLayoutTypes){
 				if(layout.Available){
-					genObstacles.Add(layout);
+					genLayouts.Add(layout);
 				}
 			}
-			return genObstacles;
+			return genLayouts;
 		}
 	}
 	public CavernLayout RandomlyPickLayout(bool filtered = true){
@@ -344,7 +344,7 @@ public class Biome: MonoBehaviour {
 		} else {
 			genEvents = potentialEventTypes;
 		}
-		CavernEvent pickedObstacle = this.level.eventManager.DefaultEvent;
+		CavernEvent pickedEvent = this.level.eventManager.DefaultEvent;
 		int totalWeight = 0;
 
 		//Add all possible weight
@@ -361,11 +361,11 @@ public class Biome: MonoBehaviour {
 		foreach(CavernEvent ev in genEvents){
 			weightsChecked += ev.ActivationWeight;
 			if(weightsChecked >= newRand){			
-				pickedObstacle = ev;
+				pickedEvent = ev;
 				break;
 			}
 		}
-		return pickedObstacle;
+		return pickedEvent;
 	}
 
 	//A bit different

@@ -59,7 +59,7 @@ public class Player_HitBox : MonoBehaviour
 	}
 	
 	private bool CheckWalls(){
-		bool didit = false;
+		bool wallBelow = false;
 		
 		Vector2 center = player.Wrapper.position + new Vector3(boxCollider.center.x,boxCollider.center.y,0) * 8f;
 		
@@ -69,7 +69,7 @@ public class Player_HitBox : MonoBehaviour
 		RaycastHit2D ray = Physics2D.Raycast(bl,-Vector2.up,wallCheckRange,UtilityManager.GetLevel().WallLayer);		
 
 		if(ray.transform != null){
-			didit = true;
+			wallBelow = true;
 			WallPusherBehavior pusher = ray.transform.GetComponentInParent<WallPusherBehavior>();
 			if(pusher != null)
 				pusher.Retract();
@@ -81,7 +81,7 @@ public class Player_HitBox : MonoBehaviour
 		
 		ray = Physics2D.Raycast(br,-Vector2.up,wallCheckRange,UtilityManager.GetLevel().WallLayer);		
 		if(ray.transform != null){
-			didit = true;
+			wallBelow = true;
 			WallPusherBehavior pusher = ray.transform.GetComponentInParent<WallPusherBehavior>();
 			if(pusher != null)
 				pusher.Retract();
@@ -93,7 +93,7 @@ public class Player_HitBox : MonoBehaviour
 		
 		
 		
-		return didit;
+		return wallBelow;
 	}
 
 	private int CheckSideWalls(){
