@@ -238,14 +238,14 @@ public class LevelRow{
 			_rowBlocks[index].gameObject.SetActive(false);
 		}
 		_rowBlocks[index] = _level.layoutManager.SpawnRowBlock();
-		_rowBlocks[index].UpdateBlock(new Vector3((float)(index * 4), _yPos, _zPos), _type, _name);
+		_rowBlocks[index].UpdateBlock(new Vector3(index * 4, _yPos, _zPos), _type, _name);
 		_rowBlockCors[index] = _rowBlocks[index].BlockCenterAdjusted();
 	}
 	public void AssignSpaceSlot(int index, float _yPos, string _name = "row block"){
 		if(_rowBlocks.ContainsKey(index)){
 			_rowBlocks[index].gameObject.SetActive(false);
 		}
-		_rowBlockCors[index] = new Vector3((float)(index * 4), _yPos, _zPos);
+		_rowBlockCors[index] = new Vector3(index * 4, _yPos, _zPos);
 
 	}
 	public void Render(LevelRow preRow, LevelRow nextRow, bool isVisible = true){

@@ -389,7 +389,7 @@ public class StarStuffManager : MonoBehaviour {
                     }
                     else {
                         orePos = new Vector3(curBlockRow.RowBlockCors[_startPos].x, curBlockRow.RowBlockCors[_startPos].y, 2);
-                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, (int)(level.WallLayer))) {
+                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, level.WallLayer)) {
                             canPlace = false;
                             UtilityManager.DrawSquare(orePos + boxSize, orePos - boxSize, Color.red, 10f);
                             break;
@@ -418,8 +418,8 @@ public class StarStuffManager : MonoBehaviour {
                     else {
                         orePos = new Vector3(curBlockRow.RowBlockCors[_startPos].x, curBlockRow.RowBlockCors[_startPos].y, 2);
                         orePos2 = new Vector3(curBlockRow.RowBlockCors[_startPos + dubDir].x, curBlockRow.RowBlockCors[_startPos + dubDir].y, 2);
-                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, (int)level.WallLayer) ||
-                            Physics2D.OverlapArea(orePos2 + boxSize2, orePos2 - boxSize2, (int)level.WallLayer)) {
+                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, level.WallLayer) ||
+                            Physics2D.OverlapArea(orePos2 + boxSize2, orePos2 - boxSize2, level.WallLayer)) {
                             canPlace = false;
                             UtilityManager.DrawSquare(orePos + boxSize, orePos - boxSize, Color.red, 10f);
                             break;
@@ -460,7 +460,7 @@ public class StarStuffManager : MonoBehaviour {
                             }
                         }
 
-                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, (int)level.WallLayer)) {
+                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, level.WallLayer)) {
                             canPlace = false;
                             UtilityManager.DrawSquare(orePos + boxSize, orePos - boxSize, Color.red, 10f);
                             break;
@@ -503,7 +503,7 @@ public class StarStuffManager : MonoBehaviour {
                             }
                         }
 
-                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, (int)level.WallLayer)) {
+                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, level.WallLayer)) {
                             canPlace = false;
                             UtilityManager.DrawSquare(orePos + boxSize, orePos - boxSize, Color.red, 10f);
                             break;
@@ -546,7 +546,7 @@ public class StarStuffManager : MonoBehaviour {
                             }
                         }
 
-                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, (int)level.WallLayer)) {
+                        if (Physics2D.OverlapArea(orePos + boxSize, orePos - boxSize, level.WallLayer)) {
                             canPlace = false;
                             UtilityManager.DrawSquare(orePos + boxSize, orePos - boxSize, Color.red, 10f);
                             break;
@@ -577,7 +577,7 @@ public class StarStuffManager : MonoBehaviour {
             }
         }
 
-        Transform ore = ((Transform)Instantiate(orePrefab));
+        Transform ore = (Transform)Instantiate(orePrefab);
         ore.parent = level.levelOreParent.transform;
         ore.GetComponent<Animator>().SetTrigger(currentOreTrigger);
 

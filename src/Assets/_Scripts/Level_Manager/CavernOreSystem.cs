@@ -58,10 +58,10 @@ public class CavernOreSystem{
 	#endregion
 	#region eventsystems
 	void OnDestroy(){
-		Player.OnAccelerationChange = (Player.AccelerationChange)System.Delegate.Remove(Player.OnAccelerationChange, new Player.AccelerationChange(ChangeOre));
+		Player.OnAccelerationChange -= ChangeOre;
 	}
 	void OnDisable(){
-		Player.OnAccelerationChange = (Player.AccelerationChange)System.Delegate.Remove(Player.OnAccelerationChange, new Player.AccelerationChange(ChangeOre));
+		Player.OnAccelerationChange -= ChangeOre;
 	}
 	#endregion
 	#region initialization
@@ -73,11 +73,11 @@ public class CavernOreSystem{
 		currentLaneType = OreLaneType.Normal;
 	}
 	private void Awake(){		
-		Player.OnAccelerationChange = (Player.AccelerationChange)System.Delegate.Combine(Player.OnAccelerationChange, new Player.AccelerationChange(ChangeOre));	
+		Player.OnAccelerationChange += ChangeOre;	
 		orePool = new List<Transform>();
 	}
 	public void ResetEvents(){
-		Player.OnAccelerationChange = (Player.AccelerationChange)System.Delegate.Remove(Player.OnAccelerationChange, new Player.AccelerationChange(ChangeOre));
+		Player.OnAccelerationChange -= ChangeOre;
 		if(orePool!=null){
 			orePool.Clear();
 		}
@@ -89,7 +89,7 @@ public class CavernOreSystem{
 			orePool.Clear();
 		}
 		orePool = new List<Transform> ();
-		Player.OnAccelerationChange = (Player.AccelerationChange)System.Delegate.Combine(Player.OnAccelerationChange, new Player.AccelerationChange(ChangeOre));
+		Player.OnAccelerationChange += ChangeOre;
 	}
 	#endregion
 	#region public methods
@@ -220,7 +220,7 @@ public class CavernOreSystem{
 				return orePool[i];
 			}
 		}
-		Transform ore = (UnityEngine.Object.Instantiate(orePrefab)) as Transform;
+		Transform ore = UnityEngine.Object.Instantiate(orePrefab) as Transform;
 		ore.parent = level.levelOreParent.transform;
 		ore.GetComponent<Animator>().SetTrigger(currentOreTrigger);
 		orePool.Add(ore);

@@ -321,7 +321,7 @@ public class LayoutManager : MonoBehaviour {
 			new
 			{
 				n,
-				distance = System.Math.Abs((float)n.RowYPos - yPos)
+				distance = System.Math.Abs(n.RowYPos - yPos)
 			}) // Sort by the distance from the target.
 			.OrderBy(p => p.distance)
 			.First().n;
