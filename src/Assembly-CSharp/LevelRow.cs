@@ -494,15 +494,12 @@ public class LevelRow{
 		}
 		if(tempList.Length > 0){
 			int result = tempList.ElementAtOrDefault(UtilityManager.rand.Next(0, (tempList.Length - 1)));
-			Vector3 randomSlot = _rowBlockCors[result];
-			return randomSlot;
+			return _rowBlockCors[result];
 		}
 		return Vector3.zero;
 	}
 	public int RandomLane(int[] slots){
-		int result = slots.ElementAtOrDefault(UtilityManager.rand.Next(0, slots.Length - 1));
-
-		return result;
+		return slots.ElementAtOrDefault(UtilityManager.rand.Next(0, slots.Length - 1));
 	}
 	public static bool IsRowEdge(LevelRow row, int position){
 		if(row._rowBlocks.ContainsKey(position -1) && !row._rowBlocks.ContainsKey(position)){

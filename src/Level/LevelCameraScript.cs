@@ -631,8 +631,7 @@ public class LevelCameraScript : MonoBehaviour {
 	public void TriggerYOffset(TargetY tarY, GameObject overrider = null) {
 		yPositionOverride = true;
 		yPositionOverrideVal = tarY;
-		GameObject o = overrider;
-		StartCoroutine(_TriggerYOffsetOverride(true, tarY, false, -30f, o, true));
+		StartCoroutine(_TriggerYOffsetOverride(true, tarY, false, -30f, overrider, true));
 	}
 
 	public void TriggerYOffsetOverride(TargetY tarY, GameObject overrider = null)

@@ -92,8 +92,7 @@ public class FrontWall : MonoBehaviour {
 	}
 
 	private float normalize(float value, float min, float max){
-		float newValue = (value - min) / (max - min);
-		return newValue;
+		return (value - min) / (max - min);
 	}
 
 

@@ -370,12 +370,11 @@ public class Biome: MonoBehaviour {
 
 	//A bit different
 	public static T RandomlyPickCavernElement<T>(List<T> _searchList) where T: BaseCavernGeneratorComponent{ //Super duper generic
-		List<T> genSearchList = _searchList;
 		T pickedElement = null;
 		int totalWeight = 0;
 
 		//Add all possible weight
-		foreach(T element in genSearchList){
+		foreach(T element in _searchList){
 			if(!element.Available){continue;}
 			totalWeight += element.ActivationWeight;
 		}
@@ -386,7 +385,7 @@ public class Biome: MonoBehaviour {
 		//Iterate through the obstacles, x += weight each iteration
 		//If the obstacle has the max weight, it will likely be picked
 		//However if its weight is high too, there is still a chance the other obstacles get checked
-		foreach(T element in genSearchList){
+		foreach(T element in _searchList){
 			if(!element.Available){continue;}
 			weightsChecked += element.ActivationWeight;
 			if(weightsChecked >= newRand){			

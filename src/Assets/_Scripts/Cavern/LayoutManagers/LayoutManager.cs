@@ -316,7 +316,7 @@ public class LayoutManager : MonoBehaviour {
 	
 	public LevelRow CalculateRow(float yPos){
 		List<LevelRow> listVersion = _activeWall.ToList ();
-		var rowToSelect =  listVersion
+		return listVersion
 			.Select(n => 
 			new
 			{
@@ -325,7 +325,6 @@ public class LayoutManager : MonoBehaviour {
 			}) // Sort by the distance from the target.
 			.OrderBy(p => p.distance)
 			.First().n;
-		return rowToSelect;
 	}
 
 }

@@ -46,8 +46,7 @@ public class CavernLayout : BaseCavernGeneratorComponent, ICavernGenerationObjec
     
     public override bool Available {
         get {
-            bool availabe = base.Available;
-            return availabe;
+            return base.Available;
         }
     }
     
