@@ -79,7 +79,7 @@ public class CavernLayout : BaseCavernGeneratorComponent, ICavernGenerationObjec
         }
 
         for (int i = starter; i < ender; i++) {
-            row.RowBlockCors[i] = new Vector3((i * (blockWidth*2)) + 1, row.RowYPos, -.1f);
+            row.RowBlockCors[i] = new Vector3((i * (blockWidth*2)) + 1, row.RowYPos, LevelRow.WallZ);
         }
     }
 

@@ -109,11 +109,11 @@ public class CavernLayout_CenterLane : CavernLayout {
                     row.RowBlocks[columns[0]] = level.layoutManager.SpawnRowBlock();
                     row.RowBlocks[columns[0]].name = "center-default : " + columns[0];
 
-                    row.RowBlocks[columns[0]].UpdateBlock(new Vector3((columns[0] * (blockWidth*2)), row.RowYPos, -0.1f), RowBlock.BlockConfigurationType.Full);
+                    row.RowBlocks[columns[0]].UpdateBlock(new Vector3((columns[0] * (blockWidth*2)), row.RowYPos, LevelRow.WallZ), RowBlock.BlockConfigurationType.Full);
                     if (row.PreviousRow.ActiveCenterColumns.Count > 0 && row.PreviousRow.ActiveCenterColumns[0] != columns[0] && row.PreviousRow.ActiveCenterColumns[0] >= limitLeft(row) && row.PreviousRow.ActiveCenterColumns[0] <= limitRight(row)) {
                         row.RowBlocks[row.PreviousRow.ActiveCenterColumns[0]] = level.layoutManager.SpawnRowBlock();
                         row.RowBlocks[row.PreviousRow.ActiveCenterColumns[0]].name = "center-swerve";
-                        row.RowBlocks[row.PreviousRow.ActiveCenterColumns[0]].UpdateBlock(new Vector3((row.PreviousRow.ActiveCenterColumns[0] * (blockWidth*2)), row.RowYPos, -0.1f), RowBlock.BlockConfigurationType.Full);
+                        row.RowBlocks[row.PreviousRow.ActiveCenterColumns[0]].UpdateBlock(new Vector3((row.PreviousRow.ActiveCenterColumns[0] * (blockWidth*2)), row.RowYPos, LevelRow.WallZ), RowBlock.BlockConfigurationType.Full);
                     }
                     
                     row.ActiveCenterColumns.Add(columns[0]);
