@@ -93,7 +93,7 @@ public class LungeAttackTrait : AttackTrait
             yield return new WaitForFixedUpdate();
         }
 
-        owner.Movement.TargetSpeed = (Vector2)cachedSpeed;
+        owner.Movement.TargetSpeed = cachedSpeed;
         owner.Movement.SpeedReset();
     }
 

@@ -116,7 +116,7 @@ public class AttackTrait_ShootProjectile : AttackTrait
 	{
 		Transform cachedProjectileEmitter = shotOrigin;
 
-		Transform obj = ObstacleManager.SpawnObstacle((this.projectilePrefab.name),cachedProjectileEmitter.position, this.projectilePrefab, true);
+		Transform obj = ObstacleManager.SpawnObstacle(this.projectilePrefab.name, cachedProjectileEmitter.position, this.projectilePrefab, true);
 		ProjectileTrait projectile = obj.GetComponent<ProjectileTrait>();
 
 		BreakableProperty breakable = obj.GetComponent<BreakableProperty>();
@@ -154,7 +154,7 @@ public class AttackTrait_ShootProjectile : AttackTrait
 	{
 		Transform cachedProjectileEmitter = this.projectileEmitter;
 
-		Transform obj = ObstacleManager.SpawnObstacle((this.projectilePrefab.name),cachedProjectileEmitter.position, this.projectilePrefab, true);
+		Transform obj = ObstacleManager.SpawnObstacle(this.projectilePrefab.name, cachedProjectileEmitter.position, this.projectilePrefab, true);
 		ProjectileTrait projectile = obj.GetComponent<ProjectileTrait>();
 
 		BreakableProperty breakable = obj.GetComponent<BreakableProperty>();

@@ -63,7 +63,7 @@ public class AttackTrait_SuicideBomb : AttackTrait
 	{
 		Transform cachedProjectileEmitter = this.projectileEmitter;
 
-		Transform obj = ObstacleManager.SpawnObstacle((this.bombPrefab.name), cachedProjectileEmitter.position, this.bombPrefab.transform, true);
+		Transform obj = ObstacleManager.SpawnObstacle(this.bombPrefab.name, cachedProjectileEmitter.position, this.bombPrefab.transform, true);
 		ProjectileTrait projectile = obj.GetComponent<ProjectileTrait>();
 
 		BreakableProperty breakable = obj.GetComponent<BreakableProperty>();

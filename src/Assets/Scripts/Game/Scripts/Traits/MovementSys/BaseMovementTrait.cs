@@ -206,7 +206,7 @@ public abstract class BaseMovementTrait : MonoBehaviour
 	{
 		Vector3 diff = this.transform.position;
 
-		diff = Vector3.Lerp((Vector3)this.curSpeed, (Vector3)this.tarSpeed, Time.deltaTime * this.speedRateChange);
+		diff = Vector3.Lerp(this.curSpeed, this.tarSpeed, Time.deltaTime * this.speedRateChange);
 		this.curSpeed = diff;
 
 		if (LevelCameraScript.WorldToScreen(this.body.position).y < 2f)
@@ -227,7 +227,7 @@ public abstract class BaseMovementTrait : MonoBehaviour
 	{
 		Vector3 diff = this.transform.position;
 
-		diff = Vector3.Lerp((Vector3)this.curSpeed, (Vector3)this.tarSpeed, Time.deltaTime * this.speedRateChange);
+		diff = Vector3.Lerp(this.curSpeed, this.tarSpeed, Time.deltaTime * this.speedRateChange);
 		this.curSpeed = diff;
 
 		if (LevelCameraScript.WorldToScreen(this.body.position).y < 2f)
@@ -289,7 +289,7 @@ public abstract class BaseMovementTrait : MonoBehaviour
 		{
 			bool onFooting = false;
 
-			RaycastHit2D _hit = Physics2D.Raycast(new Vector2(this.floorCheck.position.x, body.position.y - 3f),body.up, 0.25f, (int)UtilityManager.GetLevel().WallLayer);
+			RaycastHit2D _hit = Physics2D.Raycast(new Vector2(this.floorCheck.position.x, body.position.y - 3f),body.up, 0.25f, UtilityManager.GetLevel().WallLayer);
 			if (_hit.transform != null)
 			{
 				onFooting = true;
@@ -300,7 +300,7 @@ public abstract class BaseMovementTrait : MonoBehaviour
 				Debug.DrawLine(new Vector2(this.floorCheck.position.x, body.position.y - 3f), new Vector2(this.floorCheck.position.x, body.position.y - 3f - 0.25f), Color.red);
 			}
 
-			_hit = Physics2D.Raycast(new Vector2(this.obstacleCheck.position.x, body.position.y), body.up, this.detectWallDist, (int)UtilityManager.GetLevel().WallLayer);
+			_hit = Physics2D.Raycast(new Vector2(this.obstacleCheck.position.x, body.position.y), body.up, this.detectWallDist, UtilityManager.GetLevel().WallLayer);
 			if (onFooting && _hit.transform == null)
 			{
 				onFooting = true;
