@@ -172,9 +172,7 @@ public class MovementTrait_BottomPursuit : BaseMovementTrait
     float yVel;
     float ChaseCalculator()
     {
-        float target = chaseVal;
-        float start = Mathf.Abs(transform.position.y - this.target.DistanceFallen);
-        return Mathf.SmoothDamp(Mathf.Abs(transform.position.y - this.target.DistanceFallen), target, ref yVel, curIncrementLerp);
+        return Mathf.SmoothDamp(Mathf.Abs(transform.position.y - target.DistanceFallen), chaseVal, ref yVel, curIncrementLerp);
     }
 
     bool atkFired;
