@@ -131,14 +131,14 @@ public class CavernEnemyGenerator : BaseCavernGeneratorComponent {
         int curOpt = 0;
         int curOffset = 0;
 
-        int justForReferenceRowInc = maxPerRow;
+        int placeableInRow = maxPerRow;
 
         List<int> availableSlots = new List<int>(slots);
 
         for(int i = 0; i < victims.Length; i++) {
-            if (justForReferenceRowInc-- <= 0 || slots.Length <= 0) {
+            if (placeableInRow-- <= 0 || slots.Length <= 0) {
                 curRow = curRow.PreviousRow;
-                justForReferenceRowInc = maxPerRow;
+                placeableInRow = maxPerRow;
                 slots = PlacementOptions(curRow, this);
                 availableSlots = new List<int>(slots);
             }
