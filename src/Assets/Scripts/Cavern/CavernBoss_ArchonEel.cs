@@ -304,11 +304,11 @@ public class CavernBoss_ArchonEel : CavernBossGenerator {
 			return true;
 		}
 		if(body.parent != null) {
-			checker = (distanceCheckerViewport);
+			checker = distanceCheckerViewport;
 		}
 
 		if(currentState == ArchonEelState.Attacking_HorizontalLungeFG || currentState == ArchonEelState.Attacking_HorizontalLungeBG) {
-			checker = (distanceCheckerViewport);
+			checker = distanceCheckerViewport;
 		}
 		if (Vector2.Distance(currentPos, _targetPos) < checker && currentState != ArchonEelState.Idle) {
 			return true;
@@ -316,7 +316,7 @@ public class CavernBoss_ArchonEel : CavernBossGenerator {
 		return false;
 	}
 	Vector2 MoveUpdate(Vector2 _targetPos, float moveSpeed, Animator anim = null) {
-		return (Vector2)Vector2.MoveTowards(body.position, _targetPos, Time.deltaTime * moveSpeed);
+		return Vector2.MoveTowards(body.position, _targetPos, Time.deltaTime * moveSpeed);
 	}
 	void SetDelay(float t) {
 		seen = false;
@@ -536,7 +536,6 @@ public class CavernBoss_ArchonEel : CavernBossGenerator {
 				rend.enabled = false;
 				hitbox.enabled = false;
 				headHitbox.enabled = false;
-				Vector3 ScaleModifier = scaleFG;
 				body.localScale = scaleFG;
 				float offsetXPos = Vector3.Distance(headPoint.position, tailPoint.position);
 				if(leftToRight) {

@@ -620,7 +620,7 @@ public class CavernBoss_LordLoki : CavernBossGenerator
                 shootTimer = Time.time + randomBulletsFireRate;
                 int selection = UtilityManager.rand.Next(0, options.Count);
                 // Just make sure we dont repeat the same projectile too consecutively
-                (lastTentacleIndex) = (selection);
+                lastTentacleIndex = selection;
                 Vector3 placement = options[selection].position;
                 options = new List<Transform>(tentaclePlacementOptions);
                 options.RemoveAt(selection);
