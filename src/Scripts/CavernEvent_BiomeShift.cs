@@ -176,7 +176,7 @@ public class CavernEvent_BiomeShift : CavernEvent {
 
         biomeTransitioner.color = fullCol;
 
-        ((MonoBehaviour)UtilityManager.GetPlayerController()).enabled = false;
+        UtilityManager.GetPlayerController().enabled = false;
 
         if (OnChangingBiomes != null)
             OnChangingBiomes(newBiome);
@@ -190,7 +190,7 @@ public class CavernEvent_BiomeShift : CavernEvent {
 
         timer = 0f;
 
-		((MonoBehaviour)UtilityManager.GetPlayerController()).enabled = true;
+		UtilityManager.GetPlayerController().enabled = true;
 		camScript.TriggerYOffsetReset();
 		camScript.TriggerZoomReset();
 
