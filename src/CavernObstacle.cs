@@ -296,7 +296,7 @@ public class CavernObstacle : BaseCavernGeneratorComponent, ICavernGenerationObj
 			row = row.PreviousRow.PreviousRow;
 			base.Setup(row, config);
 
-			Dictionary<int, bool> availRows = new Dictionary<int, bool>();
+			Dictionary<int, bool> brokenFlag = new Dictionary<int, bool>();
 			Transform breakpoint;
 
 			int startLane = row.LeftLaneExtent;
@@ -316,36 +316,36 @@ public class CavernObstacle : BaseCavernGeneratorComponent, ICavernGenerationObj
 				{
 					if (!row.RowBlocks.ContainsKey(i))
 					{
-						availRows.Add(i, false);
+						brokenFlag.Add(i, false);
 					}
 				}
 			}
-			int splitCo = BreakPoints;
+			int breakAmount = BreakPoints;
 			int maxIts = 50;
-			if (splitCo > availRows.Keys.Count)
+			if (breakAmount > brokenFlag.Keys.Count)
 			{
-				splitCo = availRows.Keys.Count;
+				breakAmount = brokenFlag.Keys.Count;
 			}
 
 			do
 			{
-				foreach (int breakRow in UtilityManager.RandomKeys<int, bool>(availRows).Take<int>(splitCo))
+				foreach (int lane in UtilityManager.RandomKeys<int, bool>(brokenFlag).Take<int>(breakAmount))
 				{
-					if (!availRows[breakRow])
+					if (!brokenFlag[lane])
 					{
-						availRows[breakRow] = true;
-						splitCo--;
+						brokenFlag[lane] = true;
+						breakAmount--;
 					}
 				}
 			}
-			while (splitCo > 0);
+			while (breakAmount > 0);
 
 			bool firstCheck = false;
-			int xComp = 0;
-			int yComp = 0;
-			foreach (int key in availRows.Keys)
+			int firstSlot = 0;
+			int secondSlot = 0;
+			foreach (int key in brokenFlag.Keys)
 			{
-				if (!limitedBreakPoints || availRows[key])
+				if (!limitedBreakPoints || brokenFlag[key])
 				{
 					breakpoint = GenerateObject(new Vector3(BaseLevelManager.CalculatedLane(key), row.RowYPos, -5f), breakType.ToString(), beamBroken);
 				}
@@ -356,16 +356,16 @@ public class CavernObstacle : BaseCavernGeneratorComponent, ICavernGenerationObj
 
 				if (!firstCheck)
 				{
-					xComp = key - 1;
+					firstSlot = key - 1;
 					firstCheck = true;
 				}
-				yComp = key + 1;
+				secondSlot = key + 1;
 
 				breakpoint.name = row.RowYPos.ToString();
 			}
-			breakpoint = GenerateObject(new Vector3(BaseLevelManager.CalculatedLane(xComp), row.RowYPos, -5f), edgeType.ToString(), beamEdgeWhole);
+			breakpoint = GenerateObject(new Vector3(BaseLevelManager.CalculatedLane(firstSlot), row.RowYPos, -5f), edgeType.ToString(), beamEdgeWhole);
 			breakpoint.localScale = new Vector3(1f, 1f, 1f);
-			breakpoint = GenerateObject(new Vector3(BaseLevelManager.CalculatedLane(yComp), row.RowYPos, -5f), edgeType.ToString(), beamEdgeWhole);
+			breakpoint = GenerateObject(new Vector3(BaseLevelManager.CalculatedLane(secondSlot), row.RowYPos, -5f), edgeType.ToString(), beamEdgeWhole);
 			breakpoint.localScale = new Vector3(-1f, 1f, 1f);
 		}
 		else if (placementType == PlacementType.Custom)

@@ -137,9 +137,9 @@ public class PortalTrait : MonoBehaviour {
                     OnPortalSwitch();
                 }
 
-                var decapSound = AudioHelper.CreatePlayAudioObject_Mod(MyAudioManager.instance.BlackholeTeleporter);
-                decapSound.transform.parent = transform;
-                decapSound.transform.localPosition = Vector3.zero;
+                var portalSound = AudioHelper.CreatePlayAudioObject_Mod(MyAudioManager.instance.BlackholeTeleporter);
+                portalSound.transform.parent = transform;
+                portalSound.transform.localPosition = Vector3.zero;
                 return;
             }
             
@@ -176,10 +176,10 @@ public class PortalTrait : MonoBehaviour {
                 acSound.transform.localPosition = Vector3.zero;
             }
             else if (hit.gameObject == asteroid.asteroidC.gameObject) {
-                float TargetjustTeleported = pairedPortal.transform.position.x + adjust;
+                float exitX = pairedPortal.transform.position.x + adjust;
 
-                if (TargetjustTeleported < UtilityManager.GetPlayer().Wrapper.position.x) {
-                    TargetjustTeleported = pairedPortal.transform.position.x - adjust;
+                if (exitX < UtilityManager.GetPlayer().Wrapper.position.x) {
+                    exitX = pairedPortal.transform.position.x - adjust;
                 }
 
                 target.Teleport(new Vector3(transform.position.x, hit.transform.position.y, 1),

@@ -62,7 +62,7 @@ public class EventManager : MonoBehaviour {
 
     private float freqMultiplier = 1;
 
-    private int bossCount = -1;
+    private int lastBossIndex = -1;
     
     public void Init(BaseLevelManager _level) {
         level = _level;
@@ -81,7 +81,7 @@ public class EventManager : MonoBehaviour {
         {
 
             int id = UnityEngine.Random.Range(0, level.blackHoleBossesInUse.Count);
-            bossCount = id;
+            lastBossIndex = id;
             bossEvent = level.blackHoleBossesInUse[id];
             freqMultiplier = BlackholeSelectionsWrapper.GetEventFrequency();
         }
@@ -111,12 +111,12 @@ public class EventManager : MonoBehaviour {
                     int id = 0;
                     if (level.blackHoleBossesInUse.Count > 1)
                     {
-                        while (id == bossCount)
+                        while (id == lastBossIndex)
                         {
                             id = UnityEngine.Random.Range(0, level.blackHoleBossesInUse.Count);
                         }
 
-                        bossCount = id;
+                        lastBossIndex = id;
                     }
 
                     bossEvent = level.blackHoleBossesInUse[id];

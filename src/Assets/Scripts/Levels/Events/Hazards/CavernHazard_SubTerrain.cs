@@ -231,39 +231,39 @@ public class CavernHazard_SubTerrain : CavernHazard {
         if (width % 2 != 0) {
             _xOffset = 0;
         }
-        float _height = yAdjust;
+        float _yOffset = yAdjust;
         if (height % 2 != 0) {
-            _height = 0;
+            _yOffset = 0;
         }
 
         _xOffset += .1f;
-        _height += .1f;
+        _yOffset += .1f;
 
         _centerBlock.position = Vector3.zero;
         _centerBlock.localScale = new Vector3(_width, height - 2);
 
-        _topBlock.position = new Vector3(0, (height/2) - _height);
+        _topBlock.position = new Vector3(0, (height/2) - _yOffset);
         _topBlock.localScale = new Vector3(_width, 1);
 
-        _bottomBlock.position = new Vector3(0, (-height/2) + _height);
+        _bottomBlock.position = new Vector3(0, (-height/2) + _yOffset);
         _bottomBlock.localScale = new Vector3(_width, 1);
 
         _leftBlock.localScale = new Vector3(1, height - 2);
         _leftBlock.position = new Vector3((-width/2) + _xOffset, 0);
 
-        _topLeftBlock.position = new Vector3((-width/2) + _xOffset, (height/2) - _height);
+        _topLeftBlock.position = new Vector3((-width/2) + _xOffset, (height/2) - _yOffset);
         _topLeftBlock.localScale = new Vector3(1.25f, 1.25f, 1.25f);
 
-        _bottomLeftBlock.position = new Vector3((-width/2) + _xOffset, (-height/2) + _height);
+        _bottomLeftBlock.position = new Vector3((-width/2) + _xOffset, (-height/2) + _yOffset);
         _bottomLeftBlock.localScale = new Vector3(1.25f, 1.25f, 1.25f);
 
         _rightBlock.localScale = new Vector3(1, height - 2);
         _rightBlock.position = new Vector3((width/2) - _xOffset, 0);
 
-        _topRightBlock.position = new Vector3((width/2) - _xOffset, (height/2) - _height);
+        _topRightBlock.position = new Vector3((width/2) - _xOffset, (height/2) - _yOffset);
         _topRightBlock.localScale = new Vector3(1.25f, 1.25f, 1.25f);
 
-        _bottomRightBlock.position = new Vector3((width/2) - _xOffset, (-height/2) + _height);
+        _bottomRightBlock.position = new Vector3((width/2) - _xOffset, (-height/2) + _yOffset);
         _bottomRightBlock.localScale = new Vector3(1.25f, 1.25f, 1.25f);
 
         TiledSpriteRenderer[] renderers = emptyBlock.GetComponentsInChildren<TiledSpriteRenderer>();
