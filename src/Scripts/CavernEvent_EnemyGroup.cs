@@ -64,8 +64,8 @@ public class CavernEvent_EnemyGroup : CavernEvent
         List<CavernEnemy> enemyList = new List<CavernEnemy>();
 
 
-        var cachedRow = default(LevelRow);
-        List<int> slots = default(List<int>);
+        LevelRow cachedRow = null;
+        List<int> slots = null;
         while (GroupSize > curGroupSize)
         {
 
