@@ -706,8 +706,7 @@ public class SurfaceButtons : MonoBehaviour {
 			if (menuAnim != null) {
 				menuAnim.SetTrigger("Slider");
 
-				GameObject temp = curMenu;
-				Destroy(temp, 0.5f);
+				Destroy(curMenu, 0.5f);
 			}
 		}
 

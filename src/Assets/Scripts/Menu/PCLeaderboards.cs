@@ -52,7 +52,7 @@ public class PCLeaderboards : MonoBehaviour {
 	private static void SetArcadeScore(PlanetChoices planet, int score, List<int> leaderboardScores){
 		for (int i = 0; i < leaderboardScores.Count; i++) {
 			if (score > leaderboardScores [i]) {
-				leaderboardScores.Insert (i, (int)score);
+				leaderboardScores.Insert (i, score);
 				if (leaderboardScores.Count > 20)
 					leaderboardScores.RemoveRange (20, leaderboardScores.Count - 20);
 				leaderboardScores.TrimExcess ();
@@ -62,7 +62,7 @@ public class PCLeaderboards : MonoBehaviour {
 		}
 		
 		if (leaderboardScores.Count < 20) {
-			leaderboardScores.Add ((int)score);
+			leaderboardScores.Add (score);
 		}
 	}
 
@@ -73,8 +73,7 @@ public class PCLeaderboards : MonoBehaviour {
 	}
 	
 	private static int[] GetArcadeScores(string id){
-		int[] scores = PlayerPrefsX.GetIntArray (id);
-		return scores;
+		return PlayerPrefsX.GetIntArray (id);
 	}
 	
 	
