@@ -334,13 +334,13 @@ public class SurfaceButtons : MonoBehaviour {
 		}
 		Destroy(settingsMenu.gameObject);
 
-		if (GetCurrentPlanet() == 0) {
+		if (GetCurrentPlanet() == (int)PlanetChoices.AlphaCentauri) {
 			toggleCentauri.isOn = true;
-		} else if (GetCurrentPlanet() == 1) {
+		} else if (GetCurrentPlanet() == (int)PlanetChoices.AlphaCalypso) {
 			toggleCalypso.isOn = true;
-		} else if (GetCurrentPlanet() == 2) {
+		} else if (GetCurrentPlanet() == (int)PlanetChoices.AlphaLoki) {
 			toggleLoki.isOn = true;
-		} else if (GetCurrentPlanet() == 5) {
+		} else if (GetCurrentPlanet() == (int)PlanetChoices.BlackHole) {
 			toggleBlackHole.isOn = true;
 		}
 		initd = true;
@@ -424,7 +424,7 @@ public class SurfaceButtons : MonoBehaviour {
 		if (HasPlanet(ShopItem_Map.CalypsoMap) || enablePlanets || _enablePlanets) {
 			UnlockPlanetImmediate(ShopItem_Map.CalypsoMap);
             StartCoroutine(UnlockPlanet(ShopItem_Map.CalypsoMap, true));
-		} else if ( unlockPlanet == 2 ) {
+		} else if ( unlockPlanet == (int)ShopItem_Map.CalypsoMap ) {
             PlayerPrefs.SetInt("OnLoadMasterMenu_UnlockPlanet", 0);
             StartCoroutine(UnlockPlanet(ShopItem_Map.CalypsoMap, true));
         } else if (MarketplaceScript.goldCompletion_centauri == 25 &&
@@ -436,7 +436,7 @@ public class SurfaceButtons : MonoBehaviour {
 		if (HasPlanet(ShopItem_Map.LokiMap) || enablePlanets || _enablePlanets) {
 			UnlockPlanetImmediate(ShopItem_Map.LokiMap);
             StartCoroutine(UnlockPlanet(ShopItem_Map.LokiMap, true));
-		} else if ( unlockPlanet == 3 ) {
+		} else if ( unlockPlanet == (int)ShopItem_Map.LokiMap ) {
             PlayerPrefs.SetInt("OnLoadMasterMenu_UnlockPlanet", 0);
             StartCoroutine(UnlockPlanet(ShopItem_Map.LokiMap, true));
         } else if (MarketplaceScript.goldCompletion_calypso == 25 &&
@@ -445,7 +445,7 @@ public class SurfaceButtons : MonoBehaviour {
 			StartCoroutine(UnlockPlanet(ShopItem_Map.LokiMap, true, true));
 		}
 
-		if ( unlockPlanet == 4 ) {
+		if ( unlockPlanet == (int)ShopItem_Map.GanymedeMap ) {
 			PlayerPrefs.SetInt("OnLoadMasterMenu_UnlockPlanet", 0);
 			StartCoroutine(UnlockPlanet(ShopItem_Map.GanymedeMap, true));
 		} else if (MarketplaceScript.goldCompletion_loki == 25 &&
