@@ -789,18 +789,18 @@ public class SurfaceButtons : MonoBehaviour {
 		toggleMenuMid_story.interactable = active;
 		var storyArcade = toggleMenuMid_arcade;
 		var storyArcadeNav = toggleMenuMid_arcade.navigation;
-		var storyShop = toggleMenuMid_exit;
-		var storyShopNav = toggleMenuMid_exit.navigation;
+		var storyExit = toggleMenuMid_exit;
+		var storyExitNav = toggleMenuMid_exit.navigation;
 
 		if (active) {
-			storyShopNav.selectOnRight = toggleMenuMid_story;
+			storyExitNav.selectOnRight = toggleMenuMid_story;
 			storyArcadeNav.selectOnLeft = toggleMenuMid_story;
 		} else {
-			storyShopNav.selectOnRight = storyShop;
+			storyExitNav.selectOnRight = storyExit;
 			storyArcadeNav.selectOnLeft = storyArcade;
 		}
 
-		storyShop.navigation = storyShopNav;
+		storyExit.navigation = storyExitNav;
 		storyArcade.navigation = storyArcadeNav;
 	}
 
@@ -880,23 +880,23 @@ public class SurfaceButtons : MonoBehaviour {
 				if (stashTog == null) {
 					return;
 				}
-				Toggle storyTog = stashTog.GetComponent<Toggle>();
+				Toggle itemToggle = stashTog.GetComponent<Toggle>();
 
-				if (storyTog != null) {
+				if (itemToggle != null) {
 					PointerEventData eventData = new PointerEventData(EventSystem.current);
-					storyTog.OnPointerClick(eventData);
+					itemToggle.OnPointerClick(eventData);
 
-					EventSystem.current.SetSelectedGameObject(storyTog.gameObject);
+					EventSystem.current.SetSelectedGameObject(itemToggle.gameObject);
 
 					// Auto-scroll BuyMore Arcade
 					if (Application.isMobilePlatform) {
 						ScrollRect stashRect = curMenu.GetComponentInChildren<ScrollRect>();
-						RectTransform desiredPos = storyTog.GetComponent<RectTransform>();
+						RectTransform desiredPos = itemToggle.GetComponent<RectTransform>();
 
 						if (stashRect != null) {
 							RectTransform viewPort = stashRect.GetComponent<RectTransform>();
 
-							float tempVal = (float)storyTog.transform.GetSiblingIndex() / (float)stashRect.content.transform.childCount;
+							float tempVal = (float)itemToggle.transform.GetSiblingIndex() / (float)stashRect.content.transform.childCount;
 							stashRect.horizontalNormalizedPosition = tempVal;
 						}
 					}
