@@ -374,8 +374,7 @@ public class MarketplaceScript : MonoBehaviour
 
     static void _iOSAchievementReport(float val, int totalSteps, string id)
     {
-        float ratio = val;
-        long progress = (long)((ratio / totalSteps) * 100);
+        long progress = (long)((val / totalSteps) * 100);
         GameCenterManager.SubmitAchievement(progress, id);
     }
 
@@ -424,9 +423,9 @@ public class MarketplaceScript : MonoBehaviour
             // Android
             if (android_PlayServicesInitialized)
             {
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_centauri_distance", (long)distance);
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_centauri_star_stuff", (long)starStuff);
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_centauri_kills", (long)kills);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_centauri_distance", distance);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_centauri_star_stuff", starStuff);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_centauri_kills", kills);
                 SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_centauri_dives", (long)totalDives_centauri);
 
                 _GPAchievementReport(distance, 5000, "CgkI_8zVp-UaEAIQQw", "achievement_centauri_hobbyist");
@@ -488,9 +487,9 @@ public class MarketplaceScript : MonoBehaviour
             // Android
             if (android_PlayServicesInitialized)
             {
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_calypso_distance", (long)distance);
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_calypso_star_stuff", (long)starStuff);
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_calypso_kills", (long)kills);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_calypso_distance", distance);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_calypso_star_stuff", starStuff);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_calypso_kills", kills);
                 SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_calypso_dives", (long)totalDives_calypso);
 
                 _GPAchievementReport(distance, 5000, "CgkI_8zVp-UaEAIQRw", "achievement_calypso_hobbyist");
@@ -552,9 +551,9 @@ public class MarketplaceScript : MonoBehaviour
             // Android
             if (android_PlayServicesInitialized)
             {
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_loki_distance", (long)distance);
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_loki_star_stuff", (long)starStuff);
-                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_loki_kills", (long)kills);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_loki_distance", distance);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_loki_star_stuff", starStuff);
+                SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_loki_kills", kills);
                 SA_Singleton<GooglePlayManager>.Instance.SubmitScore("leaderboard_loki_dives", (long)totalDives_loki);
 
                 _GPAchievementReport(distance, 5000, "CgkI_8zVp-UaEAIQSw", "achievement_loki_hobbyist");
@@ -1113,7 +1112,7 @@ public class MarketplaceScript : MonoBehaviour
 
             // Count the keys that exist as a true bool
             string key = mission + "_" + suffix;
-            if(PlayerPrefs.GetInt(key) == (int)1)
+            if(PlayerPrefs.GetInt(key) == 1)
                 count++;
         }
  
