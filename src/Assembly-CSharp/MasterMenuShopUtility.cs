@@ -107,16 +107,16 @@ public class MasterMenuShopUtility : MonoBehaviour
         AudioClip clip = null;
         if (trackNum == -1)
         {
-            int planet = (int)SurfaceButtons.GetCurrentPlanet();
-            if (planet == 0) // CENTAURI
+            PlanetChoices planet = (PlanetChoices)SurfaceButtons.GetCurrentPlanet();
+            if (planet == PlanetChoices.AlphaCentauri)
             {
                 clip = song_centauri;
             }
-            else if (planet == 1) // CALYPSO
+            else if (planet == PlanetChoices.AlphaCalypso)
             {
                 clip = song_calypso;
             }
-            else if (planet == 2) // LOKI
+            else if (planet == PlanetChoices.AlphaLoki)
             {
                 clip = song_loki;
             }
