@@ -12,7 +12,7 @@ public class UIStoryTextWrapper : MonoBehaviour
 		if(level.goal == null)
 			return;
 		mission = level.goal.missionName;
-		UIStoryText[] texts = GetComponentsInChildren<UIStoryText>(true) as UIStoryText[];
+		UIStoryText[] texts = GetComponentsInChildren<UIStoryText>(true);
 		for(int i = 0; i < texts.Length; ++ i)
 		{
 			texts[i].Mission = mission;
