@@ -50,6 +50,10 @@ public class PortalTrait : MonoBehaviour {
 		// Pick the lane, excluding the outer slots
 		var openSlots = new List<int>(row.OpenSlots(false));
 		if (row.Level.CurrentBiome.biomeType == BiomeType.Loki_Space) {
+			if (openSlots.Count <= 4) {
+				gameObject.SetActive(false);
+				return;
+			}
 			openSlots.RemoveAt(openSlots.Count-1);
 			openSlots.RemoveAt(openSlots.Count-1);
             openSlots.RemoveAt(0);

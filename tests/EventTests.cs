@@ -178,6 +178,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void NoPortalIsPlacedInASpaceRowWithNoLaneLeftBetweenItsOuterSlots()
+		{
+			using (Host host = new Host()) {
+				File.WriteAllText(host.Prefs, "int\tSettings-Dialog\t0\n");
+				string output = host.Run(new string[] { "600 axis Vertical -1", "601 axis Vertical 0", "1680 axis Horizontal 1", "1681 axis Horizontal 0",
+					"1760 axis Horizontal -1", "1761 axis Horizontal 0", "1852 where Portal(Clone)", "1860 quit" }, "--prefs", host.Prefs, "--scene", "MissionLoki4");
+
+				// the row below holds open slots 0, 1, 2 and 4 only
+				Assert.DoesNotContain("Exception", output);
+				Assert.Contains("where Portal(Clone): 0\n", output);
+			}
+		}
+
+		[Fact]
 		public void AWebSpatAcrossTheLanesBreaksAfterTwoOfThemAndWebBallsFallPastThePlayer()
 		{
 			using (Host host = new Host()) {
